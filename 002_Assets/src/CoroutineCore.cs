@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+public sealed class CoroutineCore : MonoBehaviour {
+    void OnDestroy() {
+        StopAllCoroutines();
+    }
+}
