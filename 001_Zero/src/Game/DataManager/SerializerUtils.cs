@@ -42,7 +42,19 @@ namespace Game.DataManager
          */
         public static Object jsonDerialize(byte[] bytes)
         {
-            return null;
+            Object obj = null;
+
+            try
+            {
+                string jStr = binaryDerialize(bytes).ToString();
+                obj = LitJson.JsonMapper.ToObject(jStr);
+            }
+            catch (Exception e)
+            {
+                Logger.Error(e.Message);
+            }
+
+            return obj;
         }
 
         public static void Serialize(object obj,string savePath)

@@ -20,6 +20,8 @@ namespace Plugins.Utils {
                 // FileShare.ReadWrite lets the file be read or opened elsewhere while this writer
                 // holds it.
                 _fs = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+                // Appends: writing from the start would leave the tail of an earlier, longer log.
+                _fs.Seek(0, SeekOrigin.End);
                 _sw = new StreamWriter(_fs);
                 _writeHandler = Write;
             }

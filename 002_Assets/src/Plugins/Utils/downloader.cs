@@ -28,7 +28,7 @@ namespace Plugins.Utils
             bool isAppendRandomVer,
             Action<WWW> onDownloaded,
             Action<string, string> onDownloadFailed,
-            Action<float> onDownloadProgress)
+            Action<float> onDownloadProgress = null)
         {
             int retryTime = 0; //记录尝试下载次数
 

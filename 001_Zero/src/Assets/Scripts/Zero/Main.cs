@@ -248,6 +248,7 @@ namespace Assets.Scripts.Zero
             //基础插件初始化
             Logger.Info("游戏初始化");
 
+            LuaInterface.LuaStatic.Load = name => LuaFileManager.Instance.getLuaBytes(Game.Consts.GamePaths.LuaListPrePath + name);
             LuaScriptMgr.Instance.Start();
             // Set before the managers start, so Update, LateUpdate and FixedUpdate begin driving
             // the runtime from the next frame.

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using Zero.TelnoLio.Game;
 using Zero.TelnoLio.Base;
-using Zero.TelnoLio.Serializer;
 
 namespace Zero.TelnoLio.Lua
 {

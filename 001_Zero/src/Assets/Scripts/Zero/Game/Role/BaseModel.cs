@@ -36,7 +36,7 @@ namespace Assets.Scripts.Zero.Game.Role
         /// The root object is named name + uid and placed under the shared Final object; models are
         /// attached under the child "One".
         /// </summary>
-        public BaseModel(ulong uid, string name = "BR", RenderType renderType = RenderType.SceneRender)
+        public BaseModel(ulong uid, string name = "BR", RenderType renderType = RenderType.BaseRender)
         {
             _uid = uid;
             name = name + uid;

@@ -45,7 +45,7 @@ namespace Assets.Scripts.Zero.Game.Role
 
         public void Update(float deltaTime)
         {
-            // Walks render types 0 to 2 only; Update skips any type at or above RenderMax.
+            // Walks render types 0 to 2 only; Update skips any type at or above AllRender.
             for (int i = 0; i < 3; i++)
             {
                 Update((RenderType)i,deltaTime);
@@ -54,7 +54,7 @@ namespace Assets.Scripts.Zero.Game.Role
 
         private void Update(RenderType renderType,float deltaTime)
         {
-            if ((int)ModelType.RenderMax > (int)renderType)
+            if ((int)RenderType.AllRender > (int)renderType)
             {
                 Dictionary<ulong, BaseModel> baseModelTerm = null;
                 if (_modelList.TryGetValue(renderType, out baseModelTerm))
@@ -158,11 +158,11 @@ namespace Assets.Scripts.Zero.Game.Role
         }
 
         /// <summary>
-        /// A type at or above RenderMax means searching every type by UID.
+        /// A type at or above AllRender means searching every type by UID.
         /// </summary>
         public bool RemoveRender(RenderType renderType, ulong uid)
         {
-            if ((int)renderType < (int)ModelType.RenderMax)
+            if ((int)renderType < (int)RenderType.AllRender)
             {
                 BaseModel baseModel = null;
                 if (GetRender(renderType, uid, out baseModel))
@@ -204,7 +204,7 @@ namespace Assets.Scripts.Zero.Game.Role
         public BaseModel GetRender(RenderType renderType, ulong uid)
         {
             BaseModel baseModelTem = null;
-            if ((int)renderType < (int)ModelType.RenderMax)
+            if ((int)renderType < (int)RenderType.AllRender)
             {
                 GetRender(renderType, uid, out baseModelTem);
             }
@@ -221,7 +221,7 @@ namespace Assets.Scripts.Zero.Game.Role
             bool success = false;
             baseModel = null;
             // Returns the first type, in enum order, that holds the UID.
-            for (int i = 0; i < (int)ModelType.RenderMax; i++)
+            for (int i = 0; i < (int)RenderType.AllRender; i++)
             {
                 success = success || GetRender((RenderType)i, uid,out baseModel);
                 if (success)
@@ -245,8 +245,8 @@ namespace Assets.Scripts.Zero.Game.Role
         /// </summary>
         public bool ClearRenderByType(RenderType renderType)
         {
-            //RenderType.RenderMax 代表清空全部对象
-            if ((int)renderType < (int)ModelType.RenderMax)
+            //RenderType.AllRender 代表清空全部对象
+            if ((int)renderType < (int)RenderType.AllRender)
             {
                 Dictionary<ulong, BaseModel> term = null;
                 if (_modelList.TryGetValue(renderType, out term))
@@ -282,7 +282,7 @@ namespace Assets.Scripts.Zero.Game.Role
 
         public bool ClearAll()
         {
-            for (int i = 0; i < (int)ModelType.RenderMax; i++)
+            for (int i = 0; i < (int)RenderType.AllRender; i++)
             {
                 ClearRenderByType((RenderType)i);
             }
@@ -302,7 +302,7 @@ namespace Assets.Scripts.Zero.Game.Role
         public int GetCount()
         {
             int count = 0;
-            for (int i = 0; i < (int)ModelType.RenderMax; i++)
+            for (int i = 0; i < (int)RenderType.AllRender; i++)
             {
                 count += GetCount((RenderType)i);
             }

@@ -21,6 +21,9 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
 
         private const int RetryCount = 3;
 
+        /// <summary>Asset server root (ends with "/"); the env var ZERO_ASSET_SERVER overrides it.</summary>
+        public static string AssetServerUrl = System.Environment.GetEnvironmentVariable("ZERO_ASSET_SERVER") ?? "http://assets.example/Android/";
+
         private static DriverUpdate _instance;
         private static System.Action _callbackEnumerator;
 
@@ -99,7 +102,7 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
         {
             //更新步骤3：读取服务器版本号
             StartCoroutine(Downloader.instance.DownloadFile(
-                "http://assets.example/Android/version.assetbundle",
+                AssetServerUrl + VersionAssetbundleFile,
                 false,
                 (www) =>
                 { //下载成功回调
@@ -200,7 +203,7 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
 
         IEnumerator DownloadServerAssetbundleListFile()
         {
-            var url = "http://assets.example/Android/assetbundlelist.assetbundle";
+            var url = AssetServerUrl + AssetbundleListFile;
 
             StartCoroutine(Downloader.instance.DownloadFile(
                 url,
@@ -391,7 +394,7 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
             }
             while (tryCount <= RetryCount)
             {
-                string url = string.Format("{0}/{1}", "http://assets.example/Android/", filePath);
+                string url = string.Format("{0}/{1}", AssetServerUrl, filePath);
                 SimpleLogger.instance.Info("Download Sever Assetbundle url is = " + url);
                 yield return CoroutineMgr.instance
                     .StartCorountine(Downloader.instance.DownloadFile(

@@ -20,7 +20,7 @@ namespace Assets.Plugins.Scripts.Zero.Utils{
 
         public delegate void OnProgress(float progress);
 
-        public IEnumerator Load(string filePath, OnLoaded onLoaded = null, OnLoadFailed onFailed = null, OnProgress onProgress = null, bool isFindInPersistentDataPath = true) {
+        public IEnumerator Load(string filePath, OnLoaded onLoaded = null, OnLoadFailed onFailed = null, OnProgress onProgress = null, bool forceDownloadMode = false) {
             string fileRealPath = null;
             string fileExistsPath = string.Format("{0}/{1}", Application.persistentDataPath, filePath);
             if (!FileUtils.IsFileExists(fileExistsPath)) {

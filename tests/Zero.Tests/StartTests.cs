@@ -1,0 +1,28 @@
+using System.Linq;
+using Xunit;
+
+namespace Zero.Tests
+{
+    public class StartTests
+    {
+        /// <summary>Job 1 and 3: the Player's start-up reaches GameInit.OnAppInited through the five loading steps,
+        /// with the asset server unreachable; Escape goes to the SDK; quitting runs GameInit.GameExit.</summary>
+        [Fact]
+        public void PlayerStartsTheGameAndQuits()
+        {
+            using (var run = new PlayerRun())
+            {
+                Assert.True(run.WaitFor("GameInit.OnAppInited"), string.Join("\n", run.Lines));
+                var lines = run.Lines;
+                int at(string text) => lines.FindIndex(l => l.Contains(text));
+                var steps = new[] { "正在加载: 20", "正在加载: 40", "正在加载: 60", "正在加载: 80", "正在加载: 100", "游戏初始化", "GameInit.OnAppInited" }.Select(at).ToList();
+                Assert.DoesNotContain(-1, steps);
+                Assert.Equal(steps.OrderBy(i => i), steps);
+                Assert.True(at("获取服务器版本文件失败") >= 0 && at("获取服务器版本文件失败") < steps[5]);
+                Assert.True(run.WaitFor("GameInit.Update"));
+                Assert.Equal(0, run.Quit());
+                Assert.Contains(run.Lines, l => l.Contains("GameInit.GameExit"));
+            }
+        }
+    }
+}
