@@ -39,3 +39,13 @@ namespace UnityEngine
         public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8);
     }
 }
+
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static readonly System.Random rng = new System.Random();
+        /// <summary>A float in [min, max].</summary>
+        public static float Range(float min, float max) { lock (rng) return min + (float)rng.NextDouble() * (max - min); }
+    }
+}

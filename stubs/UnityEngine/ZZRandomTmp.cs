@@ -1,1 +1,0 @@
-namespace UnityEngine { public static class Random { public static int Range(int a, int b) { return a; } public static float Range(float a, float b) { return a; } public static float value { get { return 0; } } } }

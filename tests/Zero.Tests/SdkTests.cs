@@ -1,0 +1,26 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Zero.Tests
+{
+    [Collection("game")]
+    public class SdkTests
+    {
+        /// <summary>Job 4: Lua's SDK calls reach the SDK, and its login replies come back to Lua's LoginSDKCallBack.</summary>
+        [Fact]
+        public void LuaCallsTheSdkAndLoginRepliesReachLua()
+        {
+            AndroidSdk.Calls.Clear();
+            int mark = Game.Mark();
+            var answers = Game.Lua("TestSdk.Run");
+            Assert.Equal(AndroidSdk.Settings["getPlatformId"], answers[1]);
+            Assert.Equal(AndroidSdk.Settings["getVersionCode"], answers[2]);
+            Assert.False(string.IsNullOrEmpty((string)answers[0]));
+            foreach (var call in new[] { "login", "switchUser", "log(", "showAssistant", "closeAssistant", "exit" })
+                Assert.Contains(AndroidSdk.Calls, c => c.StartsWith(call));
+            Assert.True(Game.Until(() => Game.LogSince(mark).Count(l => l.Contains("GameInit.LoginSDKCallBack")) == 2));
+            Assert.Contains(Game.LogSince(mark), l => l.Contains("GameInit.LoginSDKCallBack") && l.Contains(AndroidSdk.Settings["login"]));
+        }
+    }
+}
