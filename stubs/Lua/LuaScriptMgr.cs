@@ -72,7 +72,8 @@ return function(name, key, base, m, g, s)
   rawset(t, n, lib)
   for k, f in pairs(m) do rawset(lib, k, f) end
   setmetatable(lib, {__index = function(_, k) return member(c, lib, k) end,
-    __newindex = function(_, k, v) local f = find(c, 's', k) if f then f(lib, k, v) else rawset(lib, k, v) end end})
+    __newindex = function(_, k, v) local f = find(c, 's', k) if f then f(lib, k, v)
+      elseif find(c, 'g', k) then error('cannot set ' .. tostring(k) .. ' on ' .. name, 2) else rawset(lib, k, v) end end})
   mts[key] = {__ulua = true, __name = name, __eq = eq, __tostring = str, __gc = gc,
     __index = function(o, k) return member(c, o, k) end,
     __newindex = function(o, k, v) local f = find(c, 's', k)

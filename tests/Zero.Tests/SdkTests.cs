@@ -22,5 +22,17 @@ namespace Zero.Tests
             Assert.True(Game.Until(() => Game.LogSince(mark).Count(l => l.Contains("GameInit.LoginSDKCallBack")) == 2));
             Assert.Contains(Game.LogSince(mark), l => l.Contains("GameInit.LoginSDKCallBack") && l.Contains(AndroidSdk.Settings["login"]));
         }
+
+        /// <summary>Job 4: a login reply that reaches a Main whose Lua is not started yet (a Main not yet in the scene) is dropped.</summary>
+        [Fact]
+        public void LoginBeforeLuaIsReadyIsDropped()
+        {
+            GameObject go;
+            using (Engine.AssetScope()) go = new GameObject("Main not started", typeof(Assets.Scripts.Zero.Main));
+            int mark = Game.Mark();
+            go.SendMessage("callback_login", AndroidSdk.Settings["login"]);
+            Object.DestroyImmediate(go);
+            Assert.DoesNotContain(Game.LogSince(mark), l => l.Contains("GameInit.LoginSDKCallBack") || l.Contains("no receiver"));
+        }
     }
 }

@@ -50,6 +50,7 @@ namespace Zero.Tests
             AndroidSdk.Reset();
             Player.Host.Start(Data, Persistent);
             Assert.True(Until(() => Logged("GameInit.OnAppInited")), "the game did not reach GameInit.OnAppInited");
+            Assert.True(Until(() => GameObject.Find("UFirstLoadView(Clone)") == null), "the start view was not disposed");
         }
 
         static void AddTestLua(string persistent)

@@ -81,7 +81,7 @@ namespace Game.Manager
          */
         public AudioSource doPlayBG(string bg_name, float start_time = 0)
         {
-            AudioSource bg = doPlaySound("bg", "bg", bg_name, true, start_time);
+            AudioSource bg = doPlaySound("bg", "bg", bg_name, true, start_time, AUDIO_CHANNEL_MUSIC);
             return bg;
         }
 
@@ -219,7 +219,6 @@ namespace Game.Manager
             {
                 switchSeq = DOTween.Sequence();
                 switchSeq.Append(DOTween.To(volumeGetter, volumeSetter, 1f, 3f));
-                switchSeq.OnComplete(switchEndCheck);
             }
         }
 

@@ -75,13 +75,13 @@ namespace Zero.TelnoLio.Lua
 
         public static uint ToUInt(object obj)
         {
-            // Convert accepts any convertible numeric or string value, unlike the casts beside it.
+            // Convert accepts any convertible numeric or string value, unlike the cast in ToInt.
             return Convert.ToUInt32(obj);
         }
 
         public static byte ToByte(object obj)
         {
-            return (byte)obj;
+            return Convert.ToByte(obj);
         }
 
         public static Component[] GetComponentsInParent(string componentTypeName, GameObject go, bool includeInactive)

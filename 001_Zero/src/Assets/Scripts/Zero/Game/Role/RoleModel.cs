@@ -290,7 +290,7 @@ namespace Assets.Scripts.Zero.Game.Role
                 return;
             }
             ReloadTimes++;
-            StartLoad(_rd, false);
+            StartLoad(_rd, true);
         }
 
         /// <summary>

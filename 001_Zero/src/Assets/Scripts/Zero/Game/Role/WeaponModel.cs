@@ -13,7 +13,7 @@ namespace Assets.Scripts.Zero.Game.Role {
 		private Transform _height;
 		private Action _loadcallback;
 
-		public WeaponModel(ulong uid) : base(uid, "WP", RenderType.RoleRender) {
+		public WeaponModel(ulong uid) : base(uid, "WP", RenderType.WeaponRender) {
 			_modelCtrl = new WeaponCtrl(this);
 		}
 
@@ -264,7 +264,7 @@ namespace Assets.Scripts.Zero.Game.Role {
 				return;
 			}
 			ReloadTimes++;
-			StartLoad(_rd);
+			StartLoad(_rd, true);
 		}
 
 		public override void LogicStay(bool tell = true) {

@@ -349,6 +349,7 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
                 {
                     _updateOk = false;
                     _updateError += string.Format("\n{0}:{1}", errorMsg, realUrl);
+                    if (i == (filePathList.Count - 1)) EnterGameCallback(); // a failed last file also ends the update
                 };
 
                 System.Action<float> onProgressHandle = (curFileProgress) =>

@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
+using Assets.Scripts.Zero.Game.Net.TCP;
+using Assets.Scripts.Zero.Game.Role;
+using LuaInterface;
+using UnityEngine;
+using Xunit;
+
+namespace Zero.Tests
+{
+    [Collection("game")]
+    public class BridgeTests
+    {
+        static string Src([CallerFilePath] string here = "") { return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "../../001_Zero/src")); }
+
+        /// <summary>Job 6: every wrap that LuaBinder registers is reached from Lua by its full name, GetClassType
+        /// (or, for an enum, IntToEnum) giving that class.</summary>
+        [Fact]
+        public void LuaReachesEveryWrappedClass()
+        {
+            var wraps = Regex.Matches(File.ReadAllText(Path.Combine(Src(), "LuaBinder.cs")), @"(\w+)\.Register\(L\)").Select(m => m.Groups[1].Value).ToList();
+            Assert.Equal(30, wraps.Distinct().Count());
+            var sources = Directory.GetFiles(Src(), "*.cs").Select(File.ReadAllText).ToList();
+            var names = wraps.Select(w => Regex.Match(sources.Single(s => Regex.IsMatch(s, @"class " + w + @"\b")), @"RegisterLib\(L, ""([^""]+)""").Groups[1].Value).ToArray();
+            var got = ((LuaTable)Game.Lua("TestBridge.Classes", (object)names)[0]).ToArray<object>();
+            Assert.Equal(names, got.Select(o => (o as Type ?? o.GetType()).FullName));
+        }
+
+        /// <summary>New, methods with ':', instance and static field get/set, base-type members through the derived
+        /// class, enums, object identity both ways, and a destroyed engine object reaching Lua as nil.</summary>
+        [Fact]
+        public void ObjectsFieldsBaseMembersEnumsAndIdentity()
+        {
+            uint zone = Zero.TelnoLio.Base.DateTimeUtils.timeZone;
+            var r = Game.Lua("TestBridge.Objects", 4242);
+            var model = Assert.IsType<RoleModel>(r[0]);
+            Assert.Equal(4242, r[1]);
+            Assert.Equal("bridge", r[2]);
+            Assert.Equal("bridge", model.gameObject.name);
+            Assert.Same(model.gameObject, r[3]);
+            Assert.Same(model.gameObject.transform, r[4]);
+            Assert.Equal(RenderType.RoleRender, r[5]);
+            Assert.Equal(1, r[6]);
+            Assert.Equal(zone, Zero.TelnoLio.Base.DateTimeUtils.timeZone);
+            var data = Assert.IsType<TCPData>(r[7]);
+            Assert.Equal(("127.0.0.1", 8080), (data.IpAddr, data.Port));
+            Assert.Equal(8080, r[8]);
+            Assert.Null(r[9]);
+            Assert.Same(model.gameObject, Game.Lua("TestBridge.Dispose", model)[0]);
+            Engine.Step();
+            Assert.Equal(new object[] { true, true }, Game.Lua("TestBridge.Gone", model));
+        }
+
+        /// <summary>Wrong argument counts and types, a missing self, read-only and mistyped fields, and a C# exception
+        /// all raise Lua errors that pcall catches; the state goes on working after them.</summary>
+        [Fact]
+        public void WrongCallsRaiseCatchableLuaErrors()
+        {
+            var model = new RoleModel(4243);
+            try
+            {
+                var e = Game.Lua("TestBridge.Errors", model).Select(o => o.ToString()).ToArray();
+                Assert.Contains("invalid arguments to method: Assets.Scripts.Zero.Game.Net.TCP.TCPData.New", e[0]);
+                Assert.Contains("takes '1' arguments", e[1]);
+                Assert.Contains("bad argument #2 to 'Assets.Scripts.Zero.Game.Role.RoleModel.SetTexture' (number expected, got string)", e[2]);
+                Assert.Contains("bad self", e[3]);
+                Assert.Contains("bad argument #3", e[4]);
+                Assert.Contains("cannot set UID", e[5]);
+                Assert.Contains("cannot set UnixTimeStamp", e[6]);
+                Assert.Contains("thrown in C#", e[7]);
+                Assert.Equal("True", e[8]);
+            }
+            finally { model.Dispose(); }
+        }
+
+        /// <summary>C# calls Lua (CallLuaFunction, LuaFunction.Call) and a Lua function handed to C# runs as a
+        /// callback; Lua errors reach C# as LuaScriptException; a missing function gives null and a warning.</summary>
+        [Fact]
+        public void CallsBetweenCSharpAndLua()
+        {
+            var r = Game.Lua("TestBridge.Callbacks");
+            int mark = Game.Mark();
+            Assert.IsType<ModelData>(r[0]).ModelCallBack(77);
+            Assert.True(Game.Logged("TestBridge.ModelCallBack\t77", mark));
+            var sum = ((LuaFunction)r[1]).Call(2, "3");
+            Assert.Equal(new object[] { 5, "23" }, sum.Take(2));
+            Assert.Equal(new[] { 2, 3 }, ((LuaTable)sum[2]).ToArray<int>());
+            Assert.Contains("raised in Lua", Assert.Throws<LuaScriptException>(() => ((LuaFunction)r[2]).Call()).Message);
+            Assert.Null(LuaScriptMgr.Instance.CallLuaFunction("TestBridge.NoSuchFunction"));
+            Assert.True(Game.Logged("TestBridge.NoSuchFunction not found", mark));
+            Assert.Equal(new object[] { 5, "23" }, ((LuaFunction)r[1]).Call(2, 3).Take(2));
+        }
+    }
+}

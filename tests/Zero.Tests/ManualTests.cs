@@ -1,0 +1,107 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Zero.Tests
+{
+    [Collection("game")]
+    public class ManualTests
+    {
+        static object[] Take(string callback) => Game.Lua("TestManual.Take", callback);
+        static bool Called(string callback) => (bool)Take(callback)[0];
+        static void Call(string method, params object[] args) => Game.Lua("TestManual.Call", new object[] { method }.Concat(args).ToArray());
+
+        static Gesture Touch(float x, float y, TouchPhase phase, string callback)
+        {
+            Take(callback);
+            Engine.AddTouch(new Vector2(x, y), phase);
+            Engine.Step();
+            object[] got = Take(callback);
+            return (bool)got[0] ? (Gesture)got[1] : null;
+        }
+
+        /// <summary>Job 11: Init from Lua puts a hidden, inactive joystick under the Canvas and tells Lua; touches reach Lua; Dispose removes it.</summary>
+        [Fact]
+        public void JoystickFromLuaAndTouchesReachLua()
+        {
+            Take("Done");
+            Call("Init");
+            Assert.True(Game.Until(() => Called("Done")));
+            var stick = GameObject.Find("JoyStickLayer").GetComponent<ETCJoystick>();
+            Assert.Same(GameObject.Find("URoot/Canvas").transform, stick.transform.parent);
+            Assert.False(stick.activated);
+            Assert.False(stick.visible);
+            Assert.NotNull(Object.FindObjectOfType<EasyTouch>());
+            Assert.Same(stick.transform, stick.thumb.parent);
+
+            Assert.Equal(new Vector2(100, 120), Touch(100, 120, TouchPhase.Began, "TouchStart").position);
+            Assert.Equal(new Vector2(20, 0), Touch(120, 120, TouchPhase.Moved, "Touch").deltaPosition);
+            Assert.Equal(new Vector2(100, 120), Touch(130, 120, TouchPhase.Ended, "TouchEnd").startPosition);
+
+            Call("Dispose");
+            Assert.Null(GameObject.Find("JoyStickLayer"));
+            Assert.Null(Touch(100, 120, TouchPhase.Began, "TouchStart"));
+            Touch(100, 120, TouchPhase.Ended, "TouchEnd");
+        }
+
+        /// <summary>A second Init only tells Lua again; Dispose before the joystick has loaded cancels the load.</summary>
+        [Fact]
+        public void SecondInitOnlyTellsLuaAndEarlyDisposeCancels()
+        {
+            Take("Done");
+            Call("Init");
+            Call("Dispose");
+            Game.Until(() => false, 1);
+            Assert.False(Called("Done"));
+            Assert.Null(GameObject.Find("JoyStickLayer"));
+
+            Call("Init");
+            Assert.True(Game.Until(() => Called("Done")));
+            Call("Init");
+            Assert.True(Called("Done"));
+            Assert.Single(Object.FindObjectsOfType<ETCJoystick>());
+            Call("Dispose");
+        }
+
+        static GameObject Box(string name, int layer, float z)
+        {
+            var box = new GameObject(name) { layer = layer };
+            box.transform.position = new Vector3(0, 1, z);
+            box.AddComponent<BoxCollider>();
+            return box;
+        }
+
+        /// <summary>CastRay lists the colliders hit on the masked layers only; RayGround gives the first hit and nothing
+        /// on a miss; without a main camera both only log.</summary>
+        [Fact]
+        public void RaysHitMaskedCollidersOnlyAndNeedAMainCamera()
+        {
+            int ground = LayerMask.NameToLayer("Ground1"), mask = 1 << ground;
+            var boxes = new[] { Box("near", ground, 0), Box("wall", LayerMask.NameToLayer("BlockWall"), 2), Box("far", ground, 5) };
+            var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+            var camera = GameObject.Find("Main Camera");
+            try
+            {
+                Call("CastRay", centre, mask);
+                Assert.Equal(new[] { "near", "far" }, Take("RayList").Skip(3).Select(h => ((RaycastHit)h).collider.name));
+                Call("RayGround", centre, mask);
+                Assert.Equal("near", ((RaycastHit)Take("RayGround")[1]).collider.name);
+                Call("RayGround", Vector2.zero, mask);
+                Assert.False(Called("RayGround"));
+
+                camera.tag = "Untagged";
+                int mark = Game.Mark();
+                Call("CastRay", centre, mask);
+                Call("RayGround", centre, mask);
+                Assert.False(Called("RayList") || Called("RayGround"));
+                Assert.Equal(2, Game.LogSince(mark).Count(l => l.Contains("None Main Camera")));
+            }
+            finally
+            {
+                camera.tag = "MainCamera";
+                foreach (var box in boxes) Object.Destroy(box);
+                Engine.Step();
+            }
+        }
+    }
+}

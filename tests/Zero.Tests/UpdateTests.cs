@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using Xunit;
+
+namespace Zero.Tests
+{
+    /// <summary>Job 2: the resource update, the Player run against a loopback asset server.</summary>
+    public class UpdateTests
+    {
+        const string Lua = "Zero/Lua/lua.assetbundle", Font = "Zero/Font/FZY4JW.assetbundle";
+
+        /// <summary>Job 2: a newer assetbundle version with two changed bundles: exactly those two are downloaded, the
+        /// version and list files replace the old ones, the game is entered with them, and the next start (same version:
+        /// no download) reads the persistent copies before the shipped ones.</summary>
+        [Fact]
+        public void NewerBundlesAreDownloadedAndReadOnTheNextStart()
+        {
+            string folder = ServerFolder("1.0.0", "1.0.1", Lua, Font);
+            using (var server = new StaticServer(folder))
+            {
+                string persistent;
+                var files = new[] { "version.assetbundle", "assetbundlelist.assetbundle", Font, Lua };
+                using (var run = new PlayerRun(server: server.Url))
+                {
+                    persistent = run.Persistent;
+                    Assert.True(run.WaitFor("GameInit.OnAppInited from the server"), string.Join("\n", run.Lines));
+                    Assert.Equal(files, server.Requests);
+                    foreach (string f in files)
+                        Assert.Equal(File.ReadAllBytes(Path.Combine(folder, f)), File.ReadAllBytes(Path.Combine(persistent, f)));
+                    Assert.Equal(files.Length, Directory.GetFiles(persistent, "*.assetbundle", SearchOption.AllDirectories).Length);
+                    run.Quit();
+                }
+                using (var run = new PlayerRun(persistent, server.Url))
+                {
+                    Assert.True(run.WaitFor("GameInit.OnAppInited from the server"), string.Join("\n", run.Lines));
+                    Assert.Contains(run.Lines, l => l.Contains("不用更新：0"));
+                    Assert.Equal(files.Length + 1, server.Requests.Count);
+                    run.Quit();
+                }
+            }
+        }
+
+        /// <summary>A list entry leading out of the persistent folder (the last to update) is refused, reported and not
+        /// fetched or written, and the game is still entered; a newer app version is logged as needing an app update.</summary>
+        [Fact]
+        public void EscapingEntryIsRefusedAndNewerAppIsReported()
+        {
+            string folder = ServerFolder("1.0.0", "1.0.1", new string[0]);
+            File.Copy(Path.Combine(folder, "AssetBundle.assetbundle"), Path.Combine(folder, "escaped.assetbundle"));
+            TextBundle(folder, "assetbundlelist", Text(Path.Combine(folder, "assetbundlelist.assetbundle")) + "../escaped.assetbundle,1,273\n");
+            using (var server = new StaticServer(folder))
+            using (var run = new PlayerRun(server: server.Url))
+            {
+                Assert.True(run.WaitFor("GameInit.OnAppInited"), string.Join("\n", run.Lines));
+                Assert.Contains(run.Lines, l => l.Contains("更新文件路径不在本地目录内") && l.Contains("../escaped.assetbundle"));
+                Assert.Equal(2, server.Requests.Count);
+                Assert.False(File.Exists(Path.Combine(run.Persistent, "../escaped.assetbundle")));
+                run.Quit();
+            }
+            using (var server = new StaticServer(ServerFolder("1.0.1", "1.0.1")))
+            using (var run = new PlayerRun(server: server.Url))
+            {
+                Assert.True(run.WaitFor("更新apk......"), string.Join("\n", run.Lines));
+                run.Quit();
+            }
+        }
+
+        /// <summary>A server folder made from the shipped bundles, with the version file "app\nbundles" and the list with
+        /// the raised bundles' versions raised (changed: the Lua one greets differently, the others get one more entry).</summary>
+        static string ServerFolder(string app, string bundles, params string[] raised)
+        {
+            string dir = Game.NewFolder(), shipped = Path.Combine(Game.Data, "StreamingAssets");
+            foreach (string f in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+            {
+                string to = Path.Combine(dir, Path.GetRelativePath(shipped, f));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
+            var list = new List<string>();
+            foreach (string line in Text(Path.Combine(dir, "assetbundlelist.assetbundle")).Split('\n').Where(l => l.Length > 0))
+            {
+                string[] cells = line.Split(',');
+                string file = Path.Combine(dir, cells[0]);
+                if (raised.Contains(cells[0]))
+                {
+                    cells[1] += ".1";
+                    using (var zip = ZipFile.Open(file, ZipArchiveMode.Update))
+                    {
+                        string name = cells[0] == Lua ? "GameInit.lua" : "changed.txt", text = "";
+                        if (zip.GetEntry(name) != null)
+                        {
+                            using (var r = new StreamReader(zip.GetEntry(name).Open())) text = r.ReadToEnd();
+                            zip.GetEntry(name).Delete();
+                        }
+                        using (var w = new StreamWriter(zip.CreateEntry(name).Open()))
+                            w.Write(text.Replace("print(\"GameInit.OnAppInited\")", "print(\"GameInit.OnAppInited from the server\")"));
+                    }
+                }
+                list.Add(cells[0] + "," + cells[1] + "," + new FileInfo(file).Length);
+            }
+            TextBundle(dir, "assetbundlelist", string.Join("\n", list) + "\n");
+            TextBundle(dir, "version", app + "\n" + bundles + "\n");
+            return dir;
+        }
+
+        /// <summary>The text of a text bundle (its one .txt entry).</summary>
+        static string Text(string bundle)
+        {
+            using (var zip = ZipFile.OpenRead(bundle))
+            using (var r = new StreamReader(zip.Entries.First(e => e.Name.EndsWith(".txt")).Open()))
+                return r.ReadToEnd();
+        }
+
+        static void TextBundle(string dir, string name, string text)
+        {
+            string file = Path.Combine(dir, name + ".assetbundle");
+            File.Delete(file);
+            using (var zip = ZipFile.Open(file, ZipArchiveMode.Create))
+            {
+                using (var w = new StreamWriter(zip.CreateEntry(name + ".txt").Open())) w.Write(text);
+                using (var w = new StreamWriter(zip.CreateEntry("bundle.json").Open())) w.Write("{}");
+            }
+        }
+    }
+}
