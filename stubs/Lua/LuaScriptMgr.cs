@@ -135,6 +135,7 @@ end";
     /// <summary>Runs the entry script: require "GameInit" (read through LuaStatic.Load).</summary>
     public void Start()
     {
+        UnityEngine.Debug.Log("LuaScriptMgr: Lua 5.4 runtime started, running GameInit");
         int top = lua.GetTop();
         lua.GetField(Reg, "ulua.tb");
         lua.GetGlobal("require");

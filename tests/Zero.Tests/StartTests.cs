@@ -15,7 +15,7 @@ namespace Zero.Tests
                 Assert.True(run.WaitFor("GameInit.OnAppInited"), string.Join("\n", run.Lines));
                 var lines = run.Lines;
                 int at(string text) => lines.FindIndex(l => l.Contains(text));
-                var steps = new[] { "正在加载: 20", "正在加载: 40", "正在加载: 60", "正在加载: 80", "正在加载: 100", "游戏初始化", "GameInit.OnAppInited" }.Select(at).ToList();
+                var steps = new[] { "正在加载: 20", "正在加载: 40", "正在加载: 60", "正在加载: 80", "正在加载: 100", "游戏初始化", "LuaScriptMgr: Lua 5.4 runtime started", "GameInit.OnAppInited" }.Select(at).ToList();
                 Assert.DoesNotContain(-1, steps);
                 Assert.Equal(steps.OrderBy(i => i), steps);
                 Assert.True(at("获取服务器版本文件失败") >= 0 && at("获取服务器版本文件失败") < steps[5]);
