@@ -12,7 +12,7 @@ namespace DG.Tweening.Core
     public delegate void DOSetter<in T>(T pNewValue);
 
     // One tweened value: at(start, position in seconds) gives the value to set. The getter, if any, is read when the tween starts.
-    public class TweenerCore<T> : Tweener
+    public class TweenerCore<T> : Tween
     {
         readonly DOGetter<T> getter;
         readonly DOSetter<T> setter;
@@ -29,7 +29,7 @@ namespace DG.Tweening.Core
     }
 
     // Manager: created on first use, kept across scene loads; advances every free (not appended) tween once per frame.
-    public sealed class DOTweenComponent : MonoBehaviour, IDOTweenInit
+    public sealed class DOTweenComponent : MonoBehaviour
     {
         static DOTweenComponent instance;
         static readonly List<Tween> tweens = new List<Tween>();
@@ -47,11 +47,8 @@ namespace DG.Tweening.Core
 
         internal static T Add<T>(T t) where T : Tween { Ensure(); tweens.Add(t); return t; }
 
-        public IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity)
-        {
-            tweens.Capacity = Math.Max(tweens.Capacity, tweenersCapacity + sequencesCapacity);
-            return this;
-        }
+        public void SetCapacity(int tweenersCapacity, int sequencesCapacity)
+            => tweens.Capacity = Math.Max(tweens.Capacity, tweenersCapacity + sequencesCapacity);
 
         void Update()
         {
@@ -80,9 +77,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum AxisConstraint { None = 0, X = 2, Y = 4, Z = 8, W = 16 }
-
-    public interface IDOTweenInit { IDOTweenInit SetCapacity(int tweenersCapacity, int sequencesCapacity); }
+    public enum AxisConstraint { X = 2, Y = 4, Z = 8 }
 
     // A tween plays from creation; it is killed when it completes forwards (auto-kill) or when its target object is destroyed.
     public abstract class Tween
@@ -136,8 +131,6 @@ namespace DG.Tweening
         }
     }
 
-    public abstract class Tweener : Tween { }
-
     // Appended tweens play one after the other, driven by the sequence.
     public sealed class Sequence : Tween
     {
@@ -165,7 +158,7 @@ namespace DG.Tweening
 
     public class DOTween
     {
-        public static IDOTweenInit Init(bool? recycleAllByDefault = null) => DOTweenComponent.Ensure();
+        public static DOTweenComponent Init(bool? recycleAllByDefault) => DOTweenComponent.Ensure();
 
         public static Sequence Sequence() => DOTweenComponent.Add(new Sequence());
 
@@ -181,13 +174,13 @@ namespace DG.Tweening
             return a + (d > 180 ? d - 360 : d < -180 ? d + 360 : d) * k;
         }
 
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
+        public static Tween To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
             => Make(getter, setter, duration, (a, k) => L(a, endValue, k));
 
-        public static Tweener To(DOSetter<float> setter, float startValue, float endValue, float duration)
+        public static Tween To(DOSetter<float> setter, float startValue, float endValue, float duration)
             => Make(null, setter, duration, (a, k) => L(a, endValue, k), startValue);
 
-        public static Tweener To(DOGetter<string> getter, DOSetter<string> setter, string endValue, float duration)
+        public static Tween To(DOGetter<string> getter, DOSetter<string> setter, string endValue, float duration)
         {
             string e = endValue ?? "";
             return Make(getter, setter, duration, (a, k) =>
@@ -198,36 +191,36 @@ namespace DG.Tweening
             });
         }
 
-        public static Tweener To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
+        public static Tween To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
             => Make(getter, setter, duration, (a, k) => new Vector2(L(a.x, endValue.x, k), L(a.y, endValue.y, k)));
 
-        public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
+        public static Tween To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
             => Make(getter, setter, duration, (a, k) => V3(a, endValue, k));
 
-        public static Tweener To(DOGetter<Vector4> getter, DOSetter<Vector4> setter, Vector4 endValue, float duration)
+        public static Tween To(DOGetter<Vector4> getter, DOSetter<Vector4> setter, Vector4 endValue, float duration)
             => Make(getter, setter, duration, (a, k) => new Vector4(L(a.x, endValue.x, k), L(a.y, endValue.y, k), L(a.z, endValue.z, k), L(a.w, endValue.w, k)));
 
-        public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
+        public static Tween To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
             => Make(getter, setter, duration, (a, k) => new Color(L(a.r, endValue.r, k), L(a.g, endValue.g, k), L(a.b, endValue.b, k), L(a.a, endValue.a, k)));
 
         // Turns from the start rotation towards the Euler angles endValue, each axis the shortest way.
-        public static Tweener To(DOGetter<Quaternion> getter, DOSetter<Quaternion> setter, Vector3 endValue, float duration)
+        public static Tween To(DOGetter<Quaternion> getter, DOSetter<Quaternion> setter, Vector3 endValue, float duration)
             => Make(getter, setter, duration, (a, k) =>
             {
                 Vector3 s = a.eulerAngles;
                 return Quaternion.Euler(Angle(s.x, endValue.x, k), Angle(s.y, endValue.y, k), Angle(s.z, endValue.z, k));
             });
 
-        public static Tweener To(DOGetter<Rect> getter, DOSetter<Rect> setter, Rect endValue, float duration)
+        public static Tween To(DOGetter<Rect> getter, DOSetter<Rect> setter, Rect endValue, float duration)
             => Make(getter, setter, duration, (a, k) => new Rect(L(a.x, endValue.x, k), L(a.y, endValue.y, k), L(a.width, endValue.width, k), L(a.height, endValue.height, k)));
 
         // The start value is copied, so a setter writing into the same RectOffset does not move the start.
-        public static Tweener To(DOGetter<RectOffset> getter, DOSetter<RectOffset> setter, RectOffset endValue, float duration)
+        public static Tween To(DOGetter<RectOffset> getter, DOSetter<RectOffset> setter, RectOffset endValue, float duration)
             => Make(() => { RectOffset r = getter(); return new RectOffset(r.left, r.right, r.top, r.bottom); }, setter, duration,
                 (a, k) => new RectOffset(R(a.left, endValue.left, k), R(a.right, endValue.right, k), R(a.top, endValue.top, k), R(a.bottom, endValue.bottom, k)));
 
         // Passes through each end value in turn, taking durations[i] seconds for part i (eased per part).
-        public static Tweener ToArray(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3[] endValues, float[] durations)
+        public static Tween ToArray(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3[] endValues, float[] durations)
         {
             int n = Math.Min(endValues.Length, durations.Length);
             float total = 0;
@@ -245,7 +238,7 @@ namespace DG.Tweening
         }
 
         // Moves one axis (X, Y or Z) of a Vector3 to endValue; the other axes keep their start values.
-        public static Tweener ToAxis(DOGetter<Vector3> getter, DOSetter<Vector3> setter, float endValue, float duration, AxisConstraint axisConstraint = AxisConstraint.X)
+        public static Tween ToAxis(DOGetter<Vector3> getter, DOSetter<Vector3> setter, float endValue, float duration, AxisConstraint axisConstraint)
             => Make(getter, setter, duration, (a, k) => new Vector3(
                 axisConstraint == AxisConstraint.X ? L(a.x, endValue, k) : a.x,
                 axisConstraint == AxisConstraint.Y ? L(a.y, endValue, k) : a.y,
@@ -254,12 +247,12 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
+        public static Tween DOMove(this Transform target, Vector3 endValue, float duration)
             => On(DOTween.To(() => target.position, v => target.position = v, endValue, duration), target);
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration)
+        public static Tween DOMoveY(this Transform target, float endValue, float duration)
             => On(DOTween.ToAxis(() => target.position, v => target.position = v, endValue, duration, AxisConstraint.Y), target);
 
-        static Tweener On(Tweener t, object target) { t.target = target; return t; }
+        static Tween On(Tween t, object target) { t.target = target; return t; }
     }
 }

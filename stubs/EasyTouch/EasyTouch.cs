@@ -2,17 +2,14 @@
 // Each frame the (first live) EasyTouch component reads Input.GetTouch(i): a finger seen for the first time (or Began) raises
 // On_TouchStart, Moved/Stationary raise On_TouchDown, Ended/Canceled raise On_TouchUp. A finger whose touch starts over a
 // collider on the layer given to SetIgnoreLayer (Physics.Raycast from Camera.main through the touch point) raises nothing
-// until it ends. Gesture.pickedObject is what the same ray hits on the other layers (null without a main camera or hit).
+// until it ends.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 public class Gesture
 {
-    public int fingerIndex, touchCount;
     public Vector2 startPosition, position, deltaPosition;
-    public float actionTime, deltaTime;
-    public GameObject pickedObject;
 }
 
 public class EasyTouch : MonoBehaviour
@@ -22,7 +19,7 @@ public class EasyTouch : MonoBehaviour
 
     static EasyTouch instance;
     static int ignoreLayer = -1;
-    class Finger { public Vector2 start, last; public float time; public bool skip; }
+    class Finger { public Vector2 start, last; public bool skip; }
     readonly Dictionary<int, Finger> fingers = new Dictionary<int, Finger>();
 
     public static void SetIgnoreLayer(int layer) { ignoreLayer = layer; }
@@ -35,20 +32,13 @@ public class EasyTouch : MonoBehaviour
         {
             Touch t = Input.GetTouch(i);
             Vector2 p = t.position;
-            bool isNew = t.phase == TouchPhase.Began || !fingers.TryGetValue(t.fingerId, out Finger f);
-            if (isNew)
-                fingers[t.fingerId] = f = new Finger { start = p, last = p, time = Time.time, skip = ignoreLayer >= 0 && Pick(p, 1 << ignoreLayer) != null };
-            else
-                f = fingers[t.fingerId];
+            bool isNew = t.phase == TouchPhase.Began || !fingers.ContainsKey(t.fingerId);
+            if (isNew) fingers[t.fingerId] = new Finger { start = p, last = p, skip = ignoreLayer >= 0 && Hits(p, 1 << ignoreLayer) };
+            Finger f = fingers[t.fingerId];
             bool up = t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled;
             if (up) fingers.Remove(t.fingerId);
             if (f.skip) continue;
-            Gesture g = new Gesture
-            {
-                fingerIndex = t.fingerId, touchCount = Input.touchCount, startPosition = f.start, position = p,
-                deltaPosition = new Vector2(p.x - f.last.x, p.y - f.last.y), actionTime = Time.time - f.time,
-                deltaTime = Time.deltaTime, pickedObject = Pick(p, ignoreLayer >= 0 ? ~(1 << ignoreLayer) : ~0),
-            };
+            Gesture g = new Gesture { startPosition = f.start, position = p, deltaPosition = new Vector2(p.x - f.last.x, p.y - f.last.y) };
             f.last = p;
             if (isNew) On_TouchStart?.Invoke(g);
             else if (!up) On_TouchDown?.Invoke(g);
@@ -56,11 +46,10 @@ public class EasyTouch : MonoBehaviour
         }
     }
 
-    static GameObject Pick(Vector2 p, int mask)
+    static bool Hits(Vector2 p, int mask)
     {
         Camera cam = Camera.main;
-        RaycastHit hit;
-        return cam != null && Physics.Raycast(cam.ScreenPointToRay(p), out hit, float.PositiveInfinity, mask) ? hit.collider.gameObject : null;
+        return cam != null && Physics.Raycast(cam.ScreenPointToRay(p), out _, float.PositiveInfinity, mask);
     }
 }
 

@@ -5,11 +5,7 @@ using KLua = KeraLua.Lua;
 
 namespace LuaInterface
 {
-    public enum LuaTypes
-    {
-        LUA_TNONE = -1, LUA_TNIL, LUA_TBOOLEAN, LUA_TLIGHTUSERDATA, LUA_TNUMBER, LUA_TSTRING, LUA_TTABLE,
-        LUA_TFUNCTION, LUA_TUSERDATA, LUA_TTHREAD
-    }
+    public enum LuaTypes { LUA_TTABLE = 5, LUA_TFUNCTION = 6 } // Lua's type tags (the ones compared)
 
     [AttributeUsage(AttributeTargets.Method)]
     public class MonoPInvokeCallbackAttribute : Attribute

@@ -127,7 +127,7 @@ end";
         PushFn(lua, Eq, "__eq");
         PushFn(lua, Str, "__tostring");
         PushFn(lua, Gc, "__gc");
-        Call(lua, top, 8, 1);
+        PCall(lua, top, 8, false);
         lua.SetField((int)Reg, "ulua.reg");
         LuaBinder.Bind(lua.Handle);
     }
@@ -136,12 +136,7 @@ end";
     public void Start()
     {
         UnityEngine.Debug.Log("LuaScriptMgr: Lua 5.4 runtime started, running GameInit");
-        int top = lua.GetTop();
-        lua.GetField(Reg, "ulua.tb");
-        lua.GetGlobal("require");
-        PushStr(lua, "GameInit");
-        PCall(lua, top, 1);
-        lua.SetTop(top);
+        Call("require", false, "GameInit");
     }
 
     public void Update()
@@ -236,20 +231,10 @@ end";
         s.PushCClosure(dispatch, 1);
     }
 
-    static void Call(KLua s, int top, int nargs, int nresults)
+    // Stack: top+1 traceback (if tb), then the function and nargs arguments.
+    internal static void PCall(KLua s, int top, int nargs, bool tb = true)
     {
-        if (s.PCall(nargs, nresults, 0) != KeraLua.LuaStatus.OK)
-        {
-            string m = s.ToString(-1, true);
-            s.SetTop(top);
-            throw new LuaScriptException(m);
-        }
-    }
-
-    // Stack: top+1 traceback, top+2 function, then nargs arguments.
-    internal static void PCall(KLua s, int top, int nargs)
-    {
-        if (s.PCall(nargs, -1, top + 1) != KeraLua.LuaStatus.OK)
+        if (s.PCall(nargs, -1, tb ? top + 1 : 0) != KeraLua.LuaStatus.OK)
         {
             string m = s.ToString(-1, true);
             s.SetTop(top);
@@ -285,7 +270,7 @@ end";
         foreach (LuaField f in fields) AddFn(s, f.name, f.getter, libName);
         s.NewTable();
         foreach (LuaField f in fields) AddFn(s, f.name, f.setter, libName);
-        Call(s, top, 6, 0);
+        PCall(s, top, 6, false);
         types[t] = t.FullName;
     }
 
@@ -475,8 +460,6 @@ end";
         return s.Ref(Reg);
     }
 
-    static bool IsNil(KLua s, int i) { return s.Type(i) <= KType.Nil; }
-
     static Exception ArgError(KLua s, int i, string expected)
     {
         return new LuaScriptException("bad argument #" + i + " to '" + current + "' (" + expected + " expected, got " + s.TypeName(i) + ")");
@@ -488,7 +471,7 @@ end";
     public static object GetNetObject(IntPtr L, int i, Type t)
     {
         KLua s = S(L);
-        if (IsNil(s, i)) return null;
+        if (s.Type(i) <= KType.Nil) return null;
         object o = ToVar(s, i);
         if (o != null && t.IsInstanceOfType(o)) return o;
         throw ArgError(s, i, t.FullName);
@@ -553,26 +536,23 @@ end";
 
     public static Vector2 GetVector2(IntPtr L, int i)
     {
-        if (GetLuaObject(L, i) is Vector2 v) return v;
         float[] c = GetVec(L, i, 2, "Vector2");
         return new Vector2(c[0], c[1]);
     }
 
     public static Vector3 GetVector3(IntPtr L, int i)
     {
-        if (GetLuaObject(L, i) is Vector3 v) return v;
         float[] c = GetVec(L, i, 3, "Vector3");
         return new Vector3(c[0], c[1], c[2]);
     }
 
     public static Quaternion GetQuaternion(IntPtr L, int i)
     {
-        if (GetLuaObject(L, i) is Quaternion q) return q;
         float[] c = GetVec(L, i, 4, "Quaternion");
         return new Quaternion(c[0], c[1], c[2], c[3]);
     }
 
-    /// <summary>A sequence of numbers, a Lua string (its bytes), or a C# T[]; nil gives null.</summary>
+    /// <summary>A sequence of numbers or a Lua string (its bytes, T = byte); nil gives null.</summary>
     public static T[] GetArrayNumber<T>(IntPtr L, int i)
     {
         KLua s = S(L);
@@ -581,11 +561,9 @@ end";
             case KType.None:
             case KType.Nil: return null;
             case KType.String:
-                byte[] b = s.ToBuffer(i, false);
-                return b is T[] bt ? bt : Array.ConvertAll(b, x => (T)Convert.ChangeType(x, typeof(T)));
+                return (T[])(object)s.ToBuffer(i, false);
             case KType.Table: return new LuaTable(instance, Ref(s, i)).ToArray<T>();
         }
-        if (ToObj(s, i) is T[] a) return a;
         throw ArgError(s, i, typeof(T).Name + "[]");
     }
 

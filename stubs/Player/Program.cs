@@ -81,8 +81,7 @@ namespace Player
             for (long frame = 1; (frames < 0 || frame <= frames) && !quit; frame++)
             {
                 if (frames < 0 && Volatile.Read(ref closed) && lines.IsEmpty) break;
-                string command;
-                while (lines.TryDequeue(out command))
+                while (lines.TryDequeue(out string command))
                     if (!Run(command.Trim())) quit = true;
                 Engine.Step(1f / 30);
                 long wait = frame * 1000 / 30 - clock.ElapsedMilliseconds;
@@ -96,15 +95,13 @@ namespace Player
         private static bool Run(string line)
         {
             string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            KeyCode key;
-            float x = 0, y = 0;
             TouchPhase phase = TouchPhase.Began;
             if (words.Length == 0) return true;
             if (words[0] == "quit") return false;
-            if (words[0] == "touch" && words.Length >= 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
-                && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y) && (words.Length == 3 || Enum.TryParse(words[3], true, out phase)))
+            if (words[0] == "touch" && words.Length >= 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+                && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float y) && (words.Length == 3 || Enum.TryParse(words[3], true, out phase)))
                 Engine.AddTouch(new Vector2(x, y), phase);
-            else if (words.Length == 1 && Enum.TryParse(words[0], true, out key)) Engine.PressKey(key);
+            else if (words.Length == 1 && Enum.TryParse(words[0], true, out KeyCode key)) Engine.PressKey(key);
             else Console.Error.WriteLine("Player: unknown command: " + line);
             return true;
         }

@@ -16,8 +16,7 @@ namespace Zero.Tests
     {
         static string Src([CallerFilePath] string here = "") { return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "../../001_Zero/src")); }
 
-        /// <summary>Job 6: every wrap that LuaBinder registers is reached from Lua by its full name, GetClassType
-        /// (or, for an enum, IntToEnum) giving that class.</summary>
+        // Job 6: every wrap LuaBinder registers is reached from Lua by its full name (GetClassType, or IntToEnum).
         [Fact]
         public void LuaReachesEveryWrappedClass()
         {
@@ -29,8 +28,7 @@ namespace Zero.Tests
             Assert.Equal(names, got.Select(o => (o as Type ?? o.GetType()).FullName));
         }
 
-        /// <summary>New, methods with ':', instance and static field get/set, base-type members through the derived
-        /// class, enums, object identity both ways, and a destroyed engine object reaching Lua as nil.</summary>
+        // New, ':' methods, field get/set, base members, enums, identity both ways, a destroyed object as nil.
         [Fact]
         public void ObjectsFieldsBaseMembersEnumsAndIdentity()
         {
@@ -54,8 +52,7 @@ namespace Zero.Tests
             Assert.Equal(new object[] { true, true }, Game.Lua("TestBridge.Gone", model));
         }
 
-        /// <summary>Wrong argument counts and types, a missing self, read-only and mistyped fields, and a C# exception
-        /// all raise Lua errors that pcall catches; the state goes on working after them.</summary>
+        // Wrong arguments, a missing self, read-only and mistyped fields, a C# exception: Lua errors pcall catches.
         [Fact]
         public void WrongCallsRaiseCatchableLuaErrors()
         {
@@ -76,8 +73,7 @@ namespace Zero.Tests
             finally { model.Dispose(); }
         }
 
-        /// <summary>C# calls Lua (CallLuaFunction, LuaFunction.Call) and a Lua function handed to C# runs as a
-        /// callback; Lua errors reach C# as LuaScriptException; a missing function gives null and a warning.</summary>
+        // C# calls Lua and Lua callbacks run from C#; Lua errors reach C# as LuaScriptException; a missing function gives null.
         [Fact]
         public void CallsBetweenCSharpAndLua()
         {

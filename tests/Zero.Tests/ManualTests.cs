@@ -20,7 +20,7 @@ namespace Zero.Tests
             return (bool)got[0] ? (Gesture)got[1] : null;
         }
 
-        /// <summary>Job 11: Init from Lua puts a hidden, inactive joystick under the Canvas and tells Lua; touches reach Lua; Dispose removes it.</summary>
+        // Job 11: Init from Lua puts an inactive joystick under the Canvas and tells Lua; touches reach Lua; Dispose.
         [Fact]
         public void JoystickFromLuaAndTouchesReachLua()
         {
@@ -44,7 +44,7 @@ namespace Zero.Tests
             Touch(100, 120, TouchPhase.Ended, "TouchEnd");
         }
 
-        /// <summary>A second Init only tells Lua again; Dispose before the joystick has loaded cancels the load.</summary>
+        // A second Init only tells Lua again; Dispose before the joystick has loaded cancels the load.
         [Fact]
         public void SecondInitOnlyTellsLuaAndEarlyDisposeCancels()
         {
@@ -71,8 +71,7 @@ namespace Zero.Tests
             return box;
         }
 
-        /// <summary>CastRay lists the colliders hit on the masked layers only; RayGround gives the first hit and nothing
-        /// on a miss; without a main camera both only log.</summary>
+        // CastRay lists the masked hits; RayGround gives the first or nothing; without a main camera both only log.
         [Fact]
         public void RaysHitMaskedCollidersOnlyAndNeedAMainCamera()
         {

@@ -26,25 +26,21 @@ namespace Zero.Tests
 
         static int[] Counts() => new[] { "RoleRender", "WeaponRender" }.Select(k => System.Convert.ToInt32(Do("Mgr", "GetCount", k))).Append(System.Convert.ToInt32(Do("Mgr", "GetCount"))).ToArray();
 
-        /// <summary>Job 8: from Lua, a role and a weapon given model and UI prefab paths are loaded, put under
-        /// _Shelter_ and called back once with their uid; Main drives ModelLoadMgr.Update every frame.</summary>
+        // Job 8: from Lua a role and a weapon load under _Shelter_ with their UI and call back once with their uid.
         [Fact]
         public void LuaLoadsARoleAndAWeapon()
         {
             int mark = Game.Mark();
             var role = Load<RoleModel>("RoleRender", 801, Role);
             var weapon = Load<WeaponModel>("WeaponRender", 802, Weapon);
-            Assert.NotNull(GameObject.Find("_Shelter_/RR801/One/RoleA(Clone)/ModelUI(Clone)"));
-            Assert.NotNull(GameObject.Find("_Shelter_/WP802/One/WeaponA(Clone)/ModelUI(Clone)"));
+            Assert.True(GameObject.Find("_Shelter_/RR801/One/RoleA(Clone)/ModelUI(Clone)") && GameObject.Find("_Shelter_/WP802/One/WeaponA(Clone)/ModelUI(Clone)"));
             Assert.True(Game.Until(() => role.ModelScale != 1f));
             Assert.Single(Game.LogSince(mark), l => l.Contains("TestModel.loaded 801"));
             Assert.Same(weapon, Do("Mgr", "GetRender", 802));
             Assert.True((bool)Do("Mgr", "RemoveRender", role) && (bool)Do("Mgr", "RemoveRender", weapon));
         }
 
-        /// <summary>ModelLoadMgr's rules: counts per render type and in all; removal by type and uid; clearing a type
-        /// keeps the model a UTextureCamera made (_canClear false); Reload runs only as often as allowed; LoadRender
-        /// reloads a registered uid with new data and gives nil for an unknown one.</summary>
+        // ModelLoadMgr: counts per type, removal, clearing keeps a UTextureCamera's model, Reload limits, LoadRender.
         [Fact]
         public void ModelsAreCountedClearedReloadedAndRemoved()
         {
@@ -82,9 +78,7 @@ namespace Zero.Tests
             Assert.Equal(before, Counts());
         }
 
-        /// <summary>RoleModel/WeaponModel from Lua: mounts by number and by name (a missing head or "body 1" point is
-        /// made once loaded), FindMountTarget from an object named x_uid, GetChildren, SetTexture, Scale after load
-        /// firing the SetCallBack callback, Visible, Layer, Pos, Rtt, SetActive, MoveUp, DoMove, Translate, LookAt, SetModel.</summary>
+        // Mounts by number and name (a missing point made once), FindMountTarget by x_uid, setters and moves.
         [Fact]
         public void ModelMountsAndMoves()
         {
@@ -144,8 +138,7 @@ namespace Zero.Tests
             Do("Mgr", "RemoveRender", weapon);
         }
 
-        /// <summary>Error paths: a ModelData without its UI path starts no load (LogicStay, warned); a model path with no
-        /// bundle fails and stays; neither calls back; LoadRender with good paths then loads the failed one.</summary>
+        // A ModelData without a UI path or with a missing bundle stays without callback; LoadRender then loads it.
         [Fact]
         public void ModelsWithMissingPathsStay()
         {

@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 
 namespace Zero.Tests
 {
-    /// <summary>Jobs 9, 10, 12 and 13: effects, maps, UI model cameras and sprites in the running game.</summary>
+    // Jobs 9, 10, 12 and 13: effects, maps, UI model cameras and sprites in the running game.
     [Collection("game")]
     public class SceneAssetTests
     {
@@ -23,35 +23,36 @@ namespace Zero.Tests
             new ModelData { ModelPath = "Zero/Model/Role/RoleA", UIPath = "Zero/UI/Model/ModelUI", ModelCallBack = done };
         static Image NewImage() => new GameObject("img").AddComponent<Image>();
 
-        /// <summary>Job 9: from Lua an effect lands under Effect_uid at the offset; one cancelled before it lands gets nothing; Dispose drops it.</summary>
+        // Job 9: from Lua an effect lands under Effect_uid at the offset; a cancelled or missing one gets nothing; Dispose drops it.
         [Fact]
         public void EffectLandsUnderItsHolderAtTheOffset()
         {
             var a = (EffectItem)Game.Lua("TestScene.LoadEffect", 901, Effect, 1, 2, 3)[0];
             var b = (EffectItem)Game.Lua("TestScene.LoadEffect", 902, Effect, 0, 0, 0)[0];
+            var c = (EffectItem)Game.Lua("TestScene.LoadEffect", 903, "Zero/Effect/NoSuch", 0, 0, 0)[0];
             Do("Effect", "CancelLoad", b);
             Assert.True(Game.Until(() => a.gameObject.transform.childCount == 1));
             Assert.Same(a.gameObject, GameObject.Find("Effect_901"));
-            Transform fx = a.gameObject.transform.GetChild(0);
-            Assert.Equal("Eff_Hit(Clone)", fx.name);
-            Assert.Equal(new Vector3(1, 2, 3), fx.position);
-            Assert.Equal(0, b.gameObject.transform.childCount);
+            Assert.Equal(new Vector3(1, 2, 3), a.gameObject.transform.GetChild(0).position);
+            Engine.Step();
+            Assert.Equal(0, b.gameObject.transform.childCount + c.gameObject.transform.childCount);
             Do("Effect", "Dispose", a);
+            Do("Effect", "Dispose", c);
             Assert.Equal(0, a.gameObject.transform.childCount);
-            Object.Destroy(a.gameObject);
-            Object.Destroy(b.gameObject);
+            foreach (var fx in new[] { a, b, c }) Object.Destroy(fx.gameObject);
         }
 
-        /// <summary>Job 10: from Lua both maps load with TotalOK's static flags and call back; ReLoad calls back again;
-        /// a load cancelled beside another of the same map never lands; Dispose drops the map.</summary>
+        // Job 10: maps from Lua load with static flags and call back (a missing one too); ReLoad, CancelLoad, Dispose.
         [Fact]
         public void MapsLoadWithStaticFlagsAndCallBack()
         {
             var split = (MapItem)Game.Lua("TestScene.LoadMap", "Zero/Map/Map01", "m1")[0];
             var plain = (MapItem)Game.Lua("TestScene.LoadMap", "Zero/Map/Map02", "m2")[0];
             var cancelled = (MapItem)Game.Lua("TestScene.LoadMap", "Zero/Map/Map02", "m3")[0];
+            var missing = (MapItem)Game.Lua("TestScene.LoadMap", "Zero/Map/NoSuch", "m4")[0];
             Do("Map", "CancelLoad", cancelled);
-            Assert.True(Game.Until(() => Calls("m1") == 1 && Calls("m2") == 1));
+            Assert.True(Game.Until(() => Calls("m1") == 1 && Calls("m2") == 1 && Calls("m4") == 1));
+            Assert.True(!missing.Done && missing.gameObject == null);
             GameObject map = split.gameObject;
             Assert.True(split.Done && map.transform.Find("FBX").gameObject.isStatic && map.transform.Find("Colider").gameObject.isStatic);
             Assert.False(map.isStatic);
@@ -68,21 +69,7 @@ namespace Zero.Tests
             Object.Destroy(GameObject.Find("Map02(Clone)"));
         }
 
-        /// <summary>Error paths of jobs 9 and 10: a missing effect instantiates nothing; a missing map still calls back.</summary>
-        [Fact]
-        public void MissingEffectOrMapLoadsNothingButTheMapCallsBack()
-        {
-            var fx = (EffectItem)Game.Lua("TestScene.LoadEffect", 903, "Zero/Effect/NoSuch", 0, 0, 0)[0];
-            var map = (MapItem)Game.Lua("TestScene.LoadMap", "Zero/Map/NoSuch", "m4")[0];
-            Assert.True(Game.Until(() => Calls("m4") == 1));
-            Assert.True(!map.Done && map.gameObject == null);
-            Assert.Equal(0, fx.gameObject.transform.childCount);
-            Do("Effect", "Dispose", fx);
-            Object.Destroy(fx.gameObject);
-        }
-
-        /// <summary>Job 12: a camera from Lua renders the UIModel layer to its texture; createModel puts the model under it
-        /// on that layer; setTexture shows it on a RawImage; destroyCamera pools it for reuse; destroy drops the pool.</summary>
+        // Job 12: a camera from Lua renders the UIModel layer to its texture, with its model on that layer; pooled on release.
         [Fact]
         public void UiModelCameraRendersItsModelToARawImage()
         {
@@ -111,8 +98,7 @@ namespace Zero.Tests
             Object.Destroy(raw.gameObject);
         }
 
-        /// <summary>Job 12 rules: six released cameras are pooled, the seventh is destroyed with its model; a reused
-        /// camera reloads its own model; SetMode sizes the textures of new cameras.</summary>
+        // Job 12 rules: six released cameras pooled, the seventh destroyed with its model; a reused camera reloads its model; SetMode.
         [Fact]
         public void CameraPoolKeepsSixAndSetModeSizesNewTextures()
         {
@@ -139,8 +125,7 @@ namespace Zero.Tests
             Do("Tex", "destroy");
         }
 
-        /// <summary>Job 13: sprites and the material of the atlas loaded at start-up; an image asking for an atlas not yet
-        /// loaded shows the default sprite at once and its own when the atlas lands; SetImageShader.</summary>
+        // Job 13: sprites of a loaded atlas; for one not yet loaded the default sprite, then its own when it lands; SetImageShader.
         [Fact]
         public void SpritesComeFromLoadedAtlasesOrLandLater()
         {
@@ -163,7 +148,7 @@ namespace Zero.Tests
             foreach (var img in new[] { now, first, second }) Object.Destroy(img.gameObject);
         }
 
-        /// <summary>Job 13 error paths: unknown atlas or sprite names, an atlas that fails to load, an unknown shader.</summary>
+        // Job 13 error paths: unknown atlas or sprite names, an atlas that fails to load, an unknown shader.
         [Fact]
         public void MissingAtlasSpriteOrShaderLeavesTheImage()
         {

@@ -7,7 +7,7 @@ namespace Zero.Tests
     [Collection("game")]
     public class SdkTests
     {
-        /// <summary>Job 4: Lua's SDK calls reach the SDK, and its login replies come back to Lua's LoginSDKCallBack.</summary>
+        // Job 4: Lua's SDK calls (and job 3's Escape) reach the SDK; its login replies come back to Lua's LoginSDKCallBack.
         [Fact]
         public void LuaCallsTheSdkAndLoginRepliesReachLua()
         {
@@ -17,13 +17,15 @@ namespace Zero.Tests
             Assert.Equal(AndroidSdk.Settings["getPlatformId"], answers[1]);
             Assert.Equal(AndroidSdk.Settings["getVersionCode"], answers[2]);
             Assert.False(string.IsNullOrEmpty((string)answers[0]));
-            foreach (var call in new[] { "login", "switchUser", "log(", "showAssistant", "closeAssistant", "exit" })
+            Engine.PressKey(KeyCode.Escape);
+            Engine.Step();
+            foreach (var call in new[] { "login", "switchUser", "log(", "showAssistant", "closeAssistant", "exit", "onKeycodeBack" })
                 Assert.Contains(AndroidSdk.Calls, c => c.StartsWith(call));
             Assert.True(Game.Until(() => Game.LogSince(mark).Count(l => l.Contains("GameInit.LoginSDKCallBack")) == 2));
             Assert.Contains(Game.LogSince(mark), l => l.Contains("GameInit.LoginSDKCallBack") && l.Contains(AndroidSdk.Settings["login"]));
         }
 
-        /// <summary>Job 4: a login reply that reaches a Main whose Lua is not started yet (a Main not yet in the scene) is dropped.</summary>
+        // Job 4: a login reply that reaches a Main whose Lua is not started yet (a Main not yet in the scene) is dropped.
         [Fact]
         public void LoginBeforeLuaIsReadyIsDropped()
         {

@@ -20,14 +20,13 @@ namespace Zero.Tests
             Engine.Step();
         }
 
-        /// <summary>Job 14: music played from Lua; changeSceneBG fades the old music out over half a second, then plays the new one and fades it in.</summary>
+        // Job 14: music from Lua; changeSceneBG fades the old music out over half a second, then fades the new one in.
         [Fact]
         public void MusicPlaysFromLuaAndChangesWithAFade()
         {
             Clear();
             var music = (AudioSource)Sound("doPlayBG", "city", 0);
-            Assert.True(music.isPlaying && music.loop);
-            Assert.Equal("city", music.clip.name);
+            Assert.True(music.isPlaying && music.loop && music.clip.name == "city");
             Assert.Same(SoundFxManager.instance.AudioListenerObj.transform, music.transform.parent);
             Clear();
 
@@ -57,8 +56,7 @@ namespace Zero.Tests
             Clear();
         }
 
-        /// <summary>switchBGState plays the music again and fades it in; OnSoundSettingChange sets the channels' volume and
-        /// plays the effects again only while the music is off.</summary>
+        // switchBGState plays the music and fades it in; OnSoundSettingChange sets volumes, replays effects only with the music off.
         [Fact]
         public void SwitchingAndSettingChangesReachTheChannels()
         {
@@ -90,9 +88,7 @@ namespace Zero.Tests
             Clear();
         }
 
-        /// <summary>playSoundEffect takes a channel on a source near the listener and none beyond 15 units; channels are
-        /// reused when free and capped at MAX_CHANNEL_COUNT; clearAudioChannels clears one type or all; clearSoundCall
-        /// forgets the calls every second time; with enableSound off nothing plays.</summary>
+        // Effects: a source near the listener only; channels reused and capped; clearing by type; clearSoundCall; enableSound off.
         [Fact]
         public void EffectsTakeFreeChannelsUpToTheCapAndClear()
         {

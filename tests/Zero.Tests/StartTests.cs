@@ -5,8 +5,8 @@ namespace Zero.Tests
 {
     public class StartTests
     {
-        /// <summary>Job 1 and 3: the Player's start-up reaches GameInit.OnAppInited through the five loading steps,
-        /// with the asset server unreachable; Escape goes to the SDK; quitting runs GameInit.GameExit.</summary>
+        // Jobs 1 and 3: the Player's start-up reaches GameInit.OnAppInited through the five loading steps, with the asset
+        // server unreachable; Lua's Update runs; Escape typed into the Player reaches the SDK; quitting runs GameInit.GameExit.
         [Fact]
         public void PlayerStartsTheGameAndQuits()
         {
@@ -20,6 +20,8 @@ namespace Zero.Tests
                 Assert.Equal(steps.OrderBy(i => i), steps);
                 Assert.True(at("获取服务器版本文件失败") >= 0 && at("获取服务器版本文件失败") < steps[5]);
                 Assert.True(run.WaitFor("GameInit.Update"));
+                run.Send("Escape");
+                Assert.True(run.WaitFor("AndroidSdk: onKeycodeBack"));
                 Assert.Equal(0, run.Quit());
                 Assert.Contains(run.Lines, l => l.Contains("GameInit.GameExit"));
             }

@@ -19,9 +19,7 @@ namespace Zero.Tests
             return (string)r[1];
         }
 
-        /// <summary>Job 7: Lua connects, sends packets of several ids and sizes, gets each back whole (split over
-        /// reads, several in one read, one over the 8192-byte receive buffer, one sent from C# as an SNBuffer),
-        /// closes, reconnects.</summary>
+        // Job 7: Lua connects, sends packets, gets each back whole (split, batched, over the buffer, from C#), closes, reconnects.
         [Fact]
         public void LuaClientExchangesFramedPacketsWithTheServer()
         {
@@ -55,8 +53,7 @@ namespace Zero.Tests
             }
         }
 
-        /// <summary>A host that does not resolve is logged and never tried, also on retry; a refused connect goes
-        /// through the protocol's error path and reaches Lua as a close; sending then finds no socket.</summary>
+        // An unresolved host is never tried, also on retry; a refused connect reaches Lua as a close; sending then finds no socket.
         [Fact]
         public void UnresolvedHostAndRefusedPortDoNotConnect()
         {

@@ -6,14 +6,13 @@ using Xunit;
 
 namespace Zero.Tests
 {
-    /// <summary>Job 2: the resource update, the Player run against a loopback asset server.</summary>
+    // Job 2: the resource update, the Player run against a loopback asset server.
     public class UpdateTests
     {
         const string Lua = "Zero/Lua/lua.assetbundle", Font = "Zero/Font/FZY4JW.assetbundle";
 
-        /// <summary>Job 2: a newer assetbundle version with two changed bundles: exactly those two are downloaded, the
-        /// version and list files replace the old ones, the game is entered with them, and the next start (same version:
-        /// no download) reads the persistent copies before the shipped ones.</summary>
+        // Job 2: only the two changed bundles are downloaded and the game enters with them; the next start reads them,
+        // downloading nothing, and the driver log keeps both starts.
         [Fact]
         public void NewerBundlesAreDownloadedAndReadOnTheNextStart()
         {
@@ -39,11 +38,11 @@ namespace Zero.Tests
                     Assert.Equal(files.Length + 1, server.Requests.Count);
                     run.Quit();
                 }
+                Assert.Equal(3, File.ReadAllText(Path.Combine(persistent, "log/log_driver.txt")).Split("开始启动游戏").Length); // both starts kept
             }
         }
 
-        /// <summary>A list entry leading out of the persistent folder (the last to update) is refused, reported and not
-        /// fetched or written, and the game is still entered; a newer app version is logged as needing an app update.</summary>
+        // An entry leading out of the folder (the last one) is refused and the game still entered; a newer app version is reported.
         [Fact]
         public void EscapingEntryIsRefusedAndNewerAppIsReported()
         {
@@ -67,8 +66,7 @@ namespace Zero.Tests
             }
         }
 
-        /// <summary>A server folder made from the shipped bundles, with the version file "app\nbundles" and the list with
-        /// the raised bundles' versions raised (changed: the Lua one greets differently, the others get one more entry).</summary>
+        // The shipped bundles with version "app\nbundles"; the raised bundles changed (the Lua one greets differently).
         static string ServerFolder(string app, string bundles, params string[] raised)
         {
             string dir = Game.NewFolder(), shipped = Path.Combine(Game.Data, "StreamingAssets");
@@ -105,7 +103,7 @@ namespace Zero.Tests
             return dir;
         }
 
-        /// <summary>The text of a text bundle (its one .txt entry).</summary>
+        // The text of a text bundle (its one .txt entry).
         static string Text(string bundle)
         {
             using (var zip = ZipFile.OpenRead(bundle))

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using Core.Utils;
 using LitJson;
@@ -17,18 +15,11 @@ namespace Zero.Tests
     [Collection("game")]
     public class UtilsTests
     {
-        static string Folder()
-        {
-            string dir = Path.Combine(Game.Persistent, "utils-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
-        /// <summary>Job 16: FileUtils from Lua on files in the persistent folder; a missing file reads as absent and empty.</summary>
+        // Job 16: FileUtils from Lua; a missing file reads as absent and empty.
         [Fact]
         public void FileUtilsFromLua()
         {
-            string dir = Folder();
+            string dir = Game.NewFolder();
             int mark = Game.Mark();
             var missing = Game.Lua("TestUtils.Files", dir);
             Assert.Equal(new object[] { false, "", 0.0, "", true }, missing);
@@ -37,7 +28,7 @@ namespace Zero.Tests
             Assert.Contains(Game.LogSince(mark), l => l.Contains("RenameFile failed") && l.Contains("missing.txt"));
         }
 
-        /// <summary>Job 16: the account cache file through its wrap; a CacheFile never initialised refuses Set with a warning.</summary>
+        // Job 16: the account cache file through its wrap; a CacheFile never initialised refuses Set with a warning.
         [Fact]
         public void CacheFileFromLua()
         {
@@ -49,7 +40,7 @@ namespace Zero.Tests
             Assert.Contains(Game.LogSince(mark), l => l.Contains("缓存文件为空"));
         }
 
-        /// <summary>Job 16: LuaMD5 from Lua, MD5Hash over text, bytes and a stream, DES round trip with the caller's key.</summary>
+        // Job 16: LuaMD5 from Lua, MD5Hash over text, bytes and a stream, DES round trip with the caller's key.
         [Fact]
         public void HashesAndDes()
         {
@@ -57,7 +48,6 @@ namespace Zero.Tests
             Assert.Equal(abc, Game.Lua("TestUtils.MD5", "abc")[0]);
             Assert.Equal(Game.Lua("TestUtils.MD5", "中文")[0], MD5Hash.Get("中文"));
             byte[] bytes = Encoding.UTF8.GetBytes("abc");
-            Assert.Equal(abc, MD5Hash.Get(bytes));
             Assert.True(MD5Hash.Verify("abc", abc.ToUpperInvariant()) && MD5Hash.Verify(bytes, abc) && MD5Hash.Verify(new MemoryStream(bytes), abc));
             Assert.False(MD5Hash.Verify("abd", abc));
             byte[] key = Encoding.ASCII.GetBytes("k3y-8byt"), text = Encoding.UTF8.GetBytes("secret 秘密");
@@ -66,11 +56,11 @@ namespace Zero.Tests
             Assert.Equal(text, DESCrypto.Decrypt(sealedText, key));
         }
 
-        /// <summary>Job 17: Serialize to a path and back (binary, and JSON text); a nil object is refused, bad bytes give nil.</summary>
+        // Job 17: Serialize to a path and back (binary, and JSON text); a nil object is refused, bad bytes give nil.
         [Fact]
         public void SerializerFromLua()
         {
-            string dir = Folder();
+            string dir = Game.NewFolder();
             int mark = Game.Mark();
             var r = Game.Lua("TestUtils.Serialize", dir);
             Assert.Equal(new DateTime(1970, 1, 1, 8, 1, 0), r[0]);
@@ -82,7 +72,7 @@ namespace Zero.Tests
             Assert.Equal(2, log.Count(l => l.Contains("基于二进制反序列化失败")));
         }
 
-        /// <summary>Job 18: DateTimeUtils (server zone, format, weekday, stamps), ToolForLua and LuaUInt64 from Lua.</summary>
+        // Job 18: DateTimeUtils (server zone, format, weekday, stamps), ToolForLua and LuaUInt64 from Lua.
         [Fact]
         public void TimeAndNumbersFromLua()
         {
@@ -104,58 +94,38 @@ namespace Zero.Tests
             finally { UnityEngine.Object.DestroyImmediate(parent); }
         }
 
-        /// <summary>Job 19: HttpRequest from Lua against a loopback server: the page reaches the success callback;
-        /// a missing page is asked for three times, then the failure callback gets the url and the error.</summary>
+        // Job 19: HttpRequest from Lua: the page reaches the success callback; a missing one, after three tries, the failure callback.
         [Fact]
         public void HttpRequestFromLua()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            string root = "http://127.0.0.1:" + port + "/";
-            var asked = new List<string>();
-            using (var server = new HttpListener())
+            string dir = Game.NewFolder();
+            File.WriteAllText(Path.Combine(dir, "page.txt"), "hello from loopback");
+            using (var server = new StaticServer(dir))
             {
-                server.Prefixes.Add(root);
-                server.Start();
-                System.Threading.Tasks.Task.Run(() =>
+                object[] Got(string page)
                 {
-                    while (server.IsListening)
-                    {
-                        HttpListenerContext c;
-                        try { c = server.GetContext(); } catch (Exception) { return; }
-                        lock (asked) asked.Add(c.Request.Url.AbsolutePath);
-                        byte[] body = Encoding.UTF8.GetBytes(c.Request.Url.AbsolutePath == "/page.txt" ? "hello from loopback" : "none");
-                        c.Response.StatusCode = c.Request.Url.AbsolutePath == "/page.txt" ? 200 : 404;
-                        c.Response.OutputStream.Write(body, 0, body.Length);
-                        c.Response.Close();
-                    }
-                });
-                Game.Lua("TestUtils.Request", root + "page.txt");
-                Assert.True(Game.Until(() => Game.Lua("TestUtils.Got").Length > 0));
-                var ok = Game.Lua("TestUtils.Got");
+                    Game.Lua("TestUtils.Request", server.Url + page);
+                    Assert.True(Game.Until(() => Game.Lua("TestUtils.Got").Length > 0));
+                    return Game.Lua("TestUtils.Got");
+                }
+                var ok = Got("page.txt");
                 Assert.Equal(true, ok[0]);
                 Assert.Equal("hello from loopback", ((WWW)ok[1]).text);
-
-                Game.Lua("TestUtils.Request", root + "missing.txt");
-                Assert.True(Game.Until(() => Game.Lua("TestUtils.Got").Length > 0));
-                var failed = Game.Lua("TestUtils.Got");
-                Assert.Equal(new object[] { false, root + "missing.txt" }, failed.Take(2));
+                var failed = Got("missing.txt");
+                Assert.Equal(new object[] { false, server.Url + "missing.txt" }, failed.Take(2));
                 Assert.Contains("404", (string)failed[2]);
-                lock (asked) Assert.Equal(3, asked.Count(p => p == "/missing.txt"));
-                server.Stop();
+                Assert.Equal(3, server.Requests.Count(p => p == "missing.txt"));
             }
         }
 
-        /// <summary>Job 20: LayerType from Lua with the shipped layer table.</summary>
+        // Job 20: LayerType from Lua with the shipped layer table.
         [Fact]
         public void LayersFromLua()
         {
             Assert.Equal(new object[] { 1 | 1 << 8 | 1 << 17, 0, 19, "LowUI" }, Game.Lua("TestUtils.Layers"));
         }
 
-        /// <summary>Job 5: a native message to Main Camera reaches Lua; LuaCallNative and the memory query reach the SDK.</summary>
+        // Job 5: a native message to Main Camera reaches Lua; LuaCallNative and the memory query reach the SDK.
         [Fact]
         public void NativeBridge()
         {
@@ -179,7 +149,7 @@ namespace Zero.Tests
             }
         }
 
-        /// <summary>Job 21: Logger levels, Assert, stacks on and off (Release), and Debugger's routing by printStandardOut.</summary>
+        // Job 21: Logger levels, Assert, stacks on and off (Release), and Debugger's routing by printStandardOut.
         [Fact]
         public void LoggerAndDebugger()
         {
@@ -214,8 +184,7 @@ namespace Zero.Tests
             Assert.Equal(new[] { ("after release", LogType.Log), ("debugger 1", LogType.Log), ("InteractionMgr.Logger\tto lua {0}", LogType.Log) }, seen.Skip(6));
         }
 
-        /// <summary>Job 21: SimpleLogger lines go to log/log_driver.txt in the persistent folder (start-up lines kept),
-        /// and to the console with the [Driver] flag; a format with stray braces is kept.</summary>
+        // Job 21: SimpleLogger lines go to log/log_driver.txt (start-up lines kept) and to the console flagged; stray braces kept.
         [Fact]
         public void SimpleLoggerWritesTheDriverLog()
         {

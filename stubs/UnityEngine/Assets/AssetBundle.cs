@@ -76,22 +76,11 @@ namespace UnityEngine
             return o;
         }
 
-        public T LoadAsset<T>(string name) where T : Object
-        {
-            return LoadAsset(name, typeof(T)) as T;
-        }
-
-        public Object LoadAsset(string name, Type type)
-        {
-            Object o = LoadAsset(name);
-            return o != null && type.IsInstanceOfType(o) ? o : null;
-        }
-
         /// <summary>true also destroys the assets loaded from this bundle.</summary>
         public void Unload(bool unloadAllLoadedObjects)
         {
             if (unloadAllLoadedObjects)
-                foreach (var o in _loaded.Values) if (o != null) DestroyImmediate(o, true);
+                foreach (var o in _loaded.Values) if (o != null) DestroyImmediate(o);
             _loaded.Clear();
             _unloaded = true;
         }

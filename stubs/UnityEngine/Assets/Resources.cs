@@ -10,12 +10,8 @@ namespace UnityEngine
         private static readonly string[] Extensions = { ".prefab.json", ".txt", ".bytes", ".wav", ".ogg", ".mp3" };
         private static readonly Dictionary<string, Object> Loaded = new Dictionary<string, Object>();
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-
-        /// <summary>The first file at Resources/path with a known extension and of the asked type; the same object on each call.</summary>
-        public static Object Load(string path, Type systemTypeInstance)
+        /// <summary>The first file at Resources/path with a known extension; the same object on each call.</summary>
+        public static Object Load(string path)
         {
             string basePath = Path.Combine(Application.dataPath, "Resources", path);
             foreach (string ext in Extensions)
@@ -31,7 +27,7 @@ namespace UnityEngine
                     else o = BundleFormat.Blank(typeof(AudioClip), name);
                     Loaded[file] = o;
                 }
-                if (systemTypeInstance.IsInstanceOfType(o)) return o;
+                return o;
             }
             return null;
         }

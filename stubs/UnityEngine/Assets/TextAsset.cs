@@ -1,6 +1,4 @@
 // Stand-in for the game engine (UnityEngine): TextAsset, a text or binary file of a bundle or of Resources.
-using System.Text;
-
 namespace UnityEngine
 {
     public class TextAsset : Object

@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        internal class Invocation { public MonoBehaviour mb; public string method; public float at, rate; public bool repeat; }
+        internal class Invocation { public MonoBehaviour mb; public string method; public float at, rate; }
 
         internal static readonly List<GameObject> Objects = new List<GameObject>();        // live scene objects
         internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>(); // their scripts
@@ -22,7 +22,7 @@ namespace UnityEngine
         internal static int assetDepth, frame, mainThread = Thread.CurrentThread.ManagedThreadId;
         private static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         private static readonly List<Action> Posted = new List<Action>();
-        private static readonly List<KeyValuePair<Object, float>> Doomed = new List<KeyValuePair<Object, float>>();
+        private static readonly List<Object> Doomed = new List<Object>();
         private static readonly Dictionary<Tuple<Type, string>, MethodInfo[]> Methods = new Dictionary<Tuple<Type, string>, MethodInfo[]>();
 
         /// <summary>Drops every object (no callbacks), scenes, time, input and posted actions; sets the paths and reads the layer table.</summary>
@@ -39,25 +39,23 @@ namespace UnityEngine
             Application.dataPath = dataPath;
             Application.streamingAssetsPath = dataPath + "/StreamingAssets";
             Application.persistentDataPath = persistentDataPath;
-            Application.temporaryCachePath = persistentDataPath.TrimEnd('/', '\\') + "_cache";
             Directory.CreateDirectory(persistentDataPath);
             LayerMask.Load(Path.Combine(dataPath, "Layers.txt"));
         }
 
-        /// <summary>SceneManager.LoadScene(name) drops the scene objects not kept by DontDestroyOnLoad, then calls build.</summary>
+        /// <summary>SceneManager.LoadSceneAsync(name) drops the scene objects not kept by DontDestroyOnLoad, then calls build.</summary>
         public static void RegisterScene(string name, Action build) { Scenes[name] = build; }
 
         /// <summary>One frame.</summary>
         public static void Step(float deltaTime = 1f / 30)
         {
             frame++;
-            Time.deltaTime = deltaTime * Time.timeScale;
-            Time.unscaledDeltaTime = deltaTime;
+            Time.deltaTime = deltaTime;
             Action[] actions;
             lock (Posted) { actions = Posted.ToArray(); Posted.Clear(); }
             foreach (var a in actions) Guard(a);
             Input.NextFrame();
-            for (int pass = 0; pass < 4 && Behaviours.ToArray().Count(StartDue) > 0; pass++)
+            for (int pass = 0; pass < 4 && Behaviours.Any(StartDue); pass++)
                 foreach (var mb in Behaviours.ToArray())
                     if (StartDue(mb))
                     {
@@ -67,41 +65,26 @@ namespace UnityEngine
                     }
             Time.deltaTime = Time.fixedDeltaTime;
             Broadcast("FixedUpdate");
-            Time.deltaTime = deltaTime * Time.timeScale;
+            Time.deltaTime = deltaTime;
             Broadcast("Update");
             foreach (var i in Invokes.ToArray())
             {
                 if (!Invokes.Contains(i) || Time.time < i.at) continue;
                 if (!i.mb) { Invokes.Remove(i); continue; }
-                if (i.repeat && i.rate > 0) i.at += i.rate; else Invokes.Remove(i);
+                if (i.rate > 0) i.at += i.rate; else Invokes.Remove(i);
                 if (Find(i.mb.GetType(), i.method).Any(m => m.GetParameters().Length == 0)) Call(i.mb, i.method);
                 else Debug.LogError("Trying to Invoke method: " + i.mb.GetType().Name + "." + i.method + " couldn't be called.");
             }
-            Coroutine.Run(Coroutine.Phase.Frame);
+            Coroutine.Run();
             Broadcast("LateUpdate");
-            Coroutine.Run(Coroutine.Phase.EndOfFrame);
-            for (int guard = 0; guard < 8; guard++)
+            for (int guard = 0; guard < 8 && Doomed.Count > 0; guard++)
             {
-                var due = Doomed.Where(d => d.Value <= Time.time).ToList();
-                if (due.Count == 0) break;
-                Doomed.RemoveAll(d => d.Value <= Time.time);
-                foreach (var d in due) if (d.Key) DestroyNow(d.Key);
+                var due = Doomed.ToArray();
+                Doomed.Clear();
+                foreach (var d in due) if (d) DestroyNow(d);
             }
             Behaviours.RemoveAll(b => b.destroyed);
             Time.time += Time.deltaTime;
-            Time.frameCount++;
-        }
-
-        /// <summary>Steps frames until cond holds (checked before each frame); false if maxFrames pass first.</summary>
-        public static bool RunUntil(Func<bool> cond, int maxFrames = 600)
-        {
-            for (int i = 0; i < maxFrames; i++)
-            {
-                if (cond()) return true;
-                Step();
-                Thread.Sleep(1); // lets background work (downloads) progress in real time
-            }
-            return cond();
         }
         public static void RunFrames(int n) { for (int i = 0; i < n; i++) Step(); }
 
@@ -140,7 +123,7 @@ namespace UnityEngine
             Post(() =>
             {
                 foreach (var go in Objects.ToArray()) if (go && go.tr.parentT is null && !go.ddol) DestroyNow(go);
-                try { build(); } finally { op.Complete(); }
+                try { build(); } finally { op.isDone = true; }
             });
             return op;
         }
@@ -197,7 +180,7 @@ namespace UnityEngine
         }
 
         // ---- destruction ----
-        internal static void DestroyLater(Object o, float delay) { Doomed.Add(new KeyValuePair<Object, float>(o, Time.time + Math.Max(0, delay))); }
+        internal static void DestroyLater(Object o) { Doomed.Add(o); }
 
         internal static void DestroyNow(Object o)
         {
@@ -275,7 +258,7 @@ namespace UnityEngine
             try { a(); } catch (Exception e) { Debug.LogException(e); }
         }
 
-        internal static void Message(GameObject go, string name, object value, SendMessageOptions options)
+        internal static void Message(GameObject go, string name, object value)
         {
             bool received = false;
             if (go.activeInHierarchy)
@@ -288,8 +271,7 @@ namespace UnityEngine
                     received = true;
                     Invoke(mb, m, m.GetParameters().Length == 1 ? new[] { value } : null);
                 }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + name + " has no receiver!");
+            if (!received) Debug.LogError("SendMessage " + name + " has no receiver!");
         }
 
         // ---- Instantiate ----

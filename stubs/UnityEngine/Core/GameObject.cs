@@ -13,7 +13,6 @@ namespace UnityEngine
         [NonSerialized] internal bool act = true, isAsset, ddol;
         private string _tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, Type.EmptyTypes) { }
         public GameObject(string name, params Type[] components) : this(name, components.LastOrDefault(t => typeof(Transform).IsAssignableFrom(t)), Engine.assetDepth > 0)
         {
@@ -53,8 +52,7 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(componentType))
                 return componentType.IsInstanceOfType(tr) ? null : tr.ReplaceWith(componentType);
             foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var req in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (req is not null && GetComponent(req) is null) AddComponent(req);
+                if (r.m_Type0 is not null && GetComponent(r.m_Type0) is null) AddComponent(r.m_Type0);
             Component c;
             try { c = (Component)Engine.Create(componentType); }
             catch (Exception e) { Debug.LogError("AddComponent: cannot create " + componentType + ": " + e.Message); return null; }
@@ -74,15 +72,9 @@ namespace UnityEngine
                     if (t.Name == type || t.FullName == type) return c;
             return null;
         }
-        public T[] GetComponents<T>() { return comps.OfType<T>().ToArray(); }
-        public Component[] GetComponents(Type type) { return comps.Where(type.IsInstanceOfType).ToArray(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) { return GetComponentsInChildren(type, includeInactive).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Down(includeInactive).SelectMany(g => g.comps.ToArray()).OfType<T>().ToArray(); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Down(includeInactive).SelectMany(g => g.comps.ToArray()).Where(type.IsInstanceOfType).ToArray(); }
-        public T GetComponentInParent<T>() { return GetComponentsInParent<T>().FirstOrDefault(); }
-        public Component GetComponentInParent(Type type) { return GetComponentsInParent(type).FirstOrDefault(); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return Up(includeInactive).SelectMany(g => g.comps.ToArray()).OfType<T>().ToArray(); }
         public Component[] GetComponentsInParent(Type type, bool includeInactive = false) { return Up(includeInactive).SelectMany(g => g.comps.ToArray()).Where(type.IsInstanceOfType).ToArray(); }
 
         /// <summary>This object and its descendants, depth first; inactive ones only if asked.</summary>
@@ -103,8 +95,7 @@ namespace UnityEngine
                 if (includeInactive || t.go.activeInHierarchy) yield return t.go;
         }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { Engine.Message(this, methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { Engine.Message(this, methodName, null, options); }
+        public void SendMessage(string methodName, object value = null) { Engine.Message(this, methodName, value); }
 
         /// <summary>An active scene object by name, or by path "A/B/C" (a leading "/" asks for a root A).</summary>
         public static GameObject Find(string name)

@@ -12,24 +12,19 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float timeScale { get; set; } = 1f;
-        public static int frameCount { get; internal set; }
+        public static float fixedDeltaTime => 0.02f;
         public static float realtimeSinceStartup { get { return (float)Engine.Clock.Elapsed.TotalSeconds; } }
-        internal static void Reset() { time = deltaTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f; }
+        internal static void Reset() { time = deltaTime = 0; }
     }
 
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+    public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
     public static class Application
     {
         public static string dataPath { get; internal set; } = AppContext.BaseDirectory.TrimEnd('/', '\\');
         public static string streamingAssetsPath { get; internal set; } = dataPath + "/StreamingAssets";
         public static string persistentDataPath { get; internal set; } = dataPath + "/persistent";
-        public static string temporaryCachePath { get; internal set; } = dataPath + "/persistent_cache";
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying { get { return true; } }
         public static bool isEditor { get { return false; } }
         public static NetworkReachability internetReachability
         {
@@ -59,9 +54,6 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -69,17 +61,13 @@ namespace UnityEngine
     public static class Input
     {
         private static readonly object Gate = new object();
-        private static HashSet<KeyCode> _pendingKeys = new HashSet<KeyCode>(), _down = new HashSet<KeyCode>(), _up = new HashSet<KeyCode>();
-        private static List<Touch> _pendingTouches = new List<Touch>();
+        private static HashSet<KeyCode> _pendingKeys = new HashSet<KeyCode>(), _down = new HashSet<KeyCode>();
+        private static readonly List<Touch> _pendingTouches = new List<Touch>();
         private static Touch[] _touches = new Touch[0];
-        private static readonly Dictionary<int, Vector2> LastPos = new Dictionary<int, Vector2>();
 
         public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return _down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return _up.Contains(key); }
         public static int touchCount { get { return _touches.Length; } }
         public static Touch GetTouch(int index) { return _touches[index]; }
-        public static Touch[] touches { get { return (Touch[])_touches.Clone(); } }
 
         internal static void Press(KeyCode k) { lock (Gate) _pendingKeys.Add(k); }
         internal static void AddTouch(Vector2 pos, TouchPhase phase, int fingerId)
@@ -87,37 +75,24 @@ namespace UnityEngine
             lock (Gate)
             {
                 _pendingTouches.RemoveAll(t => t.fingerId == fingerId);
-                _pendingTouches.Add(new Touch { fingerId = fingerId, position = pos, phase = phase, tapCount = 1 });
+                _pendingTouches.Add(new Touch { fingerId = fingerId, position = pos, phase = phase });
             }
         }
         internal static void NextFrame()
         {
             lock (Gate)
             {
-                _up = _down;
                 _down = _pendingKeys;
-                _up.ExceptWith(_down);
                 _pendingKeys = new HashSet<KeyCode>();
-                var list = _pendingTouches;
-                _pendingTouches = new List<Touch>();
-                for (int i = 0; i < list.Count; i++)
-                {
-                    Touch t = list[i];
-                    Vector2 last;
-                    if (t.phase != TouchPhase.Began && LastPos.TryGetValue(t.fingerId, out last)) t.deltaPosition = t.position - last;
-                    t.deltaTime = Time.unscaledDeltaTime;
-                    if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) LastPos.Remove(t.fingerId);
-                    else LastPos[t.fingerId] = t.position;
-                    list[i] = t;
-                }
-                _touches = list.ToArray();
+                _touches = _pendingTouches.ToArray();
+                _pendingTouches.Clear();
             }
         }
         internal static void Reset()
         {
             lock (Gate)
             {
-                _pendingKeys.Clear(); _down.Clear(); _up.Clear(); _pendingTouches.Clear(); LastPos.Clear();
+                _pendingKeys.Clear(); _down.Clear(); _pendingTouches.Clear();
                 _touches = new Touch[0];
             }
         }
@@ -129,7 +104,6 @@ namespace UnityEngine
         [ThreadStatic] private static bool _inLog;
 
         public static void Log(object message) { Write(LogType.Log, message, ""); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), ""); }
         public static void LogWarning(object message) { Write(LogType.Warning, message, ""); }
         public static void LogError(object message) { Write(LogType.Error, message, new StackTrace(1, false).ToString()); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().FullName + ": " + exception.Message, exception.StackTrace ?? ""); }
@@ -150,11 +124,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         private static string[] _names;
-        private int m_Mask;
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
 
         public static int NameToLayer(string layerName)
         {
@@ -163,12 +132,6 @@ namespace UnityEngine
             return -1;
         }
         public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? Names()[layer] ?? "" : ""; }
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) mask |= 1 << l; }
-            return mask;
-        }
 
         private static string[] Names() { return _names ?? Load(Path.Combine(Application.dataPath, "Layers.txt")); }
 
@@ -195,7 +158,6 @@ namespace UnityEngine.SceneManagement
     /// <summary>Scenes are registered by the host (Engine.RegisterScene); a load happens at the start of the next frame.</summary>
     public static class SceneManager
     {
-        public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Engine.LoadScene(sceneName); }
     }
 }

@@ -44,6 +44,7 @@ namespace UnityEngine
         {
             var s = args == null || args.Length == 0 ? method : method + "(" + string.Join(", ", Array.ConvertAll(args, a => Convert.ToString(a, CultureInfo.InvariantCulture))) + ")";
             lock (Calls) Calls.Add(s);
+            Debug.Log("AndroidSdk: " + s);
         }
 
         // The activity's methods.
@@ -82,27 +83,19 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         internal readonly string m_Class;
         internal bool m_IsActivity;
-        public AndroidJavaObject(string className, params object[] args) { m_Class = className; }
+        internal AndroidJavaObject(string className) { m_Class = className; }
         public void Call(string methodName, params object[] args) => Invoke(methodName, args, null);
         public T Call<T>(string methodName, params object[] args) => (T)Convert(Invoke(methodName, args, typeof(T)), typeof(T));
-        public void CallStatic(string methodName, params object[] args) => AndroidSdk.Record(m_Class + "." + methodName, args);
-        public T CallStatic<T>(string methodName, params object[] args) { CallStatic(methodName, args); return default; }
-        public T Get<T>(string fieldName) => default;
-        public void Set<T>(string fieldName, T val) { }
         public T GetStatic<T>(string fieldName)
         {
             if (m_Class == "com.unity3d.player.UnityPlayer" && fieldName == "currentActivity" && typeof(T) == typeof(AndroidJavaObject))
                 return (T)(object)new AndroidJavaObject("com.unity3d.player.UnityPlayerActivity") { m_IsActivity = true };
             return default;
         }
-        public void SetStatic<T>(string fieldName, T val) { }
-        public IntPtr GetRawObject() => IntPtr.Zero;
-        public IntPtr GetRawClass() => IntPtr.Zero;
-        public void Dispose() { }
         object Invoke(string method, object[] args, Type ret)
         {
             if (m_IsActivity) return AndroidSdk.Call(method, args ?? new object[0], ret);

@@ -9,7 +9,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
+    public enum DeviceType { Desktop = 3 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class SystemInfo
@@ -23,7 +23,6 @@ namespace UnityEngine
         }
         public static string deviceUniqueIdentifier => s_Id ??= Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(Read("/etc/machine-id") ?? Environment.MachineName))).ToLowerInvariant();
         public static string deviceModel => Read("/sys/devices/virtual/dmi/id/product_name") is string p && p.Length > 0 ? p : RuntimeInformation.OSArchitecture + " " + Environment.OSVersion.Platform;
-        public static string deviceName => Environment.MachineName;
         public static DeviceType deviceType => DeviceType.Desktop;
         public static string operatingSystem => RuntimeInformation.OSDescription;
         public static int systemMemorySize

@@ -6,12 +6,10 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        Material[] m_Shared = new Material[0];
+        Material m_Shared;
         bool m_Instanced;
-        public bool enabled { get; set; } = true;
         // Local-space bounds (set from data); bounds is the world-space box around them.
         public Bounds localBounds { get; set; }
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
         public Bounds bounds
         {
             get
@@ -23,23 +21,19 @@ namespace UnityEngine
                 return b;
             }
         }
-        public Material sharedMaterial { get => m_Shared.Length > 0 ? m_Shared[0] : null; set { if (m_Shared.Length == 0) m_Shared = new Material[1]; m_Shared[0] = value; } }
-        public Material[] sharedMaterials { get => (Material[])m_Shared.Clone(); set => m_Shared = value != null ? (Material[])value.Clone() : new Material[0]; }
-        // As in the engine, reading material(s) first gives this renderer its own copies.
-        public Material material { get { var m = materials; return m.Length > 0 ? m[0] : null; } set => sharedMaterial = value; }
-        public Material[] materials
+        public Material sharedMaterial { get => m_Shared; set => m_Shared = value; }
+        // As in the engine, reading material first gives this renderer its own copy.
+        public Material material
         {
             get
             {
                 if (!m_Instanced)
                 {
                     m_Instanced = true;
-                    for (int i = 0; i < m_Shared.Length; i++)
-                        if (m_Shared[i] != null) m_Shared[i] = new Material(m_Shared[i]) { name = m_Shared[i].name + " (Instance)" };
+                    if (m_Shared != null) m_Shared = new Material(m_Shared) { name = m_Shared.name + " (Instance)" };
                 }
-                return sharedMaterials;
+                return m_Shared;
             }
-            set { sharedMaterials = value; m_Instanced = true; }
         }
     }
     public class MeshRenderer : Renderer { }
@@ -64,25 +58,14 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        Dictionary<string, object> m_Props;
-        Dictionary<string, object> Props => m_Props ??= new Dictionary<string, object>();
+        Dictionary<string, float> m_Props;
+        Dictionary<string, float> Props => m_Props ??= new Dictionary<string, float>();
         Material() { }
         public Material(Shader shader) { this.shader = shader; name = ""; }
-        public Material(Material source) { CopyPropertiesFromMaterial(source); shader = source.shader; name = source.name; }
+        public Material(Material source) { m_Props = new Dictionary<string, float>(source.Props); shader = source.shader; name = source.name; }
         public Shader shader { get; set; }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        object Get(string n) => Props.TryGetValue(n, out var v) ? v : null;
-        public bool HasProperty(string n) => Props.ContainsKey(n);
-        public void SetTexture(string n, Texture v) => Props[n] = v;
-        public Texture GetTexture(string n) => Get(n) as Texture;
-        public void SetColor(string n, Color v) => Props[n] = v;
-        public Color GetColor(string n) => Get(n) is Color c ? c : Color.white;
-        public void SetFloat(string n, float v) => Props[n] = v;
-        public float GetFloat(string n) => Get(n) is float f ? f : 0f;
-        public void SetInt(string n, int v) => Props[n] = (float)v;
-        public int GetInt(string n) => (int)GetFloat(n);
-        public void CopyPropertiesFromMaterial(Material m) => m_Props = new Dictionary<string, object>(m.Props);
-        internal override Object CloneObject() { var c = (Material)base.CloneObject(); c.CopyPropertiesFromMaterial(this); return c; }
+        public void SetInt(string n, int v) => Props[n] = v;
+        public int GetInt(string n) => (int)(Props.TryGetValue(n, out var f) ? f : 0f);
+        internal override Object CloneObject() { var c = (Material)base.CloneObject(); c.m_Props = new Dictionary<string, float>(Props); return c; }
     }
 }

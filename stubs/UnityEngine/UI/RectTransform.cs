@@ -46,61 +46,24 @@ namespace UnityEngine
         public Vector2 anchorMin { get => m_AnchorMin; set => Relayout(() => m_AnchorMin = value); }
         public Vector2 anchorMax { get => m_AnchorMax; set => Relayout(() => m_AnchorMax = value); }
         public Vector2 sizeDelta { get => m_SizeDelta; set => Relayout(() => m_SizeDelta = value); }
-        public Vector2 pivot { get => m_Pivot; set => Relayout(() => m_Pivot = value); }
-        public Vector2 offsetMin
-        {
-            get => anchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot);
-            set { var d = value - offsetMin; sizeDelta -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - m_Pivot); }
-        }
-        public Vector2 offsetMax
-        {
-            get => anchoredPosition + Vector2.Scale(m_SizeDelta, Vector2.one - m_Pivot);
-            set { var d = value - offsetMax; sizeDelta += d; anchoredPosition += Vector2.Scale(d, m_Pivot); }
-        }
         public void SetSizeWithCurrentAnchors(Axis axis, float size)
         {
             int i = (int)axis; var s = m_SizeDelta;
             s[i] = size - ParentRect.size[i] * (m_AnchorMax[i] - m_AnchorMin[i]);
             sizeDelta = s;
         }
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            var r = rect; Vector2 a = r.min, b = r.max;
-            corners[0] = TransformPoint(new Vector3(a.x, a.y)); corners[1] = TransformPoint(new Vector3(a.x, b.y));
-            corners[2] = TransformPoint(new Vector3(b.x, b.y)); corners[3] = TransformPoint(new Vector3(b.x, a.y));
-        }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
     public interface ICanvasRaycastFilter { bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera); }
 
-    public class Canvas : Behaviour
-    {
-        public RenderMode renderMode { get; set; }
-        public Camera worldCamera { get; set; }
-        public bool overrideSorting { get; set; }
-        public int sortingOrder { get; set; }
-        public float scaleFactor { get; set; } = 1f;
-    }
+    public class Canvas : Behaviour { }
 
-    public class CanvasGroup : Behaviour
-    {
-        public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
-    }
+    public class CanvasGroup : Behaviour { }
 
     public class CanvasRenderer : Component
     {
-        Color m_Color = Color.white;
-        Material m_Material; Texture m_Texture;
-        public void SetColor(Color c) => m_Color = c;
-        public Color GetColor() => m_Color;
-        public void SetAlpha(float a) => m_Color.a = a;
-        public float GetAlpha() => m_Color.a;
-        public void SetMaterial(Material material, Texture texture) { m_Material = material; m_Texture = texture; }
+        Material m_Material;
+        public void SetMaterial(Material material, Texture texture) => m_Material = material;
         public Material GetMaterial() => m_Material;
-        public Texture GetTexture() => m_Texture;
     }
 }

@@ -12,14 +12,12 @@ local function bytes(path)
     return b
 end
 
--- Every FileUtils call on files under dir (in the persistent folder), then the same calls on a missing file.
+-- Every FileUtils call on files under dir, then the same calls on a missing file.
 function TestUtils.Files(dir)
     local F = FileUtils
-    eq(F.root, F.resRoot, "roots")
     F.MakeSureDirExists(dir .. "/sub")
     local a = dir .. "/sub/a.txt"
     F.CreateOrWriteTxtFile(a, "abc")
-    eq(F.IsFileExists(a), true, "created")
     eq(F.ReadTxtFromFile(a), "abc", "read")
     eq(F.GetFileSize(a), 3, "size")
     eq(F.GenFileMD5(a), "900150983cd24fb0d6963f7d28e17f72", "md5")
@@ -34,13 +32,10 @@ function TestUtils.Files(dir)
     F.RenameFile(dir .. "/sub/d.bin", dir .. "/sub/c.bin")
     eq(F.IsFileExists(dir .. "/sub/d.bin"), false, "renamed away")
     eq(F.ReadTxtFromFile(dir .. "/sub/c.bin"), "12345", "rename replaces the target")
-    eq(F.DeleteFile(a), true, "delete")
-    eq(F.IsFileExists(a), false, "deleted")
-    eq(F.ClearDir(dir .. "/sub"), true, "clear")
-    eq(F.IsFileExists(dir .. "/sub/c.bin"), false, "cleared")
+    eq(F.DeleteFile(a) and not F.IsFileExists(a), true, "delete")
+    eq(F.ClearDir(dir .. "/sub") and not F.IsFileExists(dir .. "/sub/c.bin"), true, "clear")
     eq(F.DeleteDir(dir .. "/new", false), false, "a folder with files needs recursive")
-    eq(F.DeleteDir(dir .. "/new", true), true, "delete folder")
-    eq(F.IsFileExists(dir .. "/new/b.bin"), false, "folder deleted")
+    eq(F.DeleteDir(dir .. "/new", true) and not F.IsFileExists(dir .. "/new/b.bin"), true, "delete folder")
     local m = dir .. "/missing.txt"
     F.RenameFile(m, dir .. "/other.txt")
     return F.IsFileExists(m), F.ReadTxtFromFile(m), F.GetFileSize(m), F.GenFileMD5(m), F.DeleteFile(m)

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Zero.Tests
 {
-    /// <summary>One start of the game through the Player's own start-up, shared by the in-process tests.</summary>
+    // One start of the game through the Player's own start-up, shared by the in-process tests.
     public sealed class GameFixture
     {
         public GameFixture() { Game.Boot(); }
@@ -40,8 +40,8 @@ namespace Zero.Tests
             return dir;
         }
 
-        /// <summary>Starts the game with the test Lua modules (tests/Zero.Tests/Lua) added to the Lua bundle in the
-        /// persistent folder, which the game reads before the shipped copy; runs frames until Lua is in.</summary>
+        // Starts the game with the test Lua modules added to the Lua bundle in the persistent folder (read before the
+        // shipped one); runs frames until Lua is in.
         public static void Boot()
         {
             Persistent = NewFolder();
@@ -75,7 +75,7 @@ namespace Zero.Tests
             }
         }
 
-        /// <summary>Runs frames in real time (background downloads go on) until cond holds.</summary>
+        // Runs frames in real time (background downloads go on) until cond holds.
         public static bool Until(Func<bool> cond, double seconds = 15)
         {
             var clock = Stopwatch.StartNew();
@@ -97,7 +97,7 @@ namespace Zero.Tests
 
         public static List<string> LogSince(int since) { lock (log) return log.Skip(since).ToList(); }
 
-        /// <summary>Calls a Lua function (test modules are required by name first).</summary>
+        // Calls a Lua function (test modules are required by name first).
         public static object[] Lua(string function, params object[] args)
         {
             string module = function.Split('.')[0];

@@ -7,7 +7,7 @@ using System.Threading;
 
 namespace Zero.Tests
 {
-    /// <summary>The Player run as its users run it: a process of its own, fed on stdin, read on stdout.</summary>
+    // The Player run as its users run it: a process of its own, fed on stdin, read on stdout.
     public sealed class PlayerRun : IDisposable
     {
         readonly Process process;
@@ -45,7 +45,7 @@ namespace Zero.Tests
 
         public void Send(string line) { process.StandardInput.WriteLine(line); process.StandardInput.Flush(); }
 
-        /// <summary>Types quit and waits for the Player to end.</summary>
+        // Types quit and waits for the Player to end.
         public int Quit()
         {
             Send("quit");

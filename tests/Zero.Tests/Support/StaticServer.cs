@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace Zero.Tests
 {
-    /// <summary>The asset server's stand-in: a plain static file server on 127.0.0.1 (a free port) serving one folder.</summary>
+    // The asset server's stand-in: a plain static file server on 127.0.0.1 (a free port) serving one folder.
     public sealed class StaticServer : IDisposable
     {
         readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
@@ -25,7 +25,7 @@ namespace Zero.Tests
 
         public string Url { get { return "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/"; } }
 
-        /// <summary>The paths asked for, leading slashes dropped.</summary>
+        // The paths asked for, leading slashes dropped.
         public List<string> Requests { get { lock (requests) return requests.ToList(); } }
 
         async Task Serve()
