@@ -52,8 +52,10 @@ public class FileUtils {
 
     /// <summary>Writes the text as UTF-8 (no BOM), replacing the file and creating its folder.</summary>
     public static void CreateOrWriteTxtFile(string path, string text) {
-        MakeSureDirExists(GetFileDir(path));
-        File.WriteAllText(path, text);
+        Try("CreateOrWriteTxtFile", path, () => {
+            MakeSureDirExists(GetFileDir(path));
+            File.WriteAllText(path, text);
+        });
     }
 
     /// <summary>The file's text, or empty when it does not exist.</summary>

@@ -116,6 +116,7 @@ namespace Zero.Tests
             Game.Lua("TestModel.Set", role, "Layer", LayerMask.NameToLayer("UIModel"));
             Assert.Equal(LayerMask.NameToLayer("UIModel"), body.gameObject.layer);
             Game.Lua("TestModel.Set", role, "Pos", new Vector3(1, 2, 3));
+            Assert.Equal(new object[] { 0.0, 0.0, 0.0, 1.0 }, Game.Lua("TestModel.Rtt", role)); // a new model is unturned
             Game.Lua("TestModel.Set", role, "Rtt", Quaternion.Euler(0, 90, 0));
             Assert.Equal((new Vector3(1, 2, 3), Quaternion.Euler(0, 90, 0)), (root.position, root.rotation));
             Do(role, "SetActive", false);
@@ -126,8 +127,8 @@ namespace Zero.Tests
             Assert.True(Game.Until(() => tag.transform.position.y == 5 && weapon.oneGameObject.transform.position == new Vector3(1, 0, 0)));
             Do(weapon, "Translate", new Vector3(0, 1, 0));
             Assert.Equal(new Vector3(1, 1, 0), weapon.oneGameObject.transform.position);
-            Do(weapon, "LookAt", new Vector3(1, 1, 5));
-            Assert.Equal(Vector3.forward, weapon.oneGameObject.transform.forward);
+            Do(weapon, "LookAt", new Vector3(6, 1, 0));
+            Assert.True(Vector3.Distance(Vector3.right, weapon.oneGameObject.transform.forward) < 1e-4f);
 
             var other = Object.Instantiate(model.gameObject);
             Do(role, "SetModel", other);

@@ -19,7 +19,8 @@ namespace Zero.Tests
             return (string)r[1];
         }
 
-        // Job 7: Lua connects, sends packets, gets each back whole (split, batched, over the buffer, from C#), closes, reconnects.
+        // Job 7: Lua connects, sends packets, gets each back whole (split, batched, over the buffer, from C#; a short one is
+        // dropped), closes, reconnects; the server closing is seen.
         [Fact]
         public void LuaClientExchangesFramedPacketsWithTheServer()
         {
@@ -40,6 +41,14 @@ namespace Zero.Tests
                 Echoed(5);
                 Game.Lua("TestTcp.Direct", SNPacketData.GenC2SPacket(Enumerable.Range(1, 50).Select(i => (byte)(i * 7 + 9)).ToArray(), 9));
                 Assert.Equal("258:10:true 7:300:true 65535:20:true 1:0:true 32767:20000:true 9:50:true", Echoed(6));
+                int mark = Game.Mark();
+                SNBuffer shortPacket = SNBuffer.Create(); // a 2-byte body, shorter than the packet header
+                shortPacket.BeginPacket().Write(new byte[] { 1, 2 });
+                shortPacket.EndPacket();
+                Game.Lua("TestTcp.Direct", shortPacket);
+                Game.Lua("TestTcp.Send", 4, 4);
+                Assert.EndsWith(" 9:50:true 4:4:true", Echoed(7));
+                Assert.True(Game.Logged("recevie packet not correct", mark));
 
                 Game.Lua("TestTcp.Close");
                 Assert.True(StateBecomes("close"));
@@ -47,9 +56,10 @@ namespace Zero.Tests
                 Assert.True(StateBecomes("connect"));
                 Game.Lua("TestTcp.Clear");
                 Game.Lua("TestTcp.Send", 3, 8);
-                Assert.EndsWith(" 3:8:true", Echoed(7));
+                Assert.EndsWith(" 3:8:true", Echoed(8));
                 Assert.Equal(2, server.Connections);
-                Game.Lua("TestTcp.Close");
+                server.Dispose(); // the server closing is seen without sending
+                Assert.True(StateBecomes("close", 3));
             }
         }
 

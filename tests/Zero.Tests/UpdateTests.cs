@@ -7,6 +7,7 @@ using Xunit;
 namespace Zero.Tests
 {
     // Job 2: the resource update, the Player run against a loopback asset server.
+    [Collection("game")]
     public class UpdateTests
     {
         const string Lua = "Zero/Lua/lua.assetbundle", Font = "Zero/Font/FZY4JW.assetbundle";
@@ -63,6 +64,23 @@ namespace Zero.Tests
             {
                 Assert.True(run.WaitFor("更新apk......"), string.Join("\n", run.Lines));
                 run.Quit();
+            }
+        }
+
+        // A finished file is reported as all done before it is handed on, so the start view's last size is the total.
+        [Fact]
+        public void FinishedDownloadReportsFullProgress()
+        {
+            string folder = Game.NewFolder();
+            File.WriteAllBytes(Path.Combine(folder, "a.bin"), new byte[20000]);
+            using (var server = new StaticServer(folder))
+            {
+                var seen = new List<float>();
+                UnityEngine.WWW got = null;
+                CoroutineMgr.instance.StartCorountine(Plugins.Utils.Downloader.instance.DownloadFile(server.Url + "a.bin", false,
+                    www => { got = www; seen.Add(-1); }, (url, error) => { }, seen.Add));
+                Assert.True(Game.Until(() => got != null));
+                Assert.Equal(new[] { 1f, -1f }, seen.TakeLast(2));
             }
         }
 

@@ -15,7 +15,7 @@ namespace Zero.Tests
     [Collection("game")]
     public class UtilsTests
     {
-        // Job 16: FileUtils from Lua; a missing file reads as absent and empty.
+        // Job 16: FileUtils from Lua; a missing file reads as absent and empty; failures are logged.
         [Fact]
         public void FileUtilsFromLua()
         {
@@ -25,6 +25,7 @@ namespace Zero.Tests
             Assert.Equal(new object[] { false, "", 0.0, "", true }, missing);
             Assert.True(Directory.Exists(Path.Combine(dir, "sub")) && !Directory.EnumerateFileSystemEntries(Path.Combine(dir, "sub")).Any());
             Assert.Contains(Game.LogSince(mark), l => l.Contains("DeleteDir failed"));
+            Assert.Contains(Game.LogSince(mark), l => l.Contains("CreateOrWriteTxtFile failed") && l.Contains("a.txt/x.txt"));
             Assert.Contains(Game.LogSince(mark), l => l.Contains("RenameFile failed") && l.Contains("missing.txt"));
         }
 

@@ -27,6 +27,8 @@ end
 
 function TestModel.Set(obj, name, value) obj[name] = value; return obj[name] end
 
+function TestModel.Rtt(model) local q = model.Rtt return q.x, q.y, q.z, q.w end
+
 function TestModel.OnLoad(model) model:SetCallBack(function() print("TestModel.callback " .. model.UID) end) end
 
 return TestModel

@@ -19,6 +19,7 @@ function TestUtils.Files(dir)
     local a = dir .. "/sub/a.txt"
     F.CreateOrWriteTxtFile(a, "abc")
     eq(F.ReadTxtFromFile(a), "abc", "read")
+    F.CreateOrWriteTxtFile(a .. "/x.txt", "x") -- its folder is a file: logged
     eq(F.GetFileSize(a), 3, "size")
     eq(F.GenFileMD5(a), "900150983cd24fb0d6963f7d28e17f72", "md5")
     eq(F.GetFileDir(a), dir .. "/sub", "dir")

@@ -52,7 +52,7 @@ namespace Plugins.Utils
                     {
                         if (onDownloadProgress != null)
                         {
-                            onDownloadProgress(0.3f);
+                            onDownloadProgress(1f);
                         }
 
                         isDownloadSuc = www.error == null;

@@ -50,7 +50,7 @@ namespace Zero.TelnoLio.Base
         /// </summary>
         public static byte[] ProcessS2CPacket(SNBuffer s2cPacket,out int proId)
         {
-            if (s2cPacket.size >= 2)
+            if (s2cPacket.size >= 3)
             {
                 var reader = s2cPacket.BeginReading();
                 var mode = reader.ReadByte();

@@ -544,6 +544,7 @@ namespace Zero.TelnoLio.Base
 					Close(true);
 				}
 			}
+			else Close(true);
 		}
 
 		/// <summary>

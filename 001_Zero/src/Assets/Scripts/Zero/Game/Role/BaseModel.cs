@@ -44,7 +44,7 @@ namespace Assets.Scripts.Zero.Game.Role
             _gameObject.transform.parent = ModelLoadMgr.Instance.Final.transform;
             _gameObject.transform.position =Vector3.zero;
             _gameObject.transform.localScale = Vector3.one;
-            // An all-zero quaternion, not identity.
+            // An all-zero quaternion, which the engine takes as identity.
             _gameObject.transform.localRotation = new Quaternion(0, 0, 0, 0);
 
             _oneGameObject = new GameObject("One");
