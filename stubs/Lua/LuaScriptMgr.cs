@@ -37,16 +37,17 @@ public class LuaStringBuffer
     public LuaStringBuffer(byte[] buffer) { this.buffer = buffer; }
 }
 
-public class LuaScriptMgr
+public partial class LuaScriptMgr
 {
     const KeraLua.LuaRegistry Reg = KeraLua.LuaRegistry.Index;
-    // Runs once per state with (sentinel, metatables, object cache, log, source, eq, tostring, gc); returns the
-    // class registration function.
+    // Runs once per state with (sentinel, metatables, object cache, log, source, eq, tostring, gc, and the reflection
+    // functions get, set, call, import); returns the class registration function.
     const string Prelude = @"
-local E, mts, cache, log, src, eq, str, gc = ...
+local E, mts, cache, log, src, eq, str, gc, get, set, call, import = ...
 local function chk(...) if rawequal((...), E) then error(select(2, ...), 0) end return ... end
 local function wrap(f) return function(...) return chk(f(...)) end end
 log, src, eq, str, gc = wrap(log), wrap(src), wrap(eq), wrap(str), wrap(gc)
+get, set, call, import = wrap(get), wrap(set), wrap(call), wrap(import)
 setmetatable(cache, {__mode = 'v'})
 function print(...) local t = table.pack(...) for i = 1, t.n do t[i] = tostring(t[i]) end log(table.concat(t, '\t')) end
 table.insert(package.searchers, 2, src)
@@ -58,7 +59,20 @@ local function member(c, o, k)
   local v = find(c, 'm', k) if v ~= nil then return v end
   v = find(c, 'g', k) if v then return v(o, k) end
 end
-mts[''] = {__ulua = true, __name = 'object', __eq = eq, __tostring = str, __gc = gc}
+-- Objects without a wrap, and types from luanet.import_type (static), reach their members by reflection: get gives
+-- true for a method's name, else false and the value.
+local function reflect(static, target)
+  return {__ulua = true, __name = 'object', __eq = eq, __tostring = str, __gc = gc,
+    __index = function(o, k)
+      local m, v = get(static, target or o, k)
+      if not m then return v end
+      if static then return function(...) return call(true, target, k, ...) end end
+      return function(self, ...) return call(false, self, k, ...) end
+    end,
+    __newindex = function(o, k, v) set(static, target or o, k, v) end}
+end
+mts[''] = reflect(false)
+luanet = {import_type = function(name) local t = import(name) return t and setmetatable({}, reflect(true, t)) end}
 return function(name, key, base, m, g, s)
   for _, t in ipairs({m, g, s}) do for k, f in pairs(t) do t[k] = wrap(f) end end
   local c = {m = m, g = g, s = s, base = base}
@@ -127,7 +141,11 @@ end";
         PushFn(lua, Eq, "__eq");
         PushFn(lua, Str, "__tostring");
         PushFn(lua, Gc, "__gc");
-        PCall(lua, top, 8, false);
+        PushFn(lua, Get, "get");
+        PushFn(lua, Set, "set");
+        PushFn(lua, CallMethod, "call");
+        PushFn(lua, Import, "luanet.import_type");
+        PCall(lua, top, 12, false);
         lua.SetField((int)Reg, "ulua.reg");
         LuaBinder.Bind(lua.Handle);
     }

@@ -73,6 +73,23 @@ namespace Zero.Tests
             finally { model.Dispose(); }
         }
 
+        // Objects without a wrap: fields, the indexer, a Lua function as a delegate, errors; import_type: statics, overloads by
+        // Lua type (a fraction or a value out of range skips integer types), a missing type as nil.
+        [Fact]
+        public void ObjectsWithoutAWrapAndImportedTypesByReflection()
+        {
+            var list = new System.Collections.Generic.List<int> { 1, 2, 3, 4 };
+            var dict = new System.Collections.Generic.Dictionary<string, int> { ["a"] = 7 };
+            var gesture = new Gesture();
+            var r = Game.Lua("TestBridge.Reflect", list, dict, gesture);
+            Assert.Equal(new object[] { 4.0, 8, 2, 2, 2, 2, true, false, true, 2.5, false, null }, r.Take(12));
+            Assert.Equal((new Vector2(3, 4), "1 2", 8), (gesture.position, string.Join(" ", list), dict["b"]));
+            Assert.True(LuaStatic.printStandardOut);
+            Assert.Contains("cannot set nosuch on Gesture", (string)r[12]);
+            Assert.All(new[] { r[13], r[15], r[16] }, e => Assert.Contains("no overload of 'System.Collections.Generic.List`1[[System.Int32", (string)e));
+            Assert.Contains("KeyNotFoundException", (string)r[14]);
+        }
+
         // C# calls Lua and Lua callbacks run from C#; Lua errors reach C# as LuaScriptException; a missing function gives null.
         [Fact]
         public void CallsBetweenCSharpAndLua()

@@ -20,7 +20,7 @@ namespace Zero.Tests
             return (bool)got[0] ? (Gesture)got[1] : null;
         }
 
-        // Job 11: Init from Lua puts an inactive joystick under the Canvas and tells Lua; touches reach Lua; Dispose.
+        // Job 11: Init from Lua puts an inactive joystick under the Canvas and tells Lua; touches reach Lua, which reads them; Dispose.
         [Fact]
         public void JoystickFromLuaAndTouchesReachLua()
         {
@@ -34,9 +34,12 @@ namespace Zero.Tests
             Assert.NotNull(Object.FindObjectOfType<EasyTouch>());
             Assert.Same(stick.transform, stick.thumb.parent);
 
+            int mark = Game.Mark();
             Assert.Equal(new Vector2(100, 120), Touch(100, 120, TouchPhase.Began, "TouchStart").position);
             Assert.Equal(new Vector2(20, 0), Touch(120, 120, TouchPhase.Moved, "Touch").deltaPosition);
             Assert.Equal(new Vector2(100, 120), Touch(130, 120, TouchPhase.Ended, "TouchEnd").startPosition);
+            Assert.Equal(new[] { "Manual.TouchStart\t100.0\t120.0", "Manual.Touch\t120.0\t120.0\t20.0\t0.0", "Manual.TouchEnd\t130.0\t120.0" },
+                Game.LogSince(mark).Where(l => l.StartsWith("Manual.Touch"))); // the game's Manual read each gesture
 
             Call("Dispose");
             Assert.Null(GameObject.Find("JoyStickLayer"));
@@ -81,10 +84,13 @@ namespace Zero.Tests
             var camera = GameObject.Find("Main Camera");
             try
             {
+                int read = Game.Mark();
                 Call("CastRay", centre, mask);
                 Assert.Equal(new[] { "near", "far" }, Take("RayList").Skip(3).Select(h => ((RaycastHit)h).collider.name));
                 Call("RayGround", centre, mask);
                 Assert.Equal("near", ((RaycastHit)Take("RayGround")[1]).collider.name);
+                Assert.Equal(new[] { $"Manual.RayList\t{centre.x:0.0}\t{centre.y:0.0}\tnear (0.00, 1.00, -0.50), far (0.00, 1.00, 4.50)", "Manual.RayGround\tnear (0.00, 1.00, -0.50)" },
+                    Game.LogSince(read).Where(l => l.StartsWith("Manual.Ray"))); // the game's Manual read each hit
                 Call("RayGround", Vector2.zero, mask);
                 Assert.False(Called("RayGround"));
 

@@ -69,7 +69,7 @@ namespace Zero.Tests
             Object.Destroy(GameObject.Find("Map02(Clone)"));
         }
 
-        // Job 12: a camera from Lua renders the UIModel layer to its texture, with its model on that layer; pooled on release.
+        // Job 12: a camera from Lua renders the UIModel layer to its texture, with its model (made from Lua) on that layer; pooled on release.
         [Fact]
         public void UiModelCameraRendersItsModelToARawImage()
         {
@@ -80,17 +80,17 @@ namespace Zero.Tests
             Assert.Equal(1 << UIModel, c.cullingMask);
             Assert.Equal(UIModel, cam.cameraObj.layer);
             ulong loaded = 0;
-            BaseModel model = cam.createModel(Role(uid => loaded = uid), 9101, RenderType.RoleRender);
+            var model = (BaseModel)Game.Lua("TestScene.Cam", cam, "createModel", Role(uid => loaded = uid), 9101, RenderType.RoleRender)[0];
             Assert.True(Game.Until(() => loaded == 9101));
             Assert.Same(cam.cameraObj.transform.parent, model.gameObject.transform.parent);
             Assert.All(model.gameObject.GetComponentsInChildren<Transform>(true), t => Assert.Equal(UIModel, t.gameObject.layer));
             var raw = new GameObject("raw").AddComponent<RawImage>();
-            cam.setTexture(raw);
+            Game.Lua("TestScene.Cam", cam, "setTexture", raw);
             Assert.Same(cam.cameraTexture, raw.texture);
             Assert.True((bool)Do("Tex", "destroyCamera", cam)[0]);
-            Assert.False(cam.IsActive());
+            Assert.Equal(false, Game.Lua("TestScene.Cam", cam, "IsActive")[0]);
             Assert.Same(cam, Do("Tex", "getUTextureCamera")[0]);
-            Assert.True(cam.IsActive());
+            Assert.Equal(true, Game.Lua("TestScene.Cam", cam, "IsActive")[0]);
             Do("Tex", "destroyCamera", cam);
             Do("Tex", "destroy");
             Engine.Step();
@@ -103,7 +103,7 @@ namespace Zero.Tests
         public void CameraPoolKeepsSixAndSetModeSizesNewTextures()
         {
             Do("Tex", "Init");
-            UTextureCamera.SetMode(UTextureCamera.UITC_MODE.UM_HD);
+            Game.Lua("TestScene.SetMode", UTextureCamera.UITC_MODE.UM_HD);
             var cams = Enumerable.Range(0, 7).Select(_ => (UTextureCamera)Do("Tex", "getUTextureCamera")[0]).ToList();
             Assert.All(cams, cam => Assert.Equal(512, cam.cameraTexture.width));
             BaseModel kept = cams[5].createModel(Role(null), 9102, RenderType.RoleRender);
@@ -116,7 +116,7 @@ namespace Zero.Tests
             ulong loaded = 0;
             Assert.Same(kept, again.createModel(Role(uid => loaded = uid), 9104, RenderType.RoleRender));
             Assert.True(Game.Until(() => loaded == 9102));
-            UTextureCamera.SetMode(UTextureCamera.UITC_MODE.UM_NM);
+            Game.Lua("TestScene.SetMode", 0); // UM_NM
             Do("Tex", "destroyCamera", again);
             Do("Tex", "destroy");
             var fresh = (UTextureCamera)Do("Tex", "getUTextureCamera")[0];

@@ -19,7 +19,7 @@ namespace Zero.Tests
             return (string)r[1];
         }
 
-        // Job 7: Lua connects, sends packets, gets each back whole (split, batched, over the buffer, from C#; a short one is
+        // Job 7: Lua connects, sends packets, gets each back whole (split, batched, over the buffer, framed by SNPacketData; a short one is
         // dropped), closes, reconnects; the server closing is seen.
         [Fact]
         public void LuaClientExchangesFramedPacketsWithTheServer()
@@ -39,7 +39,7 @@ namespace Zero.Tests
                 server.Cuts = new int[0];
                 Game.Lua("TestTcp.Send", 0x7fff, 20000); // over the 8192-byte receive buffer
                 Echoed(5);
-                Game.Lua("TestTcp.Direct", SNPacketData.GenC2SPacket(Enumerable.Range(1, 50).Select(i => (byte)(i * 7 + 9)).ToArray(), 9));
+                Game.Lua("TestTcp.Direct", 9, 50);
                 Assert.Equal("258:10:true 7:300:true 65535:20:true 1:0:true 32767:20000:true 9:50:true", Echoed(6));
                 int mark = Game.Mark();
                 SNBuffer shortPacket = SNBuffer.Create(); // a 2-byte body, shorter than the packet header

@@ -14,35 +14,36 @@ namespace Zero.Tests
         static object[] Lua(object tween, string method, params object[] args) => Game.Lua("TestTween.Call", new[] { tween, method }.Concat(args).ToArray());
         static object[] State(bool active, bool playing, bool complete) => new object[] { active, playing, complete };
 
-        // Job 15: Lua controls a tween the game built: Pause, Play, Restart, PlayBackwards, PlayForward, Kill, and its state.
+        // Job 15: Lua builds a tween with its own getter and setter, and controls it: Pause, Play, Restart, PlayBackwards,
+        // PlayForward, Kill, and its state.
         [Fact]
-        public void LuaControlsATweenTheGameBuilt()
+        public void LuaBuildsAndControlsATween()
         {
-            double value = -1;
-            TweenLua tween = DOTweenLua.ToSet(v => value = v, 0, 10, 1);
+            var tween = (TweenLua)Game.Lua("TestTween.Build")[0];
+            double Value() => Convert.ToDouble(Game.Lua("TestTween.Value")[0]);
             Engine.RunFrames(10);
-            Assert.InRange(value, 0.1, 9.9);
+            Assert.InRange(Value(), 0.1, 9.9);
             Assert.Equal(State(true, false, false), Lua(tween, "Pause").Take(3));
-            double held = value;
+            double held = Value();
             Engine.RunFrames(5);
-            Assert.Equal(held, value);
+            Assert.Equal(held, Value());
             Assert.Equal(State(true, true, false), Lua(tween, "Play").Take(3));
             Engine.RunFrames(2);
-            Assert.True(value > held);
+            Assert.True(Value() > held);
             Lua(tween, "Restart");
-            Assert.Equal(0, value);
+            Assert.Equal(0, Value());
             Engine.RunFrames(5);
             Lua(tween, "PlayBackwards");
             Engine.RunFrames(10);
-            Assert.Equal(0, value);
+            Assert.Equal(0, Value());
             Assert.Equal(State(true, false, false), Lua(tween, "IsActive").Take(3));
             Lua(tween, "PlayForward");
             Engine.RunFrames(2);
-            Assert.True(value > 0);
+            Assert.True(Value() > 0);
             Assert.Equal(State(false, false, false), Lua(tween, "Kill", true).Take(3));
-            Assert.Equal(10, value);
+            Assert.Equal(10, Value());
 
-            object[] made = Lua(DOTween.To(v => value = v, 0, 1, 1), "New");
+            object[] made = Lua(DOTween.To(v => { }, 0, 1, 1), "New");
             Assert.Equal(State(true, true, false), made.Take(3));
             Assert.IsType<TweenLua>(made[3]);
         }

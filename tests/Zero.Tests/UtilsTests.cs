@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Core.Utils;
-using LitJson;
 using Plugins.Utils;
 using UnityEngine;
 using Xunit;
@@ -57,7 +56,7 @@ namespace Zero.Tests
             Assert.Equal(text, DESCrypto.Decrypt(sealedText, key));
         }
 
-        // Job 17: Serialize to a path and back (binary, and JSON text); a nil object is refused, bad bytes give nil.
+        // Job 17: Serialize to a path and back (binary, and JSON text read by key in Lua); a nil object is refused, bad bytes give nil.
         [Fact]
         public void SerializerFromLua()
         {
@@ -66,7 +65,7 @@ namespace Zero.Tests
             var r = Game.Lua("TestUtils.Serialize", dir);
             Assert.Equal(new DateTime(1970, 1, 1, 8, 1, 0), r[0]);
             Assert.Equal(r[0], r[1]);
-            Assert.Equal(2, (int)((JsonData)r[2])["a"][1]);
+            Assert.Equal("zero 2", r[2]);
             Assert.Equal(new object[] { false, null, null }, r.Skip(3));
             var log = Game.LogSince(mark);
             Assert.Contains(log, l => l.Contains("空对象不可进行序列化") && l.Contains("nil.bin"));
@@ -95,7 +94,7 @@ namespace Zero.Tests
             finally { UnityEngine.Object.DestroyImmediate(parent); }
         }
 
-        // Job 19: HttpRequest from Lua: the page reaches the success callback; a missing one, after three tries, the failure callback.
+        // Job 19: HttpRequest from Lua: the page reaches the success callback (text and bytes read in Lua); a missing one, after three tries, the failure callback.
         [Fact]
         public void HttpRequestFromLua()
         {
@@ -110,8 +109,7 @@ namespace Zero.Tests
                     return Game.Lua("TestUtils.Got");
                 }
                 var ok = Got("page.txt");
-                Assert.Equal(true, ok[0]);
-                Assert.Equal("hello from loopback", ((WWW)ok[1]).text);
+                Assert.Equal(new object[] { true, "hello from loopback", "hello from loopback" }, ok);
                 var failed = Got("missing.txt");
                 Assert.Equal(new object[] { false, server.Url + "missing.txt" }, failed.Take(2));
                 Assert.Contains("404", (string)failed[2]);
@@ -126,7 +124,7 @@ namespace Zero.Tests
             Assert.Equal(new object[] { 1 | 1 << 8 | 1 << 17, 0, 19, "LowUI" }, Game.Lua("TestUtils.Layers"));
         }
 
-        // Job 5: a native message to Main Camera reaches Lua; LuaCallNative and the memory query reach the SDK.
+        // Job 5: a native message to Main Camera reaches Lua; LuaCallNative from Lua and the memory query reach the SDK.
         [Fact]
         public void NativeBridge()
         {
@@ -138,7 +136,7 @@ namespace Zero.Tests
             AndroidSdk.Settings["GetTotalPrivateDirtyMem"] = "5000";
             try
             {
-                Assert.Equal("shared", NativeProxy.LuaCallNative("share", "{\"to\":\"x\"}"));
+                Assert.Equal("shared", Game.Lua("TestUtils.Native", "share", "{\"to\":\"x\"}")[0]);
                 Assert.Contains("CallByLua(share, {\"to\":\"x\"})", AndroidSdk.Calls);
                 Assert.Equal(5000, NativeProxy.GetTotalPrivateDirtyMem());
                 Assert.Equal("4", PhoneUtil.GetUsedMem());

@@ -56,7 +56,9 @@ namespace UnityEngine
     {
         internal Collider m_Collider;
         internal float distance;
+        internal Vector3 m_Point;
         public Collider collider => m_Collider;
+        public Vector3 point => m_Point;
     }
 
     public static class Physics
@@ -70,7 +72,7 @@ namespace UnityEngine
             {
                 if (c == null || !c.gameObject.activeInHierarchy) continue;
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
-                if (c.Cast(ray, radius, maxDistance, out float d)) list.Add(new RaycastHit { m_Collider = c, distance = d });
+                if (c.Cast(ray, radius, maxDistance, out float d)) list.Add(new RaycastHit { m_Collider = c, distance = d, m_Point = ray.origin + ray.direction * (d + radius) });
             }
             list.Sort((a, b) => a.distance.CompareTo(b.distance));
             return list;

@@ -68,4 +68,20 @@ function TestBridge.Callbacks()
     return md, function(a, b) return a + b, a .. b, {a, b} end, function() error("raised in Lua") end
 end
 
+-- Objects without a wrap (a list, a dictionary, a gesture) and types from luanet.import_type, by reflection.
+function TestBridge.Reflect(list, dict, gesture)
+    local function err(f, ...) local ok, e = pcall(f, ...) assert(not ok, "no error") return tostring(e) end
+    gesture.position = { x = 3, y = 4 }                            -- a field, a Vector2 from a table
+    dict.b = dict.a + 1                                            -- the indexer, both ways
+    local removed = list:RemoveAll(function(x) return x > 2 end)   -- a Lua function as Predicate<int>
+    local Convert, Math, Static = luanet.import_type("System.Convert"), luanet.import_type("System.Math"), luanet.import_type("LuaInterface.LuaStatic")
+    Static.printStandardOut = false
+    local printed = Static.printStandardOut
+    Static.printStandardOut = true
+    return gesture.position.y, dict.b, dict.Count, removed, list.Count, list[1],
+        Convert.ToBoolean("true"), Convert.ToBoolean(0), list:Contains(2.0), Math.Max(2.5, 1), printed, luanet.import_type("No.Such.Type"),
+        err(function() gesture.nosuch = 1 end), err(list.RemoveAll, list, "x"), err(function() return dict.missing end),
+        err(list.Contains, list, 2.5), err(list.Contains, list, 2 ^ 40)
+end
+
 return TestBridge

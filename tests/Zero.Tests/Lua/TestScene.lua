@@ -20,4 +20,9 @@ end
 
 function TestScene.Calls(key) return TestScene.calls[key] end
 
+-- cam:method(...) on a UTextureCamera (it has no wrap); SetMode through luanet.import_type.
+function TestScene.Cam(cam, method, ...) return cam[method](cam, ...) end
+
+function TestScene.SetMode(mode) luanet.import_type("Zero.UI.UTextureCamera").SetMode(mode) end
+
 return TestScene

@@ -28,7 +28,11 @@ function TestTcp.Send(...)
     for i = 1, #a, 2 do TestTcp.client:Send(TestTcp.Body(a[i], a[i + 1]), a[i]) end
 end
 
-function TestTcp.Direct(buffer) TestTcp.client:SendDirectData(buffer) end
+-- Direct(id, n) sends Body(id, n) framed by SNPacketData (through luanet.import_type); Direct(buffer) a given SNBuffer.
+function TestTcp.Direct(buffer, n)
+    if n then buffer = luanet.import_type("Zero.TelnoLio.Base.SNPacketData").GenC2SPacket(TestTcp.Body(buffer, n), buffer) end
+    TestTcp.client:SendDirectData(buffer)
+end
 function TestTcp.Retry() TestTcp.client:RetryConnect() end
 function TestTcp.Clear() TestTcp.client:ClearSNBuff() end
 function TestTcp.Close() TestTcp.client:Close() end
