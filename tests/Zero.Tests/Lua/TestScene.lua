@@ -20,9 +20,7 @@ end
 
 function TestScene.Calls(key) return TestScene.calls[key] end
 
--- cam:method(...) on a UTextureCamera (it has no wrap); SetMode through luanet.import_type.
-function TestScene.Cam(cam, method, ...) return cam[method](cam, ...) end
-
+-- UTextureCamera.SetMode through luanet.import_type (the class has no wrap).
 function TestScene.SetMode(mode) luanet.import_type("Zero.UI.UTextureCamera").SetMode(mode) end
 
 return TestScene
