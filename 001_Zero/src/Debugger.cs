@@ -14,13 +14,12 @@ public static class Debugger
 
     public static void Log(string str, params object[] args)
     {
-        // On the Lua path only str is passed; args are dropped, so unformatted placeholders reach
-        // Lua as written.
+        // As in Logger, the format is applied only when args are given.
         if(LuaInterface.LuaStatic.printStandardOut)
             Zero.TelnoLio.Base.Logger.Info(str, args);
 
         else
-            LuaScriptMgr.Instance.CallLuaFunction("InteractionMgr.Logger", str);
+            LuaScriptMgr.Instance.CallLuaFunction("InteractionMgr.Logger", args.Length > 0 ? string.Format(str, args) : str);
     }
 
     public static void LogWarning(string str, params object[] args)
@@ -28,7 +27,7 @@ public static class Debugger
         if (LuaInterface.LuaStatic.printStandardOut)
             Zero.TelnoLio.Base.Logger.Warning(str, args);
         else
-            LuaScriptMgr.Instance.CallLuaFunction("InteractionMgr.Logger", str);
+            LuaScriptMgr.Instance.CallLuaFunction("InteractionMgr.Logger", args.Length > 0 ? string.Format(str, args) : str);
     }
 
     public static void LogError(string str, params object[] args)
@@ -36,6 +35,6 @@ public static class Debugger
         if (LuaInterface.LuaStatic.printStandardOut)
             Zero.TelnoLio.Base.Logger.Error(str, args);
         else
-            LuaScriptMgr.Instance.CallLuaFunction("InteractionMgr.Logger", str);
+            LuaScriptMgr.Instance.CallLuaFunction("InteractionMgr.Logger", args.Length > 0 ? string.Format(str, args) : str);
     }
 }

@@ -102,8 +102,9 @@ public class Zero_Game_Map_MapResLoadMgrWrap
 		LuaScriptMgr.CheckArgsCount(L, 2);
 		Zero.Game.Map.MapResLoadMgr obj = (Zero.Game.Map.MapResLoadMgr)LuaScriptMgr.GetNetObjectSelf(L, 1, "Zero.Game.Map.MapResLoadMgr");
 		Zero.Game.Map.MapItem arg0 = (Zero.Game.Map.MapItem)LuaScriptMgr.GetNetObject(L, 2, typeof(Zero.Game.Map.MapItem));
-		obj.ReLoad(arg0);
-		return 0;
+		Zero.Game.Map.MapItem o = obj.ReLoad(arg0);
+		LuaScriptMgr.PushObject(L, o);
+		return 1;
 	}
 	
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]

@@ -187,7 +187,8 @@ namespace Zero.Tests
             Near(new Vector3(-1, 2, -3), TransformUtils.rotateByDir(v, Vector3.back));
             Near(v, TransformUtils.rotateByDir(v, Vector3.forward));
             Near(new Vector3(3, 2, -1), TransformUtils.rotateByDir(v, Vector3.right));
-            Near(new Vector3(-1, 2, -3), TransformUtils.rotateByAngle(180, v, Vector3.right));
+            Near(new Vector3(1, -2, -3), TransformUtils.rotateByAngle(180, v, Vector3.right));
+            Near(new Vector3(-1, 2, -3), TransformUtils.rotateByAngle(180, v, Vector3.up));
             Near(v, TransformUtils.rotateByAngle(0, v, Vector3.up));
             Near(new Vector3(3, 2, -1), TransformUtils.rotateByAngle(90, v, Vector3.up));
             var rect = new GameObject("Rect", typeof(RectTransform));
@@ -203,7 +204,7 @@ namespace Zero.Tests
                 PhoneUtil.GetNetWorkType();
                 Assert.Equal(Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork ? "WIFI"
                     : Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork ? "3G" : "NONE", PhoneUtil.nm);
-                var bars = new Dictionary<int, int> { [-50] = 5, [-70] = 4, [-80] = 3, [-100] = 2, [-101] = 0, [-200] = 0 };
+                var bars = new Dictionary<int, int> { [-50] = 5, [-70] = 4, [-80] = 3, [-100] = 2, [-101] = 1, [-200] = 0 };
                 foreach (var b in bars) { PhoneUtil.WifiStrength = b.Key; Assert.True(b.Value == PhoneUtil.GetPhoneWifiValue(), "wifi " + b.Key); }
                 PhoneUtil.SetBatteryState(2);
                 Assert.True(PhoneUtil.IsBatteryCharge());

@@ -40,7 +40,7 @@ namespace Zero.Tests
             Assert.True((bool)Do("Mgr", "RemoveRender", role) && (bool)Do("Mgr", "RemoveRender", weapon));
         }
 
-        // ModelLoadMgr: counts per type, removal, clearing keeps a UTextureCamera's model, Reload limits, LoadRender.
+        // ModelLoadMgr: counts per type, removal, clearing keeps a UTextureCamera's model, Reload limits, LoadRender, uid 0.
         [Fact]
         public void ModelsAreCountedClearedReloadedAndRemoved()
         {
@@ -75,6 +75,11 @@ namespace Zero.Tests
             Assert.True((bool)Do("Mgr", "RemoveRender", "WeaponRender", 812));
             UTextureMgr.Instance.destroyCamera(cam);
             UTextureMgr.Instance.destroy();
+
+            var zero = Load<RoleModel>("RoleRender", 0, Role);
+            Assert.Equal(RenderType.RoleRender, zero.RenderType);
+            Assert.True((bool)Do("Mgr", "RemoveRender", zero));
+            Assert.Null(Do("Mgr", "GetRender", 0));
             Assert.Equal(before, Counts());
         }
 

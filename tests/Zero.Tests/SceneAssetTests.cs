@@ -23,7 +23,7 @@ namespace Zero.Tests
             new ModelData { ModelPath = "Zero/Model/Role/RoleA", UIPath = "Zero/UI/Model/ModelUI", ModelCallBack = done };
         static Image NewImage() => new GameObject("img").AddComponent<Image>();
 
-        // Job 9: from Lua an effect lands under Effect_uid at the offset; a cancelled or missing one gets nothing; Dispose drops it.
+        // Job 9: from Lua an effect lands under Effect_uid at the offset; a cancelled or missing one gets nothing; Dispose drops it with its holder.
         [Fact]
         public void EffectLandsUnderItsHolderAtTheOffset()
         {
@@ -38,8 +38,8 @@ namespace Zero.Tests
             Assert.Equal(0, b.gameObject.transform.childCount + c.gameObject.transform.childCount);
             Do("Effect", "Dispose", a);
             Do("Effect", "Dispose", c);
-            Assert.Equal(0, a.gameObject.transform.childCount);
-            foreach (var fx in new[] { a, b, c }) Object.Destroy(fx.gameObject);
+            Assert.True(a.gameObject == null && c.gameObject == null && GameObject.Find("Effect_901") == null);
+            Object.Destroy(b.gameObject);
         }
 
         // Job 10: maps from Lua load with static flags and call back (a missing one too); ReLoad, CancelLoad, Dispose.
@@ -98,7 +98,8 @@ namespace Zero.Tests
             Object.Destroy(raw.gameObject);
         }
 
-        // Job 12 rules: six released cameras pooled, the seventh destroyed with its model; a reused camera reloads its model; SetMode.
+        // Job 12 rules: six released cameras pooled, the seventh destroyed with its model; a reused camera reloads its model; SetMode;
+        // a destroyed camera's texture goes back to the engine.
         [Fact]
         public void CameraPoolKeepsSixAndSetModeSizesNewTextures()
         {
@@ -122,6 +123,10 @@ namespace Zero.Tests
             var fresh = (UTextureCamera)Do("Tex", "getUTextureCamera")[0];
             Assert.Equal(256, fresh.cameraTexture.width);
             Do("Tex", "destroyCamera", fresh);
+            Do("Tex", "destroy");
+            var next = (UTextureCamera)Do("Tex", "getUTextureCamera")[0];
+            Assert.Same(fresh.cameraTexture, next.cameraTexture); // released by destroy, so taken again
+            Do("Tex", "destroyCamera", next);
             Do("Tex", "destroy");
         }
 
@@ -148,7 +153,7 @@ namespace Zero.Tests
             foreach (var img in new[] { now, first, second }) Object.Destroy(img.gameObject);
         }
 
-        // Job 13 error paths: unknown atlas or sprite names, an atlas that fails to load, an unknown shader.
+        // Job 13 error paths: unknown atlas or sprite names, an atlas that fails to load (and is tried again), an unknown shader.
         [Fact]
         public void MissingAtlasSpriteOrShaderLeavesTheImage()
         {
@@ -160,11 +165,21 @@ namespace Zero.Tests
             Assert.True(Game.Until(() => Game.Logged("NoSuch", mark)));
             Engine.Step();
             Assert.Equal("Common_Bg", img.sprite.name);
+            Image again = NewImage(); // the failed atlas was not cached: the default shows and it loads again
+            sprites.SetImageSprite("NoSuch", "x", again, "Global_Common", "Common_Bg");
+            Assert.Equal("Common_Bg", again.sprite.name);
+            var dict = new Zero.TelnoLio.Game.AssetLoadDict(); // a Load from its own callback (a retry) calls back in turn
+            var results = new System.Collections.Generic.List<bool>();
+            dict.Load("Zero/UI/Atlas/NoSuch", (ok, p) => { results.Add(ok); if (!ok) dict.Load("Zero/UI/Atlas/Global_Item", (ok2, p2) => results.Add(ok2)); });
+            Assert.True(Game.Until(() => results.Count == 2));
+            Assert.Equal(new[] { false, true }, results);
+            Assert.NotNull(dict.GetAsset<Sprite>("Item_1"));
             Material mat = img.material;
             sprites.SetImageSprite("Global_Common", "NoSprite", img, null, null);
             sprites.SetImageShader(img, "NoShader");
             Assert.True(img.sprite.name == "Common_Bg" && img.material == mat && Game.Logged("NoSprite", mark));
             Object.Destroy(img.gameObject);
+            Object.Destroy(again.gameObject);
         }
     }
 }

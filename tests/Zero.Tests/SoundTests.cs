@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Game.Manager;
 using UnityEngine;
 using Xunit;
@@ -20,7 +21,7 @@ namespace Zero.Tests
             Engine.Step();
         }
 
-        // Job 14: music from Lua; changeSceneBG fades the old music out over half a second, then fades the new one in.
+        // Job 14: music from Lua; changeSceneBG fades the old music out over half a second, then fades the new one in over five.
         [Fact]
         public void MusicPlaysFromLuaAndChangesWithAFade()
         {
@@ -34,7 +35,9 @@ namespace Zero.Tests
             var city = Sources.Single();
             Assert.True(city.isPlaying);
             Assert.Equal(0, city.volume);
-            Engine.RunFrames(30);
+            Engine.RunFrames(75);
+            Assert.InRange(city.volume, 0.05f, 0.95f); // mid-fade
+            Engine.RunFrames(75);
             Assert.Equal(1, city.volume);
 
             Sound("changeSceneBG", "field");
@@ -45,21 +48,28 @@ namespace Zero.Tests
                 Engine.Step();
             }
             Assert.InRange(volumes.Count, 15, 16);
-            Assert.Equal(1, volumes[7]);
+            Assert.InRange(volumes[7], 0.05f, 0.95f);
             Assert.InRange(volumes.Last(), 0, 0.99f);
             var field = Sources.Single();
             Assert.True(field.isPlaying && field.loop);
             Assert.Equal(0, field.volume);
             Assert.True(city == null);
-            Engine.Step();
+            Engine.RunFrames(150);
             Assert.Equal(1, field.volume);
             Clear();
         }
 
-        // switchBGState plays the music and fades it in; OnSoundSettingChange sets volumes, replays effects only with the music off.
+        // switchBGState plays the music and fades it in; OnSoundSettingChange sets volumes, replays effects only with the music off
+        // (or before any music started).
         [Fact]
         public void SwitchingAndSettingChangesReachTheChannels()
         {
+            Clear();
+            typeof(SoundFxManager).GetField("_normalBG", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(SoundFxManager.instance, null);
+            var early = Effect();
+            early.Stop();
+            Sound("OnSoundSettingChange", SoundFxManager.AUDIO_CHANNEL_SOUND, false);
+            Assert.True(early.isPlaying);
             Clear();
             Sound("changeSceneBG", "city");
             var music = Sources.Single();
@@ -67,7 +77,7 @@ namespace Zero.Tests
             Sound("switchBGState");
             Assert.True(music.isPlaying);
             Assert.Equal(0, music.volume);
-            Engine.RunFrames(100);
+            Engine.RunFrames(160);
             Assert.Equal(1, music.volume);
             Assert.True(music.isPlaying);
 
@@ -85,10 +95,11 @@ namespace Zero.Tests
 
             Sound("OnSoundSettingChange", SoundFxManager.AUDIO_CHANNEL_MUSIC, false);
             Assert.True(music.isPlaying);
+            Engine.RunFrames(100); // the fade ends here, not in the next test
             Clear();
         }
 
-        // Effects: a source near the listener only; channels reused and capped; clearing by type; clearSoundCall; enableSound off.
+        // Effects: a source near the listener only, none under an inactive object; channels reused and capped; clearing by type; clearSoundCall; enableSound off.
         [Fact]
         public void EffectsTakeFreeChannelsUpToTheCapAndClear()
         {
@@ -109,6 +120,9 @@ namespace Zero.Tests
                 Assert.Same(near.transform, fx.transform.parent);
                 Assert.True(fx.GetComponent<AudioSource>().isPlaying);
                 Assert.Null(Sound("playSoundEffect", "click", far));
+                far.SetActive(false); // its idle source is passed over
+                Assert.True(((GameObject)Sound("playSoundEffect", "click", near)).GetComponent<AudioSource>().isPlaying);
+                far.SetActive(true);
                 Set("counter", 0);
                 Sound("clearSoundCall");
                 Assert.Equal(new[] { "click" }, SoundFxManager.instance.soundCall);

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -24,6 +25,29 @@ namespace Zero.Tests
                 Assert.True(run.WaitFor("AndroidSdk: onKeycodeBack"));
                 Assert.Equal(0, run.Quit());
                 Assert.Contains(run.Lines, l => l.Contains("GameInit.GameExit"));
+            }
+        }
+
+        // A log folder that can't be made leaves the driver's lines on the console only; a shader list that doesn't load stops the start.
+        [Fact]
+        public void StartWithoutALogFolderOrAShaderList()
+        {
+            string persistent = Game.NewFolder();
+            File.WriteAllText(Path.Combine(persistent, "log"), "");
+            using (var run = new PlayerRun(persistent))
+            {
+                Assert.True(run.WaitFor("GameInit.OnAppInited"), string.Join("\n", run.Lines));
+                Assert.Contains(run.Lines, l => l.Contains("获取本地版本文件成功"));
+                run.Quit();
+            }
+            persistent = Game.NewFolder();
+            Directory.CreateDirectory(Path.Combine(persistent, "Zero/Shader"));
+            File.WriteAllText(Path.Combine(persistent, "Zero/Shader/ShaderList.assetbundle"), "not a bundle");
+            using (var run = new PlayerRun(persistent))
+            {
+                Assert.True(run.WaitFor("加载shader失败"), string.Join("\n", run.Lines));
+                Assert.DoesNotContain(run.Lines, l => l.Contains("加载shader成功"));
+                run.Quit();
             }
         }
     }

@@ -59,11 +59,39 @@ namespace Zero.Tests
                 Assert.False(File.Exists(Path.Combine(run.Persistent, "../escaped.assetbundle")));
                 run.Quit();
             }
-            using (var server = new StaticServer(ServerFolder("1.0.1", "1.0.1")))
+            using (var server = new StaticServer(ServerFolder("1.0.2", "1.0.1")))
             using (var run = new PlayerRun(server: server.Url))
             {
                 Assert.True(run.WaitFor("更新apk......"), string.Join("\n", run.Lines));
                 run.Quit();
+            }
+        }
+
+        // A file among others that fails, or a list that doesn't download, still enters the game, and the new version is not
+        // kept, so the next start updates again.
+        [Fact]
+        public void FailedUpdateEntersTheGameWithoutTheNewVersion()
+        {
+            string folder = ServerFolder("1.0.0", "1.0.1", Font, Lua);
+            File.Delete(Path.Combine(folder, Font));
+            using (var server = new StaticServer(folder))
+            {
+                string persistent;
+                using (var run = new PlayerRun(server: server.Url))
+                {
+                    persistent = run.Persistent;
+                    Assert.True(run.WaitFor("GameInit.OnAppInited from the server"), string.Join("\n", run.Lines));
+                    Assert.False(File.Exists(Path.Combine(persistent, "version.assetbundle")) || File.Exists(Path.Combine(persistent, "assetbundlelist.assetbundle")));
+                    run.Quit();
+                }
+                File.Delete(Path.Combine(folder, "assetbundlelist.assetbundle"));
+                using (var run = new PlayerRun(persistent, server.Url))
+                {
+                    Assert.True(run.WaitFor("GameInit.OnAppInited"), string.Join("\n", run.Lines));
+                    Assert.Contains("assetbundlelist.assetbundle", server.Requests.Last());
+                    Assert.False(File.Exists(Path.Combine(persistent, "version.assetbundle")));
+                    run.Quit();
+                }
             }
         }
 

@@ -40,7 +40,7 @@ namespace Zero.Tests
             Assert.Contains(Game.LogSince(mark), l => l.Contains("缓存文件为空"));
         }
 
-        // Job 16: LuaMD5 from Lua, MD5Hash over text, bytes and a stream, DES round trip with the caller's key.
+        // Job 16: LuaMD5 from Lua, MD5Hash over text, bytes and a stream, DES round trip with the caller's key and a generated one.
         [Fact]
         public void HashesAndDes()
         {
@@ -54,6 +54,8 @@ namespace Zero.Tests
             byte[] sealedText = DESCrypto.Encrypt(text, key);
             Assert.NotEqual(text, sealedText);
             Assert.Equal(text, DESCrypto.Decrypt(sealedText, key));
+            byte[] made = System.Convert.FromBase64String(DESCrypto.GenerateKey());
+            Assert.Equal(text, DESCrypto.Decrypt(DESCrypto.Encrypt(text, made), made));
         }
 
         // Job 17: Serialize to a path and back (binary, and JSON text read by key in Lua); a nil object is refused, bad bytes give nil.
@@ -180,7 +182,7 @@ namespace Zero.Tests
                 ("Assertion failed", LogType.Error), ("Assertion failed: count 3", LogType.Error) }, seen.Take(5));
             Assert.StartsWith("with stack\n", seen[5].text);
             Assert.Contains(nameof(LoggerAndDebugger), seen[5].text);
-            Assert.Equal(new[] { ("after release", LogType.Log), ("debugger 1", LogType.Log), ("InteractionMgr.Logger\tto lua {0}", LogType.Log) }, seen.Skip(6));
+            Assert.Equal(new[] { ("after release", LogType.Log), ("debugger 1", LogType.Log), ("InteractionMgr.Logger\tto lua 2", LogType.Log) }, seen.Skip(6));
         }
 
         // Job 21: SimpleLogger lines go to log/log_driver.txt (start-up lines kept) and to the console flagged; stray braces kept.

@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         [NonSerialized] internal Transform parentT;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
-        // Local position, rotation (never all-zero: that gives identity) and scale: the state everything else is computed from.
+        // Local position, rotation and scale: the state everything else is computed from.
         [NonSerialized] internal Vector3 lp;
         [NonSerialized] internal Quaternion lr = Quaternion.identity;
         [NonSerialized] internal Vector3 ls = Vector3.one;
@@ -61,7 +61,7 @@ namespace UnityEngine
         }
 
         public Vector3 localPosition { get { return lp; } set { lp = value; } }
-        public Quaternion localRotation { get { return lr; } set { lr = Rotation(value); } }
+        public Quaternion localRotation { get { return lr; } set { lr = value; } }
         public Vector3 localScale { get { return ls; } set { ls = value; } }
         public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
         public Vector3 position
@@ -72,7 +72,7 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return parentT is null ? lr : parentT.rotation * lr; }
-            set { lr = Rotation(parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value); }
+            set { lr = parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
         public Vector3 lossyScale { get { return parentT is null ? ls : Vector3.Scale(parentT.lossyScale, ls); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -96,8 +96,6 @@ namespace UnityEngine
             Vector3 d = worldPosition - position;
             if (d.sqrMagnitude > 1e-12f) rotation = Quaternion.LookRotation(d, Vector3.up);
         }
-
-        private static Quaternion Rotation(Quaternion q) { return Quaternion.Dot(q, q) < 1e-12f ? Quaternion.identity : q; }
 
         private static Vector3 Div(Vector3 a, Vector3 b)
         {

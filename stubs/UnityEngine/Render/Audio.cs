@@ -33,10 +33,10 @@ namespace UnityEngine
             get => Elapsed;
             set { m_Offset = Math.Max(0, value); m_Start = Time.time; }
         }
-        // Starts from the time set before (0 after Stop); restarts when already playing; resumes when paused.
+        // Does nothing on a disabled source or one whose object is inactive. Starts from the time set before (0 after Stop); restarts when already playing; resumes when paused.
         public void Play()
         {
-            if (!clip) { m_Playing = false; return; }
+            if (!clip || !enabled || !gameObject.activeInHierarchy) { m_Playing = false; return; }
             if (m_Playing && !m_Paused) m_Offset = 0;
             m_Playing = true; m_Paused = false; m_Start = Time.time;
         }

@@ -19,9 +19,16 @@ namespace UnityEngine
     public class RenderTexture : Texture
     {
         RenderTexture() { }
-        // Nothing releases a temporary texture for reuse, so each is new.
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) =>
-            new RenderTexture { width = width, height = height, name = "TempBuffer " + width + "x" + height };
+        static readonly System.Collections.Generic.List<RenderTexture> s_Released = new System.Collections.Generic.List<RenderTexture>();
+        // A released temporary texture of the same size is handed out again before a new one is made.
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
+        {
+            RenderTexture t = s_Released.Find(r => r.width == width && r.height == height);
+            if (t is null) return new RenderTexture { width = width, height = height, name = "TempBuffer " + width + "x" + height };
+            s_Released.Remove(t);
+            return t;
+        }
+        public static void ReleaseTemporary(RenderTexture temp) { s_Released.Add(temp); }
     }
 
     public class Sprite : Object

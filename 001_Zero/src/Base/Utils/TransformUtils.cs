@@ -20,9 +20,8 @@ namespace Base.Utils
         }
         public static Vector3 rotateByAngle(float angle, Vector3 source, Vector3 axis)
         {
-            // Exact float match; the shortcut assumes a Y axis and ignores the passed axis, e.g.
-            // 179.9 goes through AngleAxis.
-            if (angle == 180)
+            // Exact float match, and only about the Y axis; e.g. 179.9 goes through AngleAxis.
+            if (angle == 180 && axis == Vector3.up)
             {
                 return new Vector3(-source.x, source.y, -source.z);
             }

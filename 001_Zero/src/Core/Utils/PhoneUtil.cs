@@ -174,7 +174,7 @@ namespace Core.Utils
                 return 2;
 
             }
-            else if (WifiStrength <= -80 && WifiStrength >= -100)
+            else if (WifiStrength < -100 && WifiStrength > -200)
             {
 
                 return 1;
@@ -186,7 +186,7 @@ namespace Core.Utils
                 return 0;
 
             }
-            // Positive values, values below -100 and the -200 marker all give 0.
+            // Positive values, the -200 marker and values below it give 0.
             return 0;
         }
 

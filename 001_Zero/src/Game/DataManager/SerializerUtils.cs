@@ -67,7 +67,7 @@ namespace Game.DataManager
 
             try
             {
-                FileStream fs = new FileStream(savePath, FileMode.Create);
+                using FileStream fs = new FileStream(savePath, FileMode.Create);
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Serialize(fs, obj);
                 fs.Close();

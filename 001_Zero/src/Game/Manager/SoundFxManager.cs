@@ -94,7 +94,7 @@ namespace Game.Manager
         {
             _scene_volume = volume;
 
-            float max_vol = 100f;
+            float max_vol = 1f;
             if (_normalBG != null)
             {
                 _normalBG.volume = _scene_volume * max_vol;
@@ -177,7 +177,7 @@ namespace Game.Manager
 
         private void switchEndCheck()
         {
-            if (_normalBG != null)
+            if (_normalBG != null && _scene_volume == 0)
             {
                 _normalBG.Pause();
             }
@@ -219,6 +219,7 @@ namespace Game.Manager
             {
                 switchSeq = DOTween.Sequence();
                 switchSeq.Append(DOTween.To(volumeGetter, volumeSetter, 1f, 3f));
+                switchSeq.OnComplete(switchEndCheck);
             }
         }
 
@@ -322,7 +323,7 @@ namespace Game.Manager
                 list = _soundFxList;
             }
             bool soundEnabled = false;
-            float max_vol = 100f;
+            float max_vol = 1f;
             foreach (AudioSource as1 in list)
             {
                 if (as1 == null)
@@ -353,7 +354,7 @@ namespace Game.Manager
                     as1.volume = max_vol;
 
                     //如果打开了音效背景音乐就不播放
-                    if (type != AUDIO_CHANNEL_MUSIC && !_normalBG.isPlaying)
+                    if (type != AUDIO_CHANNEL_MUSIC && (_normalBG == null || !_normalBG.isPlaying))
                     {
                         as1.Play();
                     }
@@ -435,8 +436,7 @@ namespace Game.Manager
                 }
                 if (!_channel.gameObject.activeInHierarchy)
                 {
-                    source = _channel;
-                    break;
+                    continue;
                 }
 
                 if (channelType != AUDIO_CHANNEL_MUSIC && !_channel.isPlaying)
@@ -477,7 +477,7 @@ namespace Game.Manager
 
             if (source != null)
             {
-                float max_vol = 100f;
+                float max_vol = 1f;
                 if (audioSourceObj == null)
                 {
                     source.transform.localPosition = Vector3.zero;

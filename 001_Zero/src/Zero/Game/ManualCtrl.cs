@@ -120,6 +120,7 @@ namespace Zero.Game
                 EasyTouch.On_TouchDown -= Touch;
                 EasyTouch.On_TouchUp -= TouchEnd;
                 GameObject.DestroyImmediate(_joystickGo);
+                GameObject.DestroyImmediate(_easyTouch.gameObject);
                 this._inited = false;
             }
             else

@@ -171,7 +171,7 @@ namespace Zero.UI
         }
 
         /// <summary>
-        /// The loader made in SetImageSprite becomes the cached atlas. Queued images whose sprite
+        /// The loader made in SetImageSprite becomes the cached atlas if it loaded. Queued images whose sprite
         /// is not found keep the default sprite, and the queue is dropped either way.
         /// </summary>
         private void OnLoadUIAtlasComplete(bool result, System.Object param)
@@ -180,7 +180,7 @@ namespace Zero.UI
             string name = cacheInfo.name;
             // Guards against the same atlas name already having been added by Init while this load
             // was pending.
-            if(!this._spriteDict.ContainsKey(name))
+            if(result && !this._spriteDict.ContainsKey(name))
             {
                 this._spriteDict.Add(name, cacheInfo.assetLoad);
             }

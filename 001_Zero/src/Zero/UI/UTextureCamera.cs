@@ -133,6 +133,7 @@ namespace Zero.UI
                 model = null;
             }            
             GameObject.Destroy(parent);
+            RenderTexture.ReleaseTemporary(cameraTexture);
         }
 
         public void SetActive(bool active)

@@ -15,7 +15,7 @@ namespace Zero.Utils
         /// </summary>
         public string GetMD5(string key)
         {
-            MD5 md5 = new MD5CryptoServiceProvider();
+            using MD5 md5 = new MD5CryptoServiceProvider();
             byte[] MD5Hash = md5.ComputeHash(Encoding.UTF8.GetBytes(key));
             StringBuilder strB = new StringBuilder();
             for (int i = 0; i < MD5Hash.Length; i++)

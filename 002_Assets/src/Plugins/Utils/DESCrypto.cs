@@ -91,11 +91,11 @@ namespace Plugins.Utils
         /// <summary>
         /// 产生密匙
         /// </summary>
-        /// <returns>加解密密匙</returns>
+        /// <returns>加解密密匙（Base64）</returns>
         public static string GenerateKey()
         {
             DES DESKey = DES.Create();
-            return ASCIIEncoding.ASCII.GetString(DESKey.Key);
+            return System.Convert.ToBase64String(DESKey.Key);
         }
 
 

@@ -10,9 +10,10 @@ namespace Plugins.Utils {
 
         public SimpleLogWriter() {
             // The log goes to log/log_driver.txt under the writable store; if opening fails the
-            // error only reaches the Unity console.
+            // error, and every later line, only reaches the Unity console.
             string dir = string.Format("{0}/log", Application.persistentDataPath);
             string path = string.Format("{0}/log_driver.txt", dir);
+            _writeHandler = Write;
             try {
                 if (!Directory.Exists(dir)) {
                     Directory.CreateDirectory(dir);
@@ -23,7 +24,6 @@ namespace Plugins.Utils {
                 // Appends: writing from the start would leave the tail of an earlier, longer log.
                 _fs.Seek(0, SeekOrigin.End);
                 _sw = new StreamWriter(_fs);
-                _writeHandler = Write;
             }
             catch (Exception ex) {
                 Debug.LogError(ex.Message);

@@ -225,6 +225,11 @@ namespace Assets.Scripts.Zero
 
         private void OnShaderLoadCallback(bool result, object param)
         {
+            if (!result)
+            {
+                Logger.Error("加载shader失败");
+                return;
+            }
             UpdateProgressBar();
             Logger.Info("加载shader成功");
         }

@@ -46,6 +46,7 @@ namespace Zero.Game.Effect
         {
             this.CancelLoad(effect);
             effect.Dispose();
+            GameObject.DestroyImmediate(effect.gameObject);
         }
         
     }

@@ -28,9 +28,9 @@ namespace Zero.Game.Map
 
             return map;
         }
-        public void ReLoad(MapItem map)
+        public MapItem ReLoad(MapItem map)
         {
-            Load(map.mapPath, map.callback);
+            return Load(map.mapPath, map.callback);
         }
         public void CancelLoad(MapItem map)
         {

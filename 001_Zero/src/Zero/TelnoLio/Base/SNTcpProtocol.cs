@@ -327,7 +327,6 @@ namespace Zero.TelnoLio.Base
 				mSocket = null;
 				if (notify && createRIP != null)
 				{
-					// The notice uses type 0, the same type RespondWithError queues.
 					SNBuffer buffer = createRIP(0, "Notify Close");
 					lock (mIn)
 					    mIn.Enqueue(buffer);
@@ -651,9 +650,8 @@ namespace Zero.TelnoLio.Base
 		void RespondWithError(string error)
 		{
             Logger.Info("[SN] RespondWithError ex:{0}", error);
-            // Errors are queued as type 0, and connectFailCB runs for every error, not only for
-            // failed connects.
-            RespondInfo(0, error);
+            // connectFailCB runs for every error, not only for failed connects.
+            RespondInfo((int)RespondInfoType.RIT_INTER_ERROR, error);
 
             if (connectFailCB != null) connectFailCB();
 		}

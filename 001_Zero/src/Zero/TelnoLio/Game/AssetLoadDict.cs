@@ -114,14 +114,15 @@ namespace Zero.TelnoLio.Game
                     }
                 }
             }
-            if (_onLoadHandle != null)
-            {
-                // The callback runs before the fields are cleared, so a Load called inside it has
-                // its path and handler wiped here.
-                _onLoadHandle.Invoke(result, _param);
-            }
+            // The fields are cleared before the callback runs, so a Load called inside it keeps
+            // its path and handler.
+            var onLoadHandle = _onLoadHandle;
             _assetListFilePath = string.Empty;
             _onLoadHandle = null;
+            if (onLoadHandle != null)
+            {
+                onLoadHandle.Invoke(result, _param);
+            }
         }
 
 

@@ -44,8 +44,7 @@ namespace Assets.Scripts.Zero.Game.Role
             _gameObject.transform.parent = ModelLoadMgr.Instance.Final.transform;
             _gameObject.transform.position =Vector3.zero;
             _gameObject.transform.localScale = Vector3.one;
-            // An all-zero quaternion, which the engine takes as identity.
-            _gameObject.transform.localRotation = new Quaternion(0, 0, 0, 0);
+            _gameObject.transform.localRotation = Quaternion.identity;
 
             _oneGameObject = new GameObject("One");
             _oneGameObject.transform.parent = _gameObject.transform;
@@ -54,9 +53,7 @@ namespace Assets.Scripts.Zero.Game.Role
             _oneGameObject.transform.localScale = Vector3.one;
             _oneGameObject.transform.localRotation = Quaternion.identity;
             _objectName = name;
-            // For uid 0 the render type is left at the enum default instead of the requested one.
-            if (uid != 0)
-                _renderType = renderType;
+            _renderType = renderType;
         }
 
         //胶囊的半高+胶囊半径 因为目前的使用方式，胶囊的全高还是默认的2

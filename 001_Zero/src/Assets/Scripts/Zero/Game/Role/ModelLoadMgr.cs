@@ -105,11 +105,7 @@ namespace Assets.Scripts.Zero.Game.Role
         /// </summary>
         private bool RemoveRender(ModelRemoveItem removeItem)
         {
-            // A model with UID 0 is not removed from the dictionary, but it is still disposed.
-            if (removeItem.UID != 0)
-            {
-                _modelList[removeItem.renderType].Remove(removeItem.UID);
-            }
+            _modelList[removeItem.renderType].Remove(removeItem.UID);
             removeItem.baseModel.Dispose();
             return true;
         }

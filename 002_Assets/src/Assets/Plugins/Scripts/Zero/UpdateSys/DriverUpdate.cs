@@ -22,7 +22,7 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
         private const int RetryCount = 3;
 
         /// <summary>Asset server root (ends with "/"); the env var ZERO_ASSET_SERVER overrides it.</summary>
-        public static string AssetServerUrl = System.Environment.GetEnvironmentVariable("ZERO_ASSET_SERVER") ?? "http://assets.example/Android/";
+        public static string AssetServerUrl = System.Environment.GetEnvironmentVariable("ZERO_ASSET_SERVER") ?? "https://assets.example/Android/";
 
         private static DriverUpdate _instance;
         private static System.Action _callbackEnumerator;
@@ -123,9 +123,11 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
                                 FileUtils.CreateFile(Application.persistentDataPath, VersionAssetbundleTempFile, www.bytes);
 
                                 StartCoroutine(StartLoadAssetInit());
+                                return;
                             }
                         }
                     }
+                    EnterGameCallback();
                 },
                 (realUrl, errorMsg) =>
                 {  //下载失败回调
@@ -148,7 +150,7 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
             SimpleLogger.instance.Info("_localAssetbundleVersion......" + _localAssetbundleVersion);
             SimpleLogger.instance.Info("_serverAssetbundleVersion......" + _serverAssetbundleVersion);
 
-            if (apkVersionCompare == NeedToDownload) //强制更新
+            if (apkVersionCompare >= NeedToDownload) //强制更新
             {
                 SimpleLogger.instance.Info("更新apk......");
             }
@@ -229,12 +231,17 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
                             FileUtils.CreateFile(Application.persistentDataPath, AssetbundleListTempFile, www.bytes);
 
                             StartCoroutine(UpdateAssetbundleList());
+                            return;
                         }
                     }
+                    _updateOk = false;
+                    EnterGameCallback();
                 },
                 (realUrl, errorMsg) =>
                 {  //下载失败回调
                     SimpleLogger.instance.Error("获取服务器版本文件失败，url：{0}，realUrl = ", realUrl);
+                    _updateOk = false;
+                    EnterGameCallback();
                 }, //下载失败回调
                 null)); //下载进度回调
 
@@ -243,11 +250,11 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
 
         void EnterGameCallback()
         {
-            //1，把temp文件删除，然后把temp文件，重命名成正常的文件
+            //1，把temp文件删除，然后把temp文件，重命名成正常的文件（有文件更新失败时不提交，下次启动重新更新）
             string tempVersionPath = string.Format("{0}/{1}", Application.persistentDataPath, VersionAssetbundleTempFile);
             string tempAssetbundleList = string.Format("{0}/{1}", Application.persistentDataPath, AssetbundleListTempFile);
 
-            if (_isDownloadVersionFile)
+            if (_isDownloadVersionFile && _updateOk)
             {
                 string versionPath = string.Format("{0}/{1}", Application.persistentDataPath, VersionAssetbundleFile);
 
@@ -258,7 +265,7 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
                 }
             }
 
-            if (_isDownloadAssetbundleListFile)
+            if (_isDownloadAssetbundleListFile && _updateOk)
             {
                 string localAssetbundlePath = string.Format("{0}/{1}", Application.persistentDataPath, AssetbundleListFile);
 
