@@ -11,7 +11,7 @@ public sealed class CoroutineMgr {
 
     CoroutineCore _core;
 
-    public Coroutine StartCorountine(IEnumerator routine) {
+    public Coroutine StartCoroutine(IEnumerator routine) {
         if (_core == null) {
             GameObject go = new GameObject("CoroutineMgr");
             Object.DontDestroyOnLoad(go);

@@ -105,7 +105,7 @@ namespace Zero.Tests
             {
                 var seen = new List<float>();
                 UnityEngine.WWW got = null;
-                CoroutineMgr.instance.StartCorountine(Plugins.Utils.Downloader.instance.DownloadFile(server.Url + "a.bin", false,
+                CoroutineMgr.instance.StartCoroutine(Plugins.Utils.Downloader.instance.DownloadFile(server.Url + "a.bin", false,
                     www => { got = www; seen.Add(-1); }, (url, error) => { }, seen.Add));
                 Assert.True(Game.Until(() => got != null));
                 Assert.Equal(new[] { 1f, -1f }, seen.TakeLast(2));

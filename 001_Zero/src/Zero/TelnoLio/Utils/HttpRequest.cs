@@ -13,7 +13,7 @@ namespace Zero.TelnoLio.Utils {
 		/// <param name="onDownloadFailed">失败返回句柄 </param>
 		public void RequestByUrl(string path, Action<WWW> onDownloaded, Action<string, string> onDownloadFailed) {
 			// Returns at once. The result arrives later through one of the callbacks.
-			CoroutineMgr.instance.StartCorountine(
+			CoroutineMgr.instance.StartCoroutine(
 				Downloader.instance.DownloadFile(path, false, onDownloaded,
 					onDownloadFailed));
 		}

@@ -58,16 +58,14 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
                 return null;
             }
 
-            var alData = new AssetbundleListData(fileName, version, byteSize);
-
-            return alData;
+            return new AssetbundleListData(fileName, version, byteSize);
         }
         /// <summary>
         /// 从本地文件中解析assetbundleDataList信息
         /// </summary>
         /// <param name="str">文本内容</param>
         /// <param name="assetbundleDataList">行数据集合</param>
-        public static void LoadAssetbundleDataFormString(string str, out Dictionary<string, AssetbundleListData> assetbundleDataList)
+        public static void LoadAssetbundleDataFromString(string str, out Dictionary<string, AssetbundleListData> assetbundleDataList)
         {
             assetbundleDataList = new Dictionary<string, AssetbundleListData>();
 

@@ -25,7 +25,7 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
         public static string AssetServerUrl = System.Environment.GetEnvironmentVariable("ZERO_ASSET_SERVER") ?? "https://assets.example/Android/";
 
         private static DriverUpdate _instance;
-        private static System.Action _callbackEnumerator;
+        private static System.Action _callback;
 
         private string _localAssetbundleVersion;
         private string _localApkVersion;
@@ -46,9 +46,9 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
 
         // ============对外方法===============
 
-        public static void StartUpdate(System.Action callBackEnumerator)
+        public static void StartUpdate(System.Action callBack)
         {
-            _callbackEnumerator = callBackEnumerator;
+            _callback = callBack;
             _instance.Init();
         }
 
@@ -109,7 +109,7 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
                     if (www.assetBundle != null)
                     {
                         //获取测试TextAsset资源（资源名称字段使用路径最后一个部分名称的文件进行重命名的文件）
-                        var assetName = FileUtils.GetAssetName("http://assets.example/Android/version.assetbundle").Replace(".assetbundle", string.Empty);
+                        var assetName = FileUtils.GetAssetName(AssetServerUrl + VersionAssetbundleFile).Replace(".assetbundle", string.Empty);
                         var textAsset = www.assetBundle.LoadAsset(assetName) as TextAsset;
                         if (textAsset != null)
                         {
@@ -186,11 +186,11 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
                     if (textAsset != null)
                     {
                         string json = textAsset.text;
-                        AssetbundleDataUtils.LoadAssetbundleDataFormString(json, out dic);
+                        AssetbundleDataUtils.LoadAssetbundleDataFromString(json, out dic);
                     }
-                    DriverUpdateUtils.LocalAssetbundleLitDictionary = dic;
+                    DriverUpdateUtils.LocalAssetbundleListDictionary = dic;
 
-                    SimpleLogger.instance.Info("获取本地AssetbundleList文件成功 = " + DriverUpdateUtils.LocalAssetbundleLitDictionary.Count);
+                    SimpleLogger.instance.Info("获取本地AssetbundleList文件成功 = " + DriverUpdateUtils.LocalAssetbundleListDictionary.Count);
 
                 },
                 (msg) =>
@@ -222,7 +222,7 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
                             string json = textAsset.ToString();
                             var dic = new Dictionary<string, AssetbundleListData>();
 
-                            AssetbundleDataUtils.LoadAssetbundleDataFormString(json, out dic);
+                            AssetbundleDataUtils.LoadAssetbundleDataFromString(json, out dic);
 
                             DriverUpdateUtils.ServerAssetbundleListDictionary = dic;
 
@@ -281,9 +281,9 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
             FileUtils.DeleteFile(tempVersionPath);
             FileUtils.DeleteFile(tempAssetbundleList);
 
-            if (_callbackEnumerator != null)
+            if (_callback != null)
             {
-                _callbackEnumerator();
+                _callback();
             }
         }
 
@@ -322,7 +322,7 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
             var updateByteSize = 0; //当前更新完成的资源大小，单位字节
             var singleFileUpdateProgress = 0f; //单个文件更新进度
 
-            System.Action onUpdateProgreeAction = () =>
+            System.Action onUpdateProgressAction = () =>
             {
             };
 
@@ -336,15 +336,15 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
                     float serverFileByteSize = www.bytes.Length;
                     if (fileByteSize != serverFileByteSize)
                     {
-                        global::Plugins.Utils.SimpleLogger.instance.Warning("下载的文件与版本信息中的文件大小不一致：filePath：{0}，下载大小：{1}，版本信息中的大小：{2}",
+                        SimpleLogger.instance.Warning("下载的文件与版本信息中的文件大小不一致：filePath：{0}，下载大小：{1}，版本信息中的大小：{2}",
                             data.FilePath, serverFileByteSize, fileByteSize);
                     }
 
                     updateByteSize += fileByteSize;
-                    singleFileUpdateProgress = (int)(updateByteSize / updateTotalByteSize);
+                    singleFileUpdateProgress = updateByteSize / updateTotalByteSize;
 
                     //通知更新进度
-                    onUpdateProgreeAction();
+                    onUpdateProgressAction();
 
                     if (i == (filePathList.Count - 1))
                     {
@@ -364,7 +364,7 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
                     float currentUpdateByteSize = updateByteSize + fileByteSize * curFileProgress;
                     singleFileUpdateProgress = currentUpdateByteSize / updateTotalByteSize;
 
-                    onUpdateProgreeAction();
+                    onUpdateProgressAction();
 
                     StartLoadView.Instance.UpdateSlider(singleFileUpdateProgress);
                     StartLoadView.Instance.UpdateDownloadSize((int)currentUpdateByteSize, updateTotalByteSize);
@@ -379,8 +379,8 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
         /// <summary>更新文件</summary>
         IEnumerator UpdateFile(
         string filePath,
-        System.Action<WWW> onDownloaCompleteAction,
-        System.Action<string, string> onDownloadFieldAction,
+        System.Action<WWW> onDownloadCompleteAction,
+        System.Action<string, string> onDownloadFailedAction,
         System.Action<float> onDownloadProgressAction)
         {
             int tryCount = 0;
@@ -388,15 +388,15 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
 
             /* 日志用 */
             string downloadUrl = string.Empty;
-            string errordownLoadMsg = string.Empty;
+            string errorDownloadMsg = string.Empty;
             Debug.Log("UpdateFile Application.persistentDataPath:" + Application.persistentDataPath);
             if (!IsInsideFolder(Application.persistentDataPath, filePath))
             {
                 string error = string.Format("更新文件路径不在本地目录内，filePath：{0}", filePath);
                 SimpleLogger.instance.Error(error);
-                if (onDownloadFieldAction != null)
+                if (onDownloadFailedAction != null)
                 {
-                    onDownloadFieldAction(filePath, error);
+                    onDownloadFailedAction(filePath, error);
                 }
                 yield break;
             }
@@ -405,7 +405,7 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
                 string url = string.Format("{0}/{1}", AssetServerUrl, filePath);
                 SimpleLogger.instance.Info("Download Sever Assetbundle url is = " + url);
                 yield return CoroutineMgr.instance
-                    .StartCorountine(Downloader.instance.DownloadFile(
+                    .StartCoroutine(Downloader.instance.DownloadFile(
                         url,
                         false,
                         (www) =>
@@ -417,9 +417,9 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
 
                                 DriverUpdateUtils.MakeAssetbundleListUpdate(filePath);
 
-                                if (onDownloaCompleteAction != null)
+                                if (onDownloadCompleteAction != null)
                                 {
-                                    onDownloaCompleteAction(www);
+                                    onDownloadCompleteAction(www);
                                 }
                                 isFinish = true;
                             }
@@ -428,14 +428,14 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
                                 string error = string.Format("【第{0}次尝试】更新文件(已下载、已校验版本)写入到本地失败，url：{1}", tryCount + 1, www.url);
                                 SimpleLogger.instance.Error(error);
                                 downloadUrl = www.url;
-                                errordownLoadMsg = error;
+                                errorDownloadMsg = error;
                             }
                         },
                         (realUrl, errorMsg) =>
                         {
                             SimpleLogger.instance.Error("【第{0}次尝试】下载文件失败，url：{1}，错误信息：{2}", tryCount + 1, realUrl, errorMsg);
                             downloadUrl = realUrl;
-                            errordownLoadMsg = errorMsg;
+                            errorDownloadMsg = errorMsg;
                         },
                         (progress) =>
                         {
@@ -449,9 +449,9 @@ namespace Assets.Plugins.Scripts.Zero.UpdateSys
                 tryCount++;
             }
 
-            if (!isFinish && (onDownloadFieldAction != null))
+            if (!isFinish && (onDownloadFailedAction != null))
             {
-                onDownloadFieldAction(downloadUrl, errordownLoadMsg);
+                onDownloadFailedAction(downloadUrl, errorDownloadMsg);
             }
 
             yield return true;

@@ -7,7 +7,6 @@ namespace Assets.Plugins.Scripts.Zero.Utils{
         /// </summary>
         public static string TranFilePathForWWW_AtStreamingAssetsPath(string path) {
             string urlFront = string.Empty;
-            urlFront = string.Empty;
             string realPath = string.IsNullOrEmpty(urlFront) ? path : urlFront + path;
             return realPath;
         }
@@ -16,8 +15,7 @@ namespace Assets.Plugins.Scripts.Zero.Utils{
         /// 由于persistentData有读写权限问题，所以对于read操作，可以使用全路径访问
         /// </summary>
         static string TranFilePathForWWW_AtPersistentDataPath(string path) {
-            string urlFront = string.Empty;
-            urlFront = "file://";
+            string urlFront = "file://";
             string realPath = string.IsNullOrEmpty(urlFront) ? path : urlFront + path;
             return realPath;
         }

@@ -94,13 +94,13 @@ namespace Assets.Plugins.Scripts.Zero.View{
 			// Integer division truncates: 1536 gives "1KB", 1048575 gives "1023KB", and 5500000
 			// gives "5.24MB".
 			if (bytes < 1024) {
-				return string.Empty + bytes + "B";
+				return bytes + "B";
 			}
 			if (bytes / 1024 < 1024) {
-				return string.Empty + (bytes / 1024) + "KB";
+				return (bytes / 1024) + "KB";
 			}
-			float mb = (float)(((float)bytes / 1024) / 1024);
-			return string.Empty + (int)(mb * 100) / 100f + "MB";
+			float mb = (float)bytes / 1024 / 1024;
+			return (int)(mb * 100) / 100f + "MB";
 		}
 
 	}

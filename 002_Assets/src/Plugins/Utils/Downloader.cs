@@ -38,7 +38,7 @@ namespace Plugins.Utils
                 if (isAppendRandomVer)
                 {
                     realUrl += string.Format("?v={0:F0}{1:F0}",
-                        GenTotalMillseconds(),
+                        GenTotalMilliseconds(),
                         UnityEngine.Random.Range(100000f, 999999f));
                 }
 
@@ -118,7 +118,7 @@ namespace Plugins.Utils
             yield return true;
         }
 
-        static private double GenTotalMillseconds()
+        static private double GenTotalMilliseconds()
         {
             TimeSpan ts = DateTime.Now.Subtract(_startDT);
             return ts.TotalMilliseconds;

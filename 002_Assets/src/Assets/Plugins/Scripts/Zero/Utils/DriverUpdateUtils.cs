@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Assets.Plugins.Scripts.Zero.UpdateSys;
+using Plugins.Utils;
 
 namespace Assets.Plugins.Scripts.Zero.Utils
 {
@@ -8,7 +9,7 @@ namespace Assets.Plugins.Scripts.Zero.Utils
     {
         #region AssetbundleListData
 
-        public static Dictionary<string, AssetbundleListData> LocalAssetbundleLitDictionary;
+        public static Dictionary<string, AssetbundleListData> LocalAssetbundleListDictionary;
 
         public static Dictionary<string, AssetbundleListData> ServerAssetbundleListDictionary;
 
@@ -33,24 +34,24 @@ namespace Assets.Plugins.Scripts.Zero.Utils
 
         static bool IsNeedToUpdateAssetbundle(string filePath)
         {
-            var localC1KVer = GetLocalAssetbundleVersion(filePath);
-            var serverC1KVer = GetServerAssetbundleVersion(filePath);
+            var localData = GetLocalAssetbundleVersion(filePath);
+            var serverData = GetServerAssetbundleVersion(filePath);
 
-            if (null == localC1KVer)
+            if (null == localData)
             {
                 return true;
             }
 
-            return IsDifferent(localC1KVer, serverC1KVer);
+            return IsDifferent(localData, serverData);
         }
 
         static AssetbundleListData GetLocalAssetbundleVersion(string filePath)
         {
             AssetbundleListData assetbundle;
-            LocalAssetbundleLitDictionary.TryGetValue(filePath, out assetbundle);
+            LocalAssetbundleListDictionary.TryGetValue(filePath, out assetbundle);
             if (assetbundle == null)
             {
-                global::Plugins.Utils.SimpleLogger.instance.Error(
+                SimpleLogger.instance.Error(
                     "获取本地AssetbundleListData文件失败，url：{0}，filePath = ", filePath);
             }
             return assetbundle;
@@ -62,7 +63,7 @@ namespace Assets.Plugins.Scripts.Zero.Utils
             ServerAssetbundleListDictionary.TryGetValue(filePath, out assetbundle);
             if (assetbundle == null)
             {
-                global::Plugins.Utils.SimpleLogger.instance.Error(
+                SimpleLogger.instance.Error(
                     "获取服务器AssetbundleListData文件失败，url：{0}，filePath = ", filePath);
             }
             return assetbundle;
@@ -77,25 +78,25 @@ namespace Assets.Plugins.Scripts.Zero.Utils
 
         public static object GetServerAssetbundleListCrc(string filePath)
         {
-            var c1kFile = GetServerAssetbundleVersion(filePath);
-            return (null != c1kFile) ? c1kFile.Version : null;
+            var serverData = GetServerAssetbundleVersion(filePath);
+            return (null != serverData) ? serverData.Version : null;
         }
 
         public static void MakeAssetbundleListUpdate(string filePath)
         {
-            var c1k = GetServerAssetbundleVersion(filePath);
-            if (null == c1k)
+            var serverData = GetServerAssetbundleVersion(filePath);
+            if (null == serverData)
             {
                 return;
             }
 
-            if (LocalAssetbundleLitDictionary.ContainsKey(filePath))
+            if (LocalAssetbundleListDictionary.ContainsKey(filePath))
             {
-                LocalAssetbundleLitDictionary[filePath].Version = c1k.Version;
+                LocalAssetbundleListDictionary[filePath].Version = serverData.Version;
             }
             else
             {
-                LocalAssetbundleLitDictionary.Add(filePath, c1k.Clone());
+                LocalAssetbundleListDictionary.Add(filePath, serverData.Clone());
             }
         }
 
