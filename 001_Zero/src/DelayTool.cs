@@ -23,19 +23,19 @@ public class DelayTool : MonoBehaviour {
         if (instance == null)
         {
             // Created on first use.
-            GameObject mGameObject = new GameObject("mono");
-            instance = mGameObject.AddComponent<DelayTool>();
+            GameObject go = new GameObject("mono");
+            instance = go.AddComponent<DelayTool>();
         }
         instance.delay(time, callback);
     }
 
     public void delay(float time, delayCallBack callback)
     {
-        delayUnit _temp;
-        _temp = new delayUnit();
-        _temp.callback = callback;
-        _temp.time = time;
-        _callList.Add(_temp);
+        delayUnit unit;
+        unit = new delayUnit();
+        unit.callback = callback;
+        unit.time = time;
+        _callList.Add(unit);
     }
 
 
@@ -46,18 +46,18 @@ public class DelayTool : MonoBehaviour {
         // by a callback land beyond callcount and start counting next frame.
         for (int i = callcount - 1; i >= 0; i--)
         {
-            delayUnit _temp = _callList[i];
+            delayUnit unit = _callList[i];
             // Scaled frame time, so delays stop while Time.timeScale is 0. A delay of zero or less
             // fires on the next Update.
-            _temp.time -= Time.deltaTime;
-            if (_temp.time <= 0)
+            unit.time -= Time.deltaTime;
+            if (unit.time <= 0)
             {
-                _temp.callback();
+                unit.callback();
                 _callList.RemoveAt(i);
             }
             else {
                 // delayUnit is a struct, so the reduced time has to be written back.
-                _callList[i] = _temp;
+                _callList[i] = unit;
             }
         }
 

@@ -2,13 +2,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 /// <summary>
-/// Test fix the inputfiled's caret material error with Sprite masking
+/// Test fix the InputField's caret material error with Sprite masking
 /// </summary>
 public class testFixInputCaret : MonoBehaviour
 {
     public InputField inputfield;
     public Transform caretgo;
-    private int flag = 0;
+    private int tickStep = 0;
 
 	/// <summary>
 	/// Waits one frame so InputField has created its caret child before looking it up by name.
@@ -46,9 +46,9 @@ public class testFixInputCaret : MonoBehaviour
         {
             return;
         }
-        flag++;
-        flag = flag % 3;
-        caretgo.position = new Vector3(caretgo.position.x + 0.5f * (flag - 1), caretgo.position.y, caretgo.position.z);
+        tickStep++;
+        tickStep = tickStep % 3;
+        caretgo.position = new Vector3(caretgo.position.x + 0.5f * (tickStep - 1), caretgo.position.y, caretgo.position.z);
     }
 
     public void OnDisable()

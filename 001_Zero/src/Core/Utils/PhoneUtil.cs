@@ -192,8 +192,7 @@ namespace Core.Utils
 
         public static int GetSingelValue()
         {
-            int singel = 2;
-            return singel;
+            return 2;
         }
 
         public static void ReceiveNetWorkType(string str)
@@ -273,16 +272,14 @@ namespace Core.Utils
         {
         }
 
-        public static void SetVolume(float valume)
+        public static void SetVolume(float volume)
         {
         }
 
         public static string GetUsedMem()
         {
-            string usedMem = "0";
             // Divided by 1024 with integer arithmetic, e.g. 5000 becomes "4".
-            usedMem = (NativeProxy.GetTotalPrivateDirtyMem() / 1024).ToString();
-            return usedMem;
+            return (NativeProxy.GetTotalPrivateDirtyMem() / 1024).ToString();
         }
     }
 }

@@ -87,8 +87,8 @@ namespace Game.DataManager
         public override Type BindToType(string assemblyName, string typeName)
         {
 
-            Assembly ass = Assembly.GetExecutingAssembly();
-            return ass.GetType(typeName);
+            Assembly assembly = Assembly.GetExecutingAssembly();
+            return assembly.GetType(typeName);
         }
     }
 }

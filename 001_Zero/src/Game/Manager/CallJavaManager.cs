@@ -104,9 +104,7 @@ namespace Game.Manager
 		/// </summary>
 		public string GetPhoneInfo()
 		{
-			string s = ajo.Call<string>("getPhoneInfo");
-
-			return s;
+			return ajo.Call<string>("getPhoneInfo");
 		}
 
 		/// <summary>
@@ -114,8 +112,7 @@ namespace Game.Manager
 		/// </summary>
 		public string GetPlatformId()
 		{
-			string s = ajo.Call<string>("getPlatformId");
-			return s;
+			return ajo.Call<string>("getPlatformId");
 		}
 
 		/// <summary>
@@ -123,8 +120,7 @@ namespace Game.Manager
 		/// </summary>
 		public string GetVersionCode()
 		{
-			string s = ajo.Call<string>("getVersionCode");
-			return s;
+			return ajo.Call<string>("getVersionCode");
 		}
 
 	}

@@ -14,9 +14,9 @@ namespace Game.Manager
         {
 
         }
-        public void doInit(Transform channnel)
+        public void doInit(Transform channel)
         {
-            ts.Add(channnel);
+            ts.Add(channel);
         }
         void OnDestroy()
         {
@@ -81,8 +81,7 @@ namespace Game.Manager
          */
         public AudioSource doPlayBG(string bg_name, float start_time = 0)
         {
-            AudioSource bg = doPlaySound("bg", "bg", bg_name, true, start_time, AUDIO_CHANNEL_MUSIC);
-            return bg;
+            return doPlaySound("bg", "bg", bg_name, true, start_time, AUDIO_CHANNEL_MUSIC);
         }
 
         private float volumeGetter()
@@ -246,12 +245,12 @@ namespace Game.Manager
             }
             soundCall.Add(name);
 
-            AudioSource as1 = doPlaySound(string.Empty, "effect", name, false, 0, AUDIO_CHANNEL_SOUND, audioSource);
-            if (as1 == null)
+            AudioSource played = doPlaySound(string.Empty, "effect", name, false, 0, AUDIO_CHANNEL_SOUND, audioSource);
+            if (played == null)
             {
                 return null;
             }
-            return as1.gameObject;
+            return played.gameObject;
         }
 
         public void clearAudioChannels(int type)
@@ -324,39 +323,39 @@ namespace Game.Manager
             }
             bool soundEnabled = false;
             float max_vol = 1f;
-            foreach (AudioSource as1 in list)
+            foreach (AudioSource source in list)
             {
-                if (as1 == null)
+                if (source == null)
                 {
                     continue;
                 }
 
                 if (justVol)
                 {
-                    as1.volume = max_vol;
+                    source.volume = max_vol;
                     continue;
                 }
 
-                if (soundEnabled && as1 != null)
+                if (soundEnabled && source != null)
                 {
                     if (type == AUDIO_CHANNEL_MUSIC)
                     {
-                        as1.Pause();
+                        source.Pause();
                     }
                     else
                     {
-                        as1.Stop();
-                        GameObject.Destroy(as1.gameObject);
+                        source.Stop();
+                        GameObject.Destroy(source.gameObject);
                     }
                 }
                 else
                 {
-                    as1.volume = max_vol;
+                    source.volume = max_vol;
 
                     //如果打开了音效背景音乐就不播放
                     if (type != AUDIO_CHANNEL_MUSIC && (_normalBG == null || !_normalBG.isPlaying))
                     {
-                        as1.Play();
+                        source.Play();
                     }
 
                 }
@@ -428,20 +427,20 @@ namespace Game.Manager
             int len = channelList.Count;
             for (int i = len - 1; i >= 0; i--)
             {
-                AudioSource _channel = channelList[i];
-                if (_channel == null)
+                AudioSource channel = channelList[i];
+                if (channel == null)
                 {
                     channelList.RemoveAt(i);
                     continue;
                 }
-                if (!_channel.gameObject.activeInHierarchy)
+                if (!channel.gameObject.activeInHierarchy)
                 {
                     continue;
                 }
 
-                if (channelType != AUDIO_CHANNEL_MUSIC && !_channel.isPlaying)
+                if (channelType != AUDIO_CHANNEL_MUSIC && !channel.isPlaying)
                 {
-                    source = _channel;
+                    source = channel;
                     break;
                 }
             }
@@ -453,11 +452,11 @@ namespace Game.Manager
                 }
                 else
                 {
-                    GameObject CoreAudioSource = new GameObject(
+                    GameObject channelObject = new GameObject(
                         soundName + channelList.Count
                         );
 
-                    source = CoreAudioSource.AddComponent<AudioSource>();
+                    source = channelObject.AddComponent<AudioSource>();
 
                     if (audioSourceObj == null)
                     {
@@ -485,14 +484,14 @@ namespace Game.Manager
                 }
                 else
                 {
-                    float distan = Vector3.Distance(audioSourceObj.transform.position, AudioListenerObj.transform.position);
-                    if (distan >= 15)
+                    float distance = Vector3.Distance(audioSourceObj.transform.position, AudioListenerObj.transform.position);
+                    if (distance >= 15)
                     {
                         source = null;
                     }
-                    else if (distan > 5)
+                    else if (distance > 5)
                     {
-                        source.GetComponent<AudioSource>().volume = (1.5f - 0.1f * distan) * max_vol;
+                        source.GetComponent<AudioSource>().volume = (1.5f - 0.1f * distance) * max_vol;
                     }
                     else
                     {

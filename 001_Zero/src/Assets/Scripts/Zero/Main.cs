@@ -64,14 +64,14 @@ namespace Assets.Scripts.Zero
             Application.targetFrameRate = 60;
 
             _uiViewLayerGo = GameObject.Find("URoot/Canvas/LowLayer");
-            GemeStart();
+            GameStart();
         }
 
-        private void GemeStart()
+        private void GameStart()
         {
             if (GameDefine.LOAD_ASSETBUNDLE)
             {
-                AssetMgr.AddLoad<GameObject>("AssetBundle", OnGameStartAssetbundleHandle, true, true, null);
+                AssetMgr.AddLoad<GameObject>(Game.Consts.GamePaths.MainAssetBundlePath, OnGameStartAssetbundleHandle, true, true, null);
             }
             else
             {
@@ -92,18 +92,18 @@ namespace Assets.Scripts.Zero
 
         private void InitCamera()
         {
-            int l1 = 1 << LayerMask.NameToLayer(LayerType.LAYER_DEFAULT);
-            int l2 = 1 << LayerMask.NameToLayer(LayerType.LAYER_RENDER);
-            int l3 = 1 << LayerMask.NameToLayer(LayerType.LAYER_MAINROLE);
-            int l4 = 1 << LayerMask.NameToLayer(LayerType.LAYER_T4M);
+            int defaultLayer = 1 << LayerMask.NameToLayer(LayerType.LAYER_DEFAULT);
+            int renderLayer = 1 << LayerMask.NameToLayer(LayerType.LAYER_RENDER);
+            int mainRoleLayer = 1 << LayerMask.NameToLayer(LayerType.LAYER_MAINROLE);
+            int t4mLayer = 1 << LayerMask.NameToLayer(LayerType.LAYER_T4M);
             
-            Camera.main.cullingMask = l1 | l2 | l3 | l4;
+            Camera.main.cullingMask = defaultLayer | renderLayer | mainRoleLayer | t4mLayer;
         }
 
         
         private void LoadStartLoadView()
         {
-            AssetMgr.AddLoad<GameObject>("Zero/UI/Module/FirstLoad/UFirstLoadView", OnStartLoadViewCallback, true, true, null);//加载启动界面
+            AssetMgr.AddLoad<GameObject>(Game.Consts.GamePaths.StartLoadView, OnStartLoadViewCallback, true, true, null);//加载启动界面
         }
 
         /// <summary>
@@ -134,7 +134,7 @@ namespace Assets.Scripts.Zero
 
         private void LoadFont()
         {
-            AssetMgr.AddLoad<GameObject>("Zero/Font/FZY4JW", OnFontLoadCallback, true, false, null);//加载字体文件
+            AssetMgr.AddLoad<GameObject>(Game.Consts.GamePaths.FontFilePath, OnFontLoadCallback, true, false, null);//加载字体文件
         }
 
         private void InitEnterGame()
@@ -207,7 +207,7 @@ namespace Assets.Scripts.Zero
         private void CallAtlasLoad(AssetLoader loader)
         {
             string[] spriteNames = new string[]{
-            "Zero/UI/Atlas/Global_Common" };
+            Game.Consts.GamePaths.GlobalCommonPath };
             string[] materialNames = new string[0];
             USpriteMgr.Instance.Init(spriteNames, materialNames, OnAtlasLoadCallback);
         }

@@ -17,7 +17,7 @@ namespace Assets.Scripts.Zero.Core.Utils
                 if (_instance == null)
                 {
                     GameObject go = new GameObject("KeyBoardManager");
-                    _instance = go.gameObject.AddComponent<KeyBoardManager>();
+                    _instance = go.AddComponent<KeyBoardManager>();
                 }
                 return _instance;
             }

@@ -49,7 +49,7 @@ namespace Assets.Scripts.Zero.Game.Role
             _oneGameObject = new GameObject("One");
             _oneGameObject.transform.parent = _gameObject.transform;
             _oneGameObject.transform.localPosition = Vector3.zero;
-            _oneGameObject.transform.position = new Vector3(0,0,0);
+            _oneGameObject.transform.position = Vector3.zero;
             _oneGameObject.transform.localScale = Vector3.one;
             _oneGameObject.transform.localRotation = Quaternion.identity;
             _objectName = name;
@@ -136,7 +136,7 @@ namespace Assets.Scripts.Zero.Game.Role
                 if (_layer != value) 
                 { 
                     _layer = value;
-                    ApllyChildrenLayer(_layer);
+                    ApplyChildrenLayer(_layer);
                 }
             }
         }
@@ -181,7 +181,7 @@ namespace Assets.Scripts.Zero.Game.Role
             }
         }
 
-        private void ApllyChildrenLayer(int layer)
+        private void ApplyChildrenLayer(int layer)
         {
             if (null != gameObject)
             {
@@ -241,7 +241,7 @@ namespace Assets.Scripts.Zero.Game.Role
         /// <summary>
         /// 从渲染数据开始加载
         /// </summary>
-        public virtual void StartLoad(ModelData RD, bool reload = false)
+        public virtual void StartLoad(ModelData modelData, bool reload = false)
         {
             Logger.Error("BaseModel.StartLoad(RenderData) 没有被override");
         }
@@ -259,7 +259,7 @@ namespace Assets.Scripts.Zero.Game.Role
         }
         public virtual void OnFinishLoad()
         {
-            ApllyChildrenLayer(_layer);
+            ApplyChildrenLayer(_layer);
         }
     }
 

@@ -46,7 +46,7 @@ namespace Assets.Scripts.Zero.Game.Role
         public void Update(float deltaTime)
         {
             // Walks render types 0 to 2 only; Update skips any type at or above AllRender.
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < (int)RenderType.AllRender; i++)
             {
                 Update((RenderType)i,deltaTime);
             }
@@ -54,7 +54,7 @@ namespace Assets.Scripts.Zero.Game.Role
 
         private void Update(RenderType renderType,float deltaTime)
         {
-            if ((int)RenderType.AllRender > (int)renderType)
+            if (RenderType.AllRender > renderType)
             {
                 Dictionary<ulong, BaseModel> baseModelTerm = null;
                 if (_modelList.TryGetValue(renderType, out baseModelTerm))
@@ -158,7 +158,7 @@ namespace Assets.Scripts.Zero.Game.Role
         /// </summary>
         public bool RemoveRender(RenderType renderType, ulong uid)
         {
-            if ((int)renderType < (int)RenderType.AllRender)
+            if (renderType < RenderType.AllRender)
             {
                 BaseModel baseModel = null;
                 if (GetRender(renderType, uid, out baseModel))
@@ -200,7 +200,7 @@ namespace Assets.Scripts.Zero.Game.Role
         public BaseModel GetRender(RenderType renderType, ulong uid)
         {
             BaseModel baseModelTem = null;
-            if ((int)renderType < (int)RenderType.AllRender)
+            if (renderType < RenderType.AllRender)
             {
                 GetRender(renderType, uid, out baseModelTem);
             }
@@ -242,7 +242,7 @@ namespace Assets.Scripts.Zero.Game.Role
         public bool ClearRenderByType(RenderType renderType)
         {
             //RenderType.AllRender 代表清空全部对象
-            if ((int)renderType < (int)RenderType.AllRender)
+            if (renderType < RenderType.AllRender)
             {
                 Dictionary<ulong, BaseModel> term = null;
                 if (_modelList.TryGetValue(renderType, out term))

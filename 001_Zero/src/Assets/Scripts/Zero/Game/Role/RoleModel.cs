@@ -110,8 +110,8 @@ namespace Assets.Scripts.Zero.Game.Role
             {
                 return gameObject.transform;
             }
-            var transform = _modelCtrl.GetModel().GetComponentsInChildren<Transform>(true);
-            foreach (var mountTransform in transform)
+            var transforms = _modelCtrl.GetModel().GetComponentsInChildren<Transform>(true);
+            foreach (var mountTransform in transforms)
             {
                 if (mountTransform.gameObject.name == name)
                 {
@@ -135,8 +135,8 @@ namespace Assets.Scripts.Zero.Game.Role
             {
                 return gameObject.GetComponent(componentTypeName);
             }
-            var transform = _modelCtrl.GetModel().GetComponentsInChildren<Transform>(true);
-            foreach (var mountTransform in transform)
+            var transforms = _modelCtrl.GetModel().GetComponentsInChildren<Transform>(true);
+            foreach (var mountTransform in transforms)
             {
                 if (mountTransform.gameObject.name == name)
                 {
@@ -151,45 +151,37 @@ namespace Assets.Scripts.Zero.Game.Role
         /// </summary>
         public static Transform FindMountTarget(GameObject go, int mount_type)
         {
-            Transform mount_ts = null;
             var go_name = go.name;
-            var name_split = go_name.IndexOf('_');
+            var splitIndex = go_name.IndexOf('_');
             ulong uid;
-            if (name_split >= 0 && ulong.TryParse(go_name.Substring(name_split + 1), out uid))
+            if (splitIndex >= 0 && ulong.TryParse(go_name.Substring(splitIndex + 1), out uid))
             {
-                var role_render = ModelLoadMgr.Instance.GetRender(uid);
-                var model = role_render as RoleModel;
+                var model = ModelLoadMgr.Instance.GetRender(uid) as RoleModel;
                 if (model != null)
                 {
-                    mount_ts = model.GetMount(mount_type);
-                    return mount_ts;
+                    return model.GetMount(mount_type);
                 }
             }
-            mount_ts = go.transform;
-            return mount_ts;
+            return go.transform;
         }
 
         public static Transform FindMountTarget(GameObject go, string name)
         {
-            Transform mount_ts = null;
             var go_name = go.name;
-            var name_split = go_name.IndexOf('_');
+            var splitIndex = go_name.IndexOf('_');
             ulong uid;
             // Unlike the int overload, a parsed uid whose render is not a RoleModel gives null,
             // not the object's transform.
-            if (name_split >= 0 && ulong.TryParse(go_name.Substring(name_split + 1), out uid))
+            if (splitIndex >= 0 && ulong.TryParse(go_name.Substring(splitIndex + 1), out uid))
             {
-                var render = ModelLoadMgr.Instance.GetRender(uid);
-                var model = render as RoleModel;
+                var model = ModelLoadMgr.Instance.GetRender(uid) as RoleModel;
                 if (model != null)
                 {
-                    mount_ts = model.GetMount(name);
-                    return mount_ts;
+                    return model.GetMount(name);
                 }
                 else return null;
             }
-            mount_ts = go.transform;
-            return mount_ts;
+            return go.transform;
         }
 
         public override void Update(float elapsedTime)
@@ -233,7 +225,7 @@ namespace Assets.Scripts.Zero.Game.Role
             }
 
             //将模型旋转设为0再获取模型半径和高度，否则会有偏移导致高度无法正常匹配
-            var bounds = _modelCtrl.GetModel().transform.rotation;
+            var rotation = _modelCtrl.GetModel().transform.rotation;
             _modelCtrl.GetModel().transform.rotation = Quaternion.identity;
 
             // Larger horizontal half-extent, e.g. extents x 0.4 and z 0.6 give Radius 0.6.
@@ -246,7 +238,7 @@ namespace Assets.Scripts.Zero.Game.Role
             }
 
             // Rotation is restored before the base class runs, so it sees the model as it was.
-            _modelCtrl.GetModel().transform.rotation = bounds;
+            _modelCtrl.GetModel().transform.rotation = rotation;
              base.OnFinishLoad();
 
             _isLoad = true;
@@ -264,16 +256,16 @@ namespace Assets.Scripts.Zero.Game.Role
             _loadcallback = callback;
         }
         /// <summary>
-        /// A null RD keeps the previous data and starts no load. ReloadTimes resets unless reload
+        /// A null modelData keeps the previous data and starts no load. ReloadTimes resets unless reload
         /// is true.
         /// </summary>
-        public override void StartLoad(ModelData RD, bool reload = false)
+        public override void StartLoad(ModelData modelData, bool reload = false)
         {
             isDispose = false;
-            if (RD != null)
+            if (modelData != null)
             {
-                _rd = RD;
-                _modelCtrl.StartLoad(RD);
+                _rd = modelData;
+                _modelCtrl.StartLoad(modelData);
             }
 
             if (!reload)
@@ -316,16 +308,16 @@ namespace Assets.Scripts.Zero.Game.Role
         /// <summary>
         /// One step of speed per call, not scaled by frame time.
         /// </summary>
-        public void MoveUp(GameObject gameObect, float speed)
+        public void MoveUp(GameObject target, float speed)
         {
-            gameObect.transform.Translate(Vector3.up * speed);
+            target.transform.Translate(Vector3.up * speed);
         }
         /// <summary>
         /// Only the Y of targetPos is used; times is the tween duration.
         /// </summary>
-        public void DoMove(GameObject gameObect, Vector3 targetPos, float times)
+        public void DoMove(GameObject target, Vector3 targetPos, float times)
         {
-            gameObect.transform.DOMoveY(targetPos.y, times);
+            target.transform.DOMoveY(targetPos.y, times);
         }
     }
 }

@@ -109,10 +109,10 @@ namespace Assets.Scripts.Zero.Game.Role {
 			// Inactive children are included and the first match in hierarchy order wins. The
 			// match's localScale is reset to one.
 			Transform[] ts = _modelCtrl.GetModel().GetComponentsInChildren<Transform>(true);
-			foreach (var var in ts) {
-				if (var.gameObject.name == name) {
-					var.localScale = Vector3.one;
-					return var;
+			foreach (var child in ts) {
+				if (child.gameObject.name == name) {
+					child.localScale = Vector3.one;
+					return child;
 				}
 			}
 			return gameObject.transform;
@@ -133,10 +133,10 @@ namespace Assets.Scripts.Zero.Game.Role {
 				return gameObject.GetComponent(componentTypeName);
 			} else {
 				Transform[] ts = _modelCtrl.GetModel().GetComponentsInChildren<Transform>(true);
-				foreach (var var in ts) {
-					if (var.gameObject.name == name) {
-						var.localScale = Vector3.one;
-						return var.gameObject.GetComponent(componentTypeName);
+				foreach (var child in ts) {
+					if (child.gameObject.name == name) {
+						child.localScale = Vector3.one;
+						return child.gameObject.GetComponent(componentTypeName);
 					}
 				}
 				return gameObject.GetComponent(componentTypeName);
@@ -151,21 +151,18 @@ namespace Assets.Scripts.Zero.Game.Role {
 		/// <param name="mount_type"></param>
 		/// <returns></returns>
 		public static Transform FindMountTarget(GameObject go, int mount_type) {
-			Transform target = null;
-			ulong r_uid;
+			ulong uid;
 			// Expects "name_uid", e.g. "WP_42" gives 42. Only the first underscore splits, so
 			// "a_b_7" fails to parse and the object itself is returned.
 			int splitIndex = go.name.IndexOf('_');
-			if (splitIndex >= 0 && ulong.TryParse(go.name.Substring(splitIndex + 1), out r_uid)) {
-				var r = ModelLoadMgr.Instance.GetRender(r_uid) as WeaponModel;
-				if (r != null) {
-					target = r.GetMount(mount_type);
-					return target;
+			if (splitIndex >= 0 && ulong.TryParse(go.name.Substring(splitIndex + 1), out uid)) {
+				var model = ModelLoadMgr.Instance.GetRender(uid) as WeaponModel;
+				if (model != null) {
+					return model.GetMount(mount_type);
 				}
 			}
 
-			target = go.transform;
-			return target;
+			return go.transform;
 		}
 
 		/// <summary>
@@ -176,12 +173,12 @@ namespace Assets.Scripts.Zero.Game.Role {
 		/// <returns></returns>
 		public static Transform FindMountTarget(GameObject go, string name) {
 			Transform target = null;
-			ulong r_uid;
+			ulong uid;
 			int splitIndex = go.name.IndexOf('_');
-			if (splitIndex >= 0 && ulong.TryParse(go.name.Substring(splitIndex + 1), out r_uid)) {
-				var r = ModelLoadMgr.Instance.GetRender(r_uid) as WeaponModel;
-				if (r != null) {
-					target = r.GetMount(name);
+			if (splitIndex >= 0 && ulong.TryParse(go.name.Substring(splitIndex + 1), out uid)) {
+				var model = ModelLoadMgr.Instance.GetRender(uid) as WeaponModel;
+				if (model != null) {
+					target = model.GetMount(name);
 				} else {
 					return null;
 				}
@@ -245,12 +242,12 @@ namespace Assets.Scripts.Zero.Game.Role {
 			_loadcallback = callback;
 		}
 		
-		public override void StartLoad(ModelData RD, bool reload = false) {
+		public override void StartLoad(ModelData modelData, bool reload = false) {
 			isDispose = false;
-			// A null RD keeps the previous data and starts nothing.
-			if (RD != null) {
-				_rd = RD;
-				_modelCtrl.StartLoad(RD);
+			// A null modelData keeps the previous data and starts nothing.
+			if (modelData != null) {
+				_rd = modelData;
+				_modelCtrl.StartLoad(modelData);
 			}
 			if (reload == false) {
 				ReloadTimes = 0;
@@ -285,7 +282,7 @@ namespace Assets.Scripts.Zero.Game.Role {
 		}
 
 		/// <summary>
-		/// DoTwain 移动模型
+		/// DOTween 移动模型
 		/// </summary>
 		/// <param name="targetPos"></param>
 		/// <param name="times"></param>
