@@ -149,13 +149,13 @@ namespace Zero.Game
             LuaScriptMgr.Instance.CallLuaFunction("Manual.TouchEnd", gesture);
         }
        
-        public void CastRay(Vector2 sceenPoint, int mask)
+        public void CastRay(Vector2 screenPoint, int mask)
         {
             if (Camera.main != null)
             {
-                Ray ray = Camera.main.ScreenPointToRay(sceenPoint);
-                RaycastHit[] arr = Physics.SphereCastAll(ray, 0.3f, float.PositiveInfinity, mask);
-                LuaScriptMgr.Instance.CallLuaFunction("Manual.RayList", sceenPoint, arr);
+                Ray ray = Camera.main.ScreenPointToRay(screenPoint);
+                RaycastHit[] hits = Physics.SphereCastAll(ray, 0.3f, float.PositiveInfinity, mask);
+                LuaScriptMgr.Instance.CallLuaFunction("Manual.RayList", screenPoint, hits);
             }
             else
             {
@@ -163,12 +163,12 @@ namespace Zero.Game
             }
         }
 
-        public void RayGround(Vector2 sceenPoint, int mask)
+        public void RayGround(Vector2 screenPoint, int mask)
         {
             RaycastHit hit;
             if (Camera.main != null)
             {
-                Ray ray = Camera.main.ScreenPointToRay(sceenPoint);
+                Ray ray = Camera.main.ScreenPointToRay(screenPoint);
                 if (Physics.Raycast(ray, out hit, float.MaxValue, mask))
                 {
                     LuaScriptMgr.Instance.CallLuaFunction("Manual.RayGround", hit);

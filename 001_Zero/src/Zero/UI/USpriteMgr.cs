@@ -17,10 +17,7 @@ namespace Zero.UI
         {
             get
             {
-                if (instance != null)
-                    return instance;
-                else
-                    return instance;
+                return instance;
             }
         }
         //大图集的基础路径
@@ -29,8 +26,8 @@ namespace Zero.UI
         private Dictionary<string, AssetLoadDict> _spriteDict = new Dictionary<string, AssetLoadDict>();
         public Font font;
         private AssetLoadDict.LoadHandle _onLoaded;
-        private int _num;
-        private int _maxNum;
+        private int _loadedCount;
+        private int _atlasCount;
         /// <summary>
         /// Both arrays must be non-null. Keys come from the part after the last '/', so two paths
         /// ending in the same name make Dictionary.Add throw. If both arrays are empty no load runs
@@ -39,10 +36,8 @@ namespace Zero.UI
         public void Init(string[] dependAtlas, string[] unDependAtlas, AssetLoadDict.LoadHandle onLoaded)
         {
             _onLoaded = onLoaded;
-            int len = dependAtlas.Length + unDependAtlas.Length;
-
-            _num = 0;
-            _maxNum = len;
+            _loadedCount = 0;
+            _atlasCount = dependAtlas.Length + unDependAtlas.Length;
             for (int i = 0; i < dependAtlas.Length; ++i)
             {
                 AssetLoadDict load = new AssetLoadDict();
@@ -69,8 +64,8 @@ namespace Zero.UI
         /// </summary>
         public void OnAtlasLoaded(bool result, System.Object param)
         {
-            _num++;
-            if (_num >= _maxNum)
+            _loadedCount++;
+            if (_loadedCount >= _atlasCount)
             {
                 //全部图集加载完成
                 if (_onLoaded != null)
@@ -132,18 +127,18 @@ namespace Zero.UI
                 cacheInfo.img = curImg;
                 // Only the first request for an atlas starts a load; later requests just join its
                 // queue, so a single AssetLoadDict is made per atlas.
-                if (!this.imgeInfoList.ContainsKey(atlasName))
+                if (!this.pendingImages.ContainsKey(atlasName))
                 {
                     List<ImageCachedInfo> list = new List<ImageCachedInfo>();
                     list.Add(cacheInfo);
                     string path = AtlasBasePath + atlasName;
                     cacheInfo.assetLoad = new AssetLoadDict();
                     cacheInfo.assetLoad.Load(path, OnLoadUIAtlasComplete, false, cacheInfo);
-                    this.imgeInfoList.Add(atlasName, list);
+                    this.pendingImages.Add(atlasName, list);
                 }
                 else
                 {
-                    this.imgeInfoList[atlasName].Add(cacheInfo);
+                    this.pendingImages[atlasName].Add(cacheInfo);
                 }
             }
         }
@@ -152,21 +147,21 @@ namespace Zero.UI
         /// Creates a new Material on each call; a missing shader leaves the image's material
         /// unchanged.
         /// </summary>
-        public void SetImageShader(Image sprite, string shaderName)
+        public void SetImageShader(Image image, string shaderName)
         {
             Shader shader = Shader.Find(shaderName);
             if (shader != null)
             {
-                sprite.material = new Material(shader);
+                image.material = new Material(shader);
             }
         }
 
-        private void SetImageMat(Image sprite, string matName)
+        private void SetImageMat(Image image, string matName)
         {
             Material mat = this.GetMat(matName);
             if (mat != null)
             {
-                sprite.material = mat;
+                image.material = mat;
             }
         }
 
@@ -184,9 +179,9 @@ namespace Zero.UI
             {
                 this._spriteDict.Add(name, cacheInfo.assetLoad);
             }
-            if(this.imgeInfoList.ContainsKey(name))
+            if(this.pendingImages.ContainsKey(name))
             {
-                foreach(var item in this.imgeInfoList[name])
+                foreach(var item in this.pendingImages[name])
                 {
                     Sprite sprite = this.GetSprite(item.name, item.id);
                     if(sprite != null)
@@ -195,12 +190,12 @@ namespace Zero.UI
                         this.SetImageMat(item.img, item.name);
                     }
                 }
-                this.imgeInfoList.Remove(name);
+                this.pendingImages.Remove(name);
             }
         }
 
         /// <summary>
-        /// Pending entries in imgeInfoList are not cleared here, so their callbacks can still
+        /// Pending entries in pendingImages are not cleared here, so their callbacks can still
         /// arrive after Destroy.
         /// </summary>
         public void Destroy()
@@ -212,7 +207,7 @@ namespace Zero.UI
             _spriteDict.Clear();            
         }
 
-        private Dictionary<string, List<ImageCachedInfo>> imgeInfoList = new Dictionary<string, List<ImageCachedInfo>>();
+        private Dictionary<string, List<ImageCachedInfo>> pendingImages = new Dictionary<string, List<ImageCachedInfo>>();
 
         public class ImageCachedInfo
         {

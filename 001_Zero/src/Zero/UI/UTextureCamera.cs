@@ -103,10 +103,9 @@ namespace Zero.UI
             if(model == null)
             {
                 //创建模型
-                BaseModel bm = ModelLoadMgr.Instance.AddRender(modelType, uid);
+                model = ModelLoadMgr.Instance.AddRender(modelType, uid);
                 // Marks the model so ModelLoadMgr keeps it; it is released only through destory.
-                bm._canClear = false;
-                model = bm;
+                model._canClear = false;
                 model.gameObject.transform.parent = parent.transform;
                 model.gameObject.transform.localPosition = new Vector3(0f, -0.5f, 0f);
             }

@@ -20,10 +20,7 @@ namespace Zero.UI
         {
             get
             {
-                if (instance != null)
-                    return instance;
-                else
-                    return instance;
+                return instance;
             }
         }
         private GameObject Root;
@@ -75,7 +72,7 @@ namespace Zero.UI
         {
             if (cam != null)
             {
-                bool rs = cameraList.Remove(cam);
+                bool removed = cameraList.Remove(cam);
                 int count = destroyCameraList.Count;
                 if (count < MAX_CACHE_NUM)
                 {
@@ -87,7 +84,7 @@ namespace Zero.UI
                     cam.destory();
                     cam = null;
                 }
-                return rs;
+                return removed;
             }
             else
                 return false;

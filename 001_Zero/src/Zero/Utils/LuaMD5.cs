@@ -16,11 +16,11 @@ namespace Zero.Utils
         public string GetMD5(string key)
         {
             using MD5 md5 = new MD5CryptoServiceProvider();
-            byte[] MD5Hash = md5.ComputeHash(Encoding.UTF8.GetBytes(key));
+            byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(key));
             StringBuilder strB = new StringBuilder();
-            for (int i = 0; i < MD5Hash.Length; i++)
+            for (int i = 0; i < hash.Length; i++)
             {
-                strB.Append(MD5Hash[i].ToString("x2"));
+                strB.Append(hash[i].ToString("x2"));
             }
             return strB.ToString();
         }

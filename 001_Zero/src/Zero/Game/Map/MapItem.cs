@@ -24,16 +24,16 @@ namespace Zero.Game.Map
         private bool _mapOK;
 
         #region Call Back
-        public void MapCallback(AssetLoader lr)
+        public void MapCallback(AssetLoader loader)
         {
-            if (lr.MainAsset == null)
+            if (loader.MainAsset == null)
             {
                 ErrorLoad();
                 return;
             }
 
             _mapOK = true;
-            _mapItem = lr.MainAsset;
+            _mapItem = loader.MainAsset;
             if (_map != null)
             {
                 GameObject.Destroy(_map);
@@ -42,12 +42,12 @@ namespace Zero.Game.Map
             TotalOK();
         }
 
-        public void LightMapCallback(AssetLoader lr, int idx)
+        public void LightMapCallback(AssetLoader loader, int idx)
         {
 
         }
 
-        public void MapDataCallback(AssetLoader lr)
+        public void MapDataCallback(AssetLoader loader)
         {
             
         }
@@ -65,8 +65,8 @@ namespace Zero.Game.Map
             bool splited = false;
             //刚性静态Batch处理，采用物理和渲染分开
             Transform fbx = _map.transform.FindChild("FBX");
-            Transform clidier = _map.transform.FindChild("Colider");
-            if (fbx != null && clidier != null)
+            Transform collider = _map.transform.FindChild("Colider");
+            if (fbx != null && collider != null)
             {
                 splited = true;
             }
@@ -78,7 +78,7 @@ namespace Zero.Game.Map
             else
             {
                 fbx.gameObject.isStatic = true;
-                clidier.gameObject.isStatic = true;
+                collider.gameObject.isStatic = true;
                 StaticBatchingUtility.Combine(fbx.gameObject);
             }
           

@@ -28,7 +28,7 @@ namespace Zero.TelnoLio.Base
         //转化为时区时间
         private static DateTime ToLocalTime(DateTime dt)
         {
-            return dt.AddHours((double)timeZone);
+            return dt.AddHours(timeZone);
         }
 
         //获得当前的服务器时区时间戳

@@ -12,7 +12,7 @@ namespace Zero.TelnoLio.Base
         /// </summary>
         public static ushort GenUnique()
         {
-            if (uniq_ >= 65535)
+            if (uniq_ >= ushort.MaxValue)
             {
                 uniq_ = 99;
             }
@@ -32,13 +32,13 @@ namespace Zero.TelnoLio.Base
 
             // Only the low 16 bits of proId go on the wire; higher bits are dropped.
             UInt16 proto = (UInt16)proId;
-            byte as1 = (byte)(proto >> 8);
-            byte as2 = (byte)proto;
-            byte bas = (byte)0;
+            byte idHigh = (byte)(proto >> 8);
+            byte idLow = (byte)proto;
+            byte mode = 0;
 
-            writer.Write(bas);
-            writer.Write(as1);
-            writer.Write(as2);
+            writer.Write(mode);
+            writer.Write(idHigh);
+            writer.Write(idLow);
             writer.Write(bodyData);
             buffer.EndPacket();
             return buffer;
@@ -54,12 +54,11 @@ namespace Zero.TelnoLio.Base
             {
                 var reader = s2cPacket.BeginReading();
                 var mode = reader.ReadByte();
-                byte as1 = reader.ReadByte();
-                byte as2 = reader.ReadByte();
-                // For example, as1 = 0x01 and as2 = 0x02 give proId 258.
-                proId = (int)((as1 << 8) | as2);
-                byte[] data = reader.ReadBytes(s2cPacket.size);
-                return data;
+                byte idHigh = reader.ReadByte();
+                byte idLow = reader.ReadByte();
+                // For example, idHigh = 0x01 and idLow = 0x02 give proId 258.
+                proId = (idHigh << 8) | idLow;
+                return reader.ReadBytes(s2cPacket.size);
             }
             else
             {

@@ -43,7 +43,7 @@ namespace Zero.TelnoLio.Base
 		private int mOffset = 0;
 		private Socket mSocket;
 		private bool mNoDelay;
-		public long timeoutTime = 20000;//当大于20秒还没有收到服务器确认包的话就认为掉线
+		public long timeoutTime = CONNECTED_TIMEOUT;//当大于20秒还没有收到服务器确认包的话就认为掉线
 
 		private const long CONNECTED_TIMEOUT = 20000;
 		private const long BUFFER_MAX_LEN = 8192;
@@ -327,7 +327,7 @@ namespace Zero.TelnoLio.Base
 				mSocket = null;
 				if (notify && createRIP != null)
 				{
-					SNBuffer buffer = createRIP(0, "Notify Close");
+					SNBuffer buffer = createRIP((int)RespondInfoType.RIT_CLOSE_NOTIFY, "Notify Close");
 					lock (mIn)
 					    mIn.Enqueue(buffer);
 				}
@@ -422,8 +422,8 @@ namespace Zero.TelnoLio.Base
 							try
 							{
 								
-								SNBuffer buf2 = mOut.Peek();
-								mSocket.BeginSend(buf2.buffer, buf2.position, buf2.size, SocketFlags.None, OnSend, buf2);
+								SNBuffer next = mOut.Peek();
+								mSocket.BeginSend(next.buffer, next.position, next.size, SocketFlags.None, OnSend, next);
 							}
 							catch (Exception ex)
 							{
@@ -581,7 +581,7 @@ namespace Zero.TelnoLio.Base
 				if (mExpected == 0)
 				{
 					mExpected = mReceiveBuffer.PeekPacketSize(mOffset);
-					Logger.Assert(mExpected >= 0 && mExpected <= 65535, "mExpected:{0}", mExpected);
+					Logger.Assert(mExpected >= 0 && mExpected <= ushort.MaxValue, "mExpected:{0}", mExpected);
 				}
 
 				// 减去包头

@@ -98,8 +98,8 @@ namespace Zero.TelnoLio.Game
                 result = true;
                 var listGo = loader.MainAsset as GameObject;
                 // Throws if the loaded object is not a GameObject or lacks an AssetList.
-                var objectResLinker = listGo.GetComponent<AssetList>();
-                var assetList = objectResLinker.list;
+                var listComponent = listGo.GetComponent<AssetList>();
+                var assetList = listComponent.list;
                 for (var i = 0; i < assetList.Length; i++)
                 {
                     var resObj = assetList[i];
@@ -144,8 +144,8 @@ namespace Zero.TelnoLio.Game
             {
                 result = true;
                 var listGo = asset as GameObject;
-                var objectResLinker = listGo.GetComponent<AssetList>();
-                var assetList = objectResLinker.list;
+                var listComponent = listGo.GetComponent<AssetList>();
+                var assetList = listComponent.list;
                 for (var i = 0; i < assetList.Length; i++)
                 {
                     var resObj = assetList[i];

@@ -47,14 +47,14 @@ namespace Zero.TelnoLio.Game
             Logger.Assert(luaFileName.StartsWith(GamePaths.LuaListPrePath));
             // Dictionary keys are names without the prefix, e.g. "Zero/Lua/main" is looked up as
             // "main".
-            var lnn = luaFileName.Substring(GamePaths.LuaListPrePath.Length);
+            var name = luaFileName.Substring(GamePaths.LuaListPrePath.Length);
             // Each request is recorded, even misses and repeats, so RemoveUsedLuaBytes can free
             // them.
-            _usedLuas.Add(lnn);
-            var ta = _luaBytesDict.GetAsset<UnityEngine.TextAsset>(lnn);
-            if (ta != null)
+            _usedLuas.Add(name);
+            var textAsset = _luaBytesDict.GetAsset<UnityEngine.TextAsset>(name);
+            if (textAsset != null)
             {
-                return ta.bytes;
+                return textAsset.bytes;
             }
             return null;
         }
@@ -62,8 +62,8 @@ namespace Zero.TelnoLio.Game
         public void RemoveLuaBytes(string luaFileName)
         {
             Logger.Assert(luaFileName.StartsWith(GamePaths.LuaListPrePath));
-            var lnn = luaFileName.Substring(GamePaths.LuaListPrePath.Length);
-            _luaBytesDict.DestroyAsset(lnn);
+            var name = luaFileName.Substring(GamePaths.LuaListPrePath.Length);
+            _luaBytesDict.DestroyAsset(name);
         }
 
         /// <summary>
@@ -71,8 +71,8 @@ namespace Zero.TelnoLio.Game
         /// </summary>
         public void RemoveUsedLuaBytes()
         {
-            var ct = _usedLuas.Count;
-            for (var i = 0; i < ct; i++)
+            var count = _usedLuas.Count;
+            for (var i = 0; i < count; i++)
             {
                 _luaBytesDict.DestroyAsset(_usedLuas[i]);
             }

@@ -24,7 +24,7 @@ namespace Zero.TelnoLio.Game
         /// Holds only the latest change; a connect followed by a close before a poll is reported as
         /// a close only.
         /// </summary>
-        private int _lastedState = NOCHANGE_STATE;
+        private int _latestState = NOCHANGE_STATE;
 
         /// <summary>
         /// While true, close events are ignored so that a close during a connect attempt is not
@@ -37,9 +37,9 @@ namespace Zero.TelnoLio.Game
         {
 
             _proto = new SNTcpProtocol();
-            _proto.onConnectedCB = new SNTcpProtocol.OnConnectedCallback(this.OnConnectedCB);
-            _proto.onClosedCB = new SNTcpProtocol.OnClosedCallback(this.OnClosedCB);
-            _proto.connectFailCB = new SNTcpProtocol.ConnectFailCallback(this.ConnectFailCB);
+            _proto.onConnectedCB = OnConnectedCB;
+            _proto.onClosedCB = OnClosedCB;
+            _proto.connectFailCB = ConnectFailCB;
         }
 
         /// <summary>
@@ -104,8 +104,8 @@ namespace Zero.TelnoLio.Game
             int state = NOCHANGE_STATE;
             lock (_proto)
             {
-                state =_lastedState;
-                _lastedState = NOCHANGE_STATE;
+                state =_latestState;
+                _latestState = NOCHANGE_STATE;
             }
             return state;
         }
@@ -136,7 +136,7 @@ namespace Zero.TelnoLio.Game
             Logger.Info ("---SNTcpProtocol OnConnect---");
             lock (_proto)
             {
-                _lastedState = CHANGE_CONNECT_STATE;
+                _latestState = CHANGE_CONNECT_STATE;
             }
             _isConnecting = false;
         }
@@ -156,7 +156,7 @@ namespace Zero.TelnoLio.Game
             Logger.Info("---SNTcpProtocol OnClosedCB---");
             lock (_proto)
             {
-                _lastedState = CHANGE_CLOSE_STATE;
+                _latestState = CHANGE_CLOSE_STATE;
             }
         }
 

@@ -39,9 +39,9 @@ namespace Zero.TelnoLio.Lua
         /// <param name="getter">Get函数</param>
         /// <param name="setter">Set函数</param>
         /// <param name="endValue">动画执行值</param>
-        /// <param name="durating">动画执行时间间隔 单位秒</param>
+        /// <param name="duration">动画执行时间间隔 单位秒</param>
         /// <returns></returns>
-        public static TweenLua ToGetSet(DOGetter getter, DOSetter setter, double endValue, double durating)
+        public static TweenLua ToGetSet(DOGetter getter, DOSetter setter, double endValue, double duration)
         {
             // The getter is read once when the tween starts, to take the start value.
             Tween tween = DOTween.To(() =>
@@ -52,7 +52,7 @@ namespace Zero.TelnoLio.Lua
             {
                 setter(value);
             }
-            , (float)endValue, (float)durating);
+            , (float)endValue, (float)duration);
 
             return new TweenLua(tween);
         }
@@ -62,15 +62,15 @@ namespace Zero.TelnoLio.Lua
         /// <param name="setter"></param>
         /// <param name="startValue">补间起始值</param>
         /// <param name="endValue">补间结束值</param>
-        /// <param name="durating">动画执行时间间隔 单位秒</param>
+        /// <param name="duration">动画执行时间间隔 单位秒</param>
         /// <returns></returns>
-        public static TweenLua ToSet(DOSetter setter, double startValue, double endValue, double durating)
+        public static TweenLua ToSet(DOSetter setter, double startValue, double endValue, double duration)
         {
             Tween tween = DOTween.To((value) =>
             {
                 setter(value);
             }
-            , (float)startValue,(float)endValue, (float)durating);
+            , (float)startValue,(float)endValue, (float)duration);
 
             return new TweenLua(tween);
         }
@@ -80,12 +80,12 @@ namespace Zero.TelnoLio.Lua
         /// <param name="getter">Get函数</param>
         /// <param name="setter">Set函数</param>
         /// <param name="endValue">动画执行值</param>
-        /// <param name="durating">动画执行时间间隔 单位秒</param>
+        /// <param name="duration">动画执行时间间隔 单位秒</param>
         /// <returns></returns>
-        public static TweenLua ToRectOffset(DOGetterRectOffset getter, DOSetterRectOffset setter, RectOffset endValue, double durating)
+        public static TweenLua ToRectOffset(DOGetterRectOffset getter, DOSetterRectOffset setter, RectOffset endValue, double duration)
         {
 
-            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)durating);
+            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)duration);
             return new TweenLua(tween);
         }
         /// <summary>
@@ -94,12 +94,12 @@ namespace Zero.TelnoLio.Lua
         /// <param name="getter">Get函数</param>
         /// <param name="setter">Set函数</param>
         /// <param name="endValue">动画执行值</param>
-        /// <param name="durating">动画执行时间间隔 单位秒</param>
+        /// <param name="duration">动画执行时间间隔 单位秒</param>
         /// <returns></returns>
-        public static TweenLua ToRect(DOGetterRect getter, DOSetterRect setter, Rect endValue, double durating)
+        public static TweenLua ToRect(DOGetterRect getter, DOSetterRect setter, Rect endValue, double duration)
         {
 
-            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)durating);
+            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)duration);
             return new TweenLua(tween);
         }
         /// <summary>
@@ -108,12 +108,12 @@ namespace Zero.TelnoLio.Lua
         /// <param name="getter">Get函数</param>
         /// <param name="setter">Set函数</param>
         /// <param name="endValue">动画执行值</param>
-        /// <param name="durating">动画执行时间间隔 单位秒</param>
+        /// <param name="duration">动画执行时间间隔 单位秒</param>
         /// <returns></returns>
-        public static TweenLua ToColor(DOGetterColor getter, DOSetterColor setter, Color endValue, double durating)
+        public static TweenLua ToColor(DOGetterColor getter, DOSetterColor setter, Color endValue, double duration)
         {
 
-            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)durating);
+            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)duration);
             return new TweenLua(tween);
         }
         /// <summary>
@@ -122,12 +122,12 @@ namespace Zero.TelnoLio.Lua
         /// <param name="getter">Get函数</param>
         /// <param name="setter">Set函数</param>
         /// <param name="endValue">动画执行值</param>
-        /// <param name="durating">动画执行时间间隔 单位秒</param>
+        /// <param name="duration">动画执行时间间隔 单位秒</param>
         /// <returns></returns>
-        public static TweenLua ToQuaternion(DOGetterQuaternion getter, DOSetterQuaternion setter, Vector3 endValue, double durating)
+        public static TweenLua ToQuaternion(DOGetterQuaternion getter, DOSetterQuaternion setter, Vector3 endValue, double duration)
         {
 
-            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)durating);
+            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)duration);
             return new TweenLua(tween);
         }
         /// <summary>
@@ -136,12 +136,12 @@ namespace Zero.TelnoLio.Lua
         /// <param name="getter">Get函数</param>
         /// <param name="setter">Set函数</param>
         /// <param name="endValue">动画执行值</param>
-        /// <param name="durating">动画执行时间间隔 单位秒</param>
+        /// <param name="duration">动画执行时间间隔 单位秒</param>
         /// <returns></returns>
-        public static TweenLua ToVector4(DOGetterVector4 getter, DOSetterVector4 setter, Vector4 endValue, double durating)
+        public static TweenLua ToVector4(DOGetterVector4 getter, DOSetterVector4 setter, Vector4 endValue, double duration)
         {
 
-            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)durating);
+            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)duration);
             return new TweenLua(tween);
         }
         /// <summary>
@@ -150,12 +150,12 @@ namespace Zero.TelnoLio.Lua
         /// <param name="getter">Get函数</param>
         /// <param name="setter">Set函数</param>
         /// <param name="endValue">动画执行值</param>
-        /// <param name="durating">动画执行时间间隔 单位秒</param>
+        /// <param name="duration">动画执行时间间隔 单位秒</param>
         /// <returns></returns>
-        public static TweenLua ToVector3(DOGetterVector3 getter, DOSetterVector3 setter, Vector3 endValue, double durating)
+        public static TweenLua ToVector3(DOGetterVector3 getter, DOSetterVector3 setter, Vector3 endValue, double duration)
         {
 
-            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)durating);
+            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)duration);
             return new TweenLua(tween);
         }
         /// <summary>
@@ -164,12 +164,12 @@ namespace Zero.TelnoLio.Lua
         /// <param name="getter">Get函数</param>
         /// <param name="setter">Set函数</param>
         /// <param name="endValue">动画执行值</param>
-        /// <param name="durating">动画执行时间间隔 单位秒</param>
+        /// <param name="duration">动画执行时间间隔 单位秒</param>
         /// <returns></returns>
-        public static TweenLua ToVector2(DOGetterVector2 getter, DOSetterVector2 setter, Vector2 endValue, double durating)
+        public static TweenLua ToVector2(DOGetterVector2 getter, DOSetterVector2 setter, Vector2 endValue, double duration)
         {
 
-            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)durating);
+            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)duration);
             return new TweenLua(tween);
         }
         /// <summary>
@@ -178,12 +178,12 @@ namespace Zero.TelnoLio.Lua
         /// <param name="getter">Get函数</param>
         /// <param name="setter">Set函数</param>
         /// <param name="endValue">动画执行值</param>
-        /// <param name="durating">动画执行时间间隔 单位秒</param>
+        /// <param name="duration">动画执行时间间隔 单位秒</param>
         /// <returns></returns>
-        public static TweenLua ToStr(DOGetterStr getter, DOSetterStr setter, string endValue, double durating)
+        public static TweenLua ToStr(DOGetterStr getter, DOSetterStr setter, string endValue, double duration)
         {
 
-            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)durating);
+            Tween tween = DOTween.To(() => getter(), (value) => setter(value), endValue, (float)duration);
             return new TweenLua(tween);
         }
         /// <summary>
@@ -194,17 +194,17 @@ namespace Zero.TelnoLio.Lua
         /// <param name="getter">Get函数</param>
         /// <param name="setter">Set函数</param>
         /// <param name="endValue">动画执行值</param>
-        /// <param name="durating">动画执行时间间隔 单位秒</param>
+        /// <param name="duration">动画执行时间间隔 单位秒</param>
         /// <returns></returns>
-        public static TweenLua ToArray(DOGetterVector3 getter, DOSetterVector3 setter,Vector3[] endValue, double[] durating)
+        public static TweenLua ToArray(DOGetterVector3 getter, DOSetterVector3 setter,Vector3[] endValue, double[] duration)
         {
 
             // Converts each duration to float, e.g. {0.5, 1.0} becomes {0.5f, 1.0f}.
-            float[] floatValues = new float[durating.Length];
+            float[] floatValues = new float[duration.Length];
 
-            for (int i = 0; i < durating.Length; ++i)
+            for (int i = 0; i < duration.Length; ++i)
             {
-                floatValues[i] = (float)durating[i];
+                floatValues[i] = (float)duration[i];
             }
 
             Tween tween = DOTween.ToArray(() => getter(), (value) => setter(value), endValue, floatValues);
@@ -216,13 +216,13 @@ namespace Zero.TelnoLio.Lua
         /// <param name="getter">Get函数</param>
         /// <param name="setter">Set函数</param>
         /// <param name="endValue">动画执行值</param>
-        /// <param name="durating">动画执行时间间隔 单位秒</param>
+        /// <param name="duration">动画执行时间间隔 单位秒</param>
         /// <param name="ax">约束轴</param>
         /// <returns></returns>
-        public static TweenLua ToAxis(DOGetterVector3 getter, DOSetterVector3 setter, double endValue, double durating, AxisConstraint ax)
+        public static TweenLua ToAxis(DOGetterVector3 getter, DOSetterVector3 setter, double endValue, double duration, AxisConstraint ax)
         {
 
-            Tween tween = DOTween.ToAxis(() => getter(), (value) => setter(value), (float)endValue, (float)durating,ax);
+            Tween tween = DOTween.ToAxis(() => getter(), (value) => setter(value), (float)endValue, (float)duration,ax);
             return new TweenLua(tween);
         }
 

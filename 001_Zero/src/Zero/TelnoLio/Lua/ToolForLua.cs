@@ -51,9 +51,9 @@ namespace Zero.TelnoLio.Lua
         /// </summary>
         public static UInt64 Convert2UInt64(LuaUInt64 value)
         {
-            UInt64 highUI = (UInt32)value.highValue;
+            UInt64 highUI = value.highValue;
             highUI <<= 32;
-            UInt64 lowUI = (UInt32)value.lowValue;
+            UInt64 lowUI = value.lowValue;
             return (highUI + lowUI);
         }
     }
@@ -109,7 +109,7 @@ namespace Zero.TelnoLio.Lua
         {
             System.DateTime startTime = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1));
             // Seconds times 10,000,000 gives ticks, because one tick is 100 nanoseconds.
-            System.TimeSpan toNow = new System.TimeSpan((long)(timeStamp * 10000*1000));   //10,000 ticks为1毫秒
+            System.TimeSpan toNow = new System.TimeSpan((long)(timeStamp * TimeSpan.TicksPerSecond));   //10,000 ticks为1毫秒
             System.DateTime targetDt = startTime.Add(toNow);
             return string.Format("{0}-{1}-{2}", targetDt.Date.Year,targetDt.Date.Month,targetDt.Date.Day);
 

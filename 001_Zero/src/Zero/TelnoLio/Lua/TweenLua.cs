@@ -82,10 +82,10 @@ namespace Zero.TelnoLio.Lua
         /// <summary>
         /// 杀死动画
         /// </summary>
-        /// <param name="compelte">杀死前是否立即完成动画</param>
-        public void Kill(bool compelte)
+        /// <param name="complete">杀死前是否立即完成动画</param>
+        public void Kill(bool complete)
         {
-            _tween.Kill(compelte);
+            _tween.Kill(complete);
         }
         
     }
