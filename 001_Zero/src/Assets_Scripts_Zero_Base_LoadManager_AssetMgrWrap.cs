@@ -14,9 +14,9 @@ public class Assets_Scripts_Zero_Base_LoadManager_AssetMgrWrap
 	{
 		LuaMethod[] regs = new LuaMethod[]
 		{
-			new LuaMethod("Update", new LuaInterface.LuaCSFunction(Update)),
-			new LuaMethod("New", new LuaInterface.LuaCSFunction(_CreateAssets_Scripts_Zero_Base_LoadManager_AssetMgr)),
-			new LuaMethod("GetClassType", new LuaInterface.LuaCSFunction(GetClassType)),
+			new LuaMethod("Update", Update),
+			new LuaMethod("New", _CreateAssets_Scripts_Zero_Base_LoadManager_AssetMgr),
+			new LuaMethod("GetClassType", GetClassType),
 		};
 
 		LuaField[] fields = new LuaField[0];

@@ -14,14 +14,14 @@ public class Assets_Scripts_Zero_Game_Net_TCP_TCPDataWrap
 	{
 		LuaMethod[] regs = new LuaMethod[]
 		{
-			new LuaMethod("New", new LuaInterface.LuaCSFunction(_CreateAssets_Scripts_Zero_Game_Net_TCP_TCPData)),
-			new LuaMethod("GetClassType", new LuaInterface.LuaCSFunction(GetClassType)),
+			new LuaMethod("New", _CreateAssets_Scripts_Zero_Game_Net_TCP_TCPData),
+			new LuaMethod("GetClassType", GetClassType),
 		};
 
 		LuaField[] fields = new LuaField[]
 		{
-			new LuaField("IpAddr", new LuaInterface.LuaCSFunction(get_IpAddr), new LuaInterface.LuaCSFunction(set_IpAddr)),
-			new LuaField("Port", new LuaInterface.LuaCSFunction(get_Port), new LuaInterface.LuaCSFunction(set_Port)),
+			new LuaField("IpAddr", get_IpAddr, set_IpAddr),
+			new LuaField("Port", get_Port, set_Port),
 		};
 
 		LuaScriptMgr.RegisterLib(L, "Assets.Scripts.Zero.Game.Net.TCP.TCPData", typeof(Assets.Scripts.Zero.Game.Net.TCP.TCPData), regs, fields, typeof(object));

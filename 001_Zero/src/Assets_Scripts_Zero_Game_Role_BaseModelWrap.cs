@@ -570,7 +570,7 @@ public class Assets_Scripts_Zero_Game_Role_BaseModelWrap
 
         // Lua numbers are truncated toward zero by the cast. For example, 2.9 becomes 2 and -2.9
         // becomes -2. Values outside the Int32 range do not fit, so the result is undefined.
-        obj.ModelType = (System.Int32)LuaScriptMgr.GetNumber(L, 3);
+        obj.ModelType = (int)LuaScriptMgr.GetNumber(L, 3);
         return 0;
     }
 
@@ -671,7 +671,7 @@ public class Assets_Scripts_Zero_Game_Role_BaseModelWrap
 
         // Truncated to Int32 just like ModelType, so fractional counts are cut down, for example
         // 3.7 becomes 3.
-        obj.ReloadTimes = (System.Int32)LuaScriptMgr.GetNumber(L, 3);
+        obj.ReloadTimes = (int)LuaScriptMgr.GetNumber(L, 3);
         return 0;
     }
 
@@ -721,7 +721,7 @@ public class Assets_Scripts_Zero_Game_Role_BaseModelWrap
 
         // The double is narrowed to a float, so very precise values are rounded to single
         // precision.
-        obj.Radius = (System.Single)LuaScriptMgr.GetNumber(L, 3);
+        obj.Radius = (float)LuaScriptMgr.GetNumber(L, 3);
         return 0;
     }
 
@@ -745,7 +745,7 @@ public class Assets_Scripts_Zero_Game_Role_BaseModelWrap
             }
         }
 
-        obj.Height = (System.Single)LuaScriptMgr.GetNumber(L, 3);
+        obj.Height = (float)LuaScriptMgr.GetNumber(L, 3);
         return 0;
     }
 
@@ -819,7 +819,7 @@ public class Assets_Scripts_Zero_Game_Role_BaseModelWrap
 
         // A Unity layer index is expected. The cast truncates, and the value is not range-checked
         // here.
-        obj.Layer = (System.Int32)LuaScriptMgr.GetNumber(L, 3);
+        obj.Layer = (int)LuaScriptMgr.GetNumber(L, 3);
         return 0;
     }
 

@@ -260,9 +260,9 @@ public class Assets_Scripts_Zero_Game_Role_ModelDataWrap
 		
 		// A Lua function is wrapped in a C# delegate; any other value must already be a
 		// System.Action<ulong> object from C#.
-		LuaTypes funcType2 = LuaDLL.lua_type(L, 3);
+		LuaTypes funcType3 = LuaDLL.lua_type(L, 3);
 		
-		if (funcType2 != LuaTypes.LUA_TFUNCTION)
+		if (funcType3 != LuaTypes.LUA_TFUNCTION)
 		{
 			 obj.ModelCallBack = (System.Action<ulong>)LuaScriptMgr.GetNetObject(L, 3, typeof(System.Action<ulong>));
 		}

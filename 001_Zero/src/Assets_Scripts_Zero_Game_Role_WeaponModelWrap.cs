@@ -297,11 +297,11 @@ public class Assets_Scripts_Zero_Game_Role_WeaponModelWrap
 		LuaScriptMgr.CheckArgsCount(L, 2);
 		Assets.Scripts.Zero.Game.Role.WeaponModel obj = (Assets.Scripts.Zero.Game.Role.WeaponModel)LuaScriptMgr.GetNetObjectSelf(L, 1, "Assets.Scripts.Zero.Game.Role.WeaponModel");
 		Action arg0 = null;
-		LuaTypes funcType = LuaDLL.lua_type(L, 2);
+		LuaTypes funcType2 = LuaDLL.lua_type(L, 2);
 
 		// Anything other than a Lua function, including a delegate object, is fetched as an Action
 		// as it stands.
-		if (funcType != LuaTypes.LUA_TFUNCTION)
+		if (funcType2 != LuaTypes.LUA_TFUNCTION)
 		{
 			arg0 = (Action)LuaScriptMgr.GetNetObject(L, 2, typeof(Action));
 		}

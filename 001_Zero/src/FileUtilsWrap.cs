@@ -15,33 +15,33 @@ public class FileUtilsWrap
 	/// </summary>
 	public static void Register(IntPtr L)
 	{
-		LuaMethod[] array = new LuaMethod[]
+		LuaMethod[] regs = new LuaMethod[]
 		{
-			new LuaMethod("GetFileDir", new LuaCSFunction(FileUtilsWrap.GetFileDir)),
-			new LuaMethod("MakeSureDirExists", new LuaCSFunction(FileUtilsWrap.MakeSureDirExists)),
-			new LuaMethod("IsFileExists", new LuaCSFunction(FileUtilsWrap.IsFileExists)),
-			new LuaMethod("DeleteFile", new LuaCSFunction(FileUtilsWrap.DeleteFile)),
-			new LuaMethod("DeleteDir", new LuaCSFunction(FileUtilsWrap.DeleteDir)),
-			new LuaMethod("ClearDir", new LuaCSFunction(FileUtilsWrap.ClearDir)),
-			new LuaMethod("CreateOrWriteTxtFile", new LuaCSFunction(FileUtilsWrap.CreateOrWriteTxtFile)),
-			new LuaMethod("ReadTxtFromFile", new LuaCSFunction(FileUtilsWrap.ReadTxtFromFile)),
-			new LuaMethod("CreateBinFile", new LuaCSFunction(FileUtilsWrap.CreateBinFile)),
-			new LuaMethod("GenFileMD5", new LuaCSFunction(FileUtilsWrap.GenFileMD5)),
-			new LuaMethod("GetFileSize", new LuaCSFunction(FileUtilsWrap.GetFileSize)),
-			new LuaMethod("GetAssetName", new LuaCSFunction(FileUtilsWrap.GetAssetName)),
-			new LuaMethod("GetVersionStrings", new LuaCSFunction(FileUtilsWrap.GetVersionStrings)),
-			new LuaMethod("CreateFile", new LuaCSFunction(FileUtilsWrap.CreateFile)),
-			new LuaMethod("RenameFile", new LuaCSFunction(FileUtilsWrap.RenameFile)),
-			new LuaMethod("New", new LuaCSFunction(FileUtilsWrap._CreateFileUtils)),
-			new LuaMethod("GetClassType", new LuaCSFunction(FileUtilsWrap.GetClassType))
+			new LuaMethod("GetFileDir", GetFileDir),
+			new LuaMethod("MakeSureDirExists", MakeSureDirExists),
+			new LuaMethod("IsFileExists", IsFileExists),
+			new LuaMethod("DeleteFile", DeleteFile),
+			new LuaMethod("DeleteDir", DeleteDir),
+			new LuaMethod("ClearDir", ClearDir),
+			new LuaMethod("CreateOrWriteTxtFile", CreateOrWriteTxtFile),
+			new LuaMethod("ReadTxtFromFile", ReadTxtFromFile),
+			new LuaMethod("CreateBinFile", CreateBinFile),
+			new LuaMethod("GenFileMD5", GenFileMD5),
+			new LuaMethod("GetFileSize", GetFileSize),
+			new LuaMethod("GetAssetName", GetAssetName),
+			new LuaMethod("GetVersionStrings", GetVersionStrings),
+			new LuaMethod("CreateFile", CreateFile),
+			new LuaMethod("RenameFile", RenameFile),
+			new LuaMethod("New", _CreateFileUtils),
+			new LuaMethod("GetClassType", GetClassType)
 		};
 		LuaField[] fields = new LuaField[]
 		{
-			new LuaField("root", new LuaCSFunction(FileUtilsWrap.get_root), null),
-			new LuaField("resRoot", new LuaCSFunction(FileUtilsWrap.get_resRoot), null)
+			new LuaField("root", get_root, null),
+			new LuaField("resRoot", get_resRoot, null)
 		};
 		// root and resRoot get a null setter, so Lua can read them but not assign to them.
-		LuaScriptMgr.RegisterLib(L, "FileUtils", typeof(FileUtils), array, fields, typeof(object));
+		LuaScriptMgr.RegisterLib(L, "FileUtils", typeof(FileUtils), regs, fields, typeof(object));
 	}
 
 	/// <summary>
@@ -51,10 +51,10 @@ public class FileUtilsWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int _CreateFileUtils(IntPtr L)
 	{
-		int num = LuaDLL.lua_gettop(L);
+		int count = LuaDLL.lua_gettop(L);
 		// New accepts only a call with no arguments. Any other count raises a Lua error, so the
 		// caller never sees the 0 returned after it.
-		if (num == 0)
+		if (count == 0)
 		{
 			FileUtils obj = new FileUtils();
 			LuaScriptMgr.PushObject(L, obj);
@@ -91,9 +91,9 @@ public class FileUtilsWrap
 		// CheckArgsCount raises a Lua error unless exactly one argument was passed. Lua stack
 		// indices start at 1.
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		string luaString = LuaScriptMgr.GetLuaString(L, 1);
-		string fileDir = FileUtils.GetFileDir(luaString);
-		LuaScriptMgr.Push(L, fileDir);
+		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
+		string o = FileUtils.GetFileDir(arg0);
+		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
 
@@ -101,8 +101,8 @@ public class FileUtilsWrap
 	private static int MakeSureDirExists(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		string luaString = LuaScriptMgr.GetLuaString(L, 1);
-		FileUtils.MakeSureDirExists(luaString);
+		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
+		FileUtils.MakeSureDirExists(arg0);
 		return 0;
 	}
 
@@ -110,9 +110,9 @@ public class FileUtilsWrap
 	private static int IsFileExists(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		string luaString = LuaScriptMgr.GetLuaString(L, 1);
-		bool b = FileUtils.IsFileExists(luaString);
-		LuaScriptMgr.Push(L, b);
+		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
+		bool o = FileUtils.IsFileExists(arg0);
+		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
 
@@ -120,9 +120,9 @@ public class FileUtilsWrap
 	private static int DeleteFile(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		string luaString = LuaScriptMgr.GetLuaString(L, 1);
-		bool b = FileUtils.DeleteFile(luaString);
-		LuaScriptMgr.Push(L, b);
+		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
+		bool o = FileUtils.DeleteFile(arg0);
+		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
 
@@ -130,11 +130,11 @@ public class FileUtilsWrap
 	private static int DeleteDir(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 2);
-		string luaString = LuaScriptMgr.GetLuaString(L, 1);
+		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
 		// The second Lua argument is read as a boolean and passed through unchanged.
-		bool boolean = LuaScriptMgr.GetBoolean(L, 2);
-		bool b = FileUtils.DeleteDir(luaString, boolean);
-		LuaScriptMgr.Push(L, b);
+		bool arg1 = LuaScriptMgr.GetBoolean(L, 2);
+		bool o = FileUtils.DeleteDir(arg0, arg1);
+		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
 
@@ -142,9 +142,9 @@ public class FileUtilsWrap
 	private static int ClearDir(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		string luaString = LuaScriptMgr.GetLuaString(L, 1);
-		bool b = FileUtils.ClearDir(luaString);
-		LuaScriptMgr.Push(L, b);
+		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
+		bool o = FileUtils.ClearDir(arg0);
+		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
 
@@ -152,9 +152,9 @@ public class FileUtilsWrap
 	private static int CreateOrWriteTxtFile(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 2);
-		string luaString = LuaScriptMgr.GetLuaString(L, 1);
-		string luaString2 = LuaScriptMgr.GetLuaString(L, 2);
-		FileUtils.CreateOrWriteTxtFile(luaString, luaString2);
+		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
+		string arg1 = LuaScriptMgr.GetLuaString(L, 2);
+		FileUtils.CreateOrWriteTxtFile(arg0, arg1);
 		return 0;
 	}
 
@@ -162,9 +162,9 @@ public class FileUtilsWrap
 	private static int ReadTxtFromFile(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		string luaString = LuaScriptMgr.GetLuaString(L, 1);
-		string s = FileUtils.ReadTxtFromFile(luaString);
-		LuaScriptMgr.Push(L, s);
+		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
+		string o = FileUtils.ReadTxtFromFile(arg0);
+		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
 
@@ -172,12 +172,12 @@ public class FileUtilsWrap
 	private static int CreateBinFile(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 2);
-		string luaString = LuaScriptMgr.GetLuaString(L, 1);
+		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
 		// Converts the Lua array in argument 2 into a byte[]. Each element is expected to be a
 		// number that fits in a byte.
-		byte[] arrayNumber = LuaScriptMgr.GetArrayNumber<byte>(L, 2);
-		bool b = FileUtils.CreateBinFile(luaString, arrayNumber);
-		LuaScriptMgr.Push(L, b);
+		byte[] arg1 = LuaScriptMgr.GetArrayNumber<byte>(L, 2);
+		bool o = FileUtils.CreateBinFile(arg0, arg1);
+		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
 
@@ -185,9 +185,9 @@ public class FileUtilsWrap
 	private static int GenFileMD5(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		string luaString = LuaScriptMgr.GetLuaString(L, 1);
-		string s = FileUtils.GenFileMD5(luaString);
-		LuaScriptMgr.Push(L, s);
+		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
+		string o = FileUtils.GenFileMD5(arg0);
+		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
 
@@ -195,10 +195,10 @@ public class FileUtilsWrap
 	private static int GetFileSize(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		string luaString = LuaScriptMgr.GetLuaString(L, 1);
+		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
 		// The float reaches Lua as an ordinary number.
-		float f = FileUtils.GetFileSize(luaString);
-		LuaScriptMgr.Push(L, f);
+		float o = FileUtils.GetFileSize(arg0);
+		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
 
@@ -206,9 +206,9 @@ public class FileUtilsWrap
 	private static int GetAssetName(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		string luaString = LuaScriptMgr.GetLuaString(L, 1);
-		string assetName = FileUtils.GetAssetName(luaString);
-		LuaScriptMgr.Push(L, assetName);
+		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
+		string o = FileUtils.GetAssetName(arg0);
+		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
 
@@ -216,10 +216,10 @@ public class FileUtilsWrap
 	private static int GetVersionStrings(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 1);
-		string luaString = LuaScriptMgr.GetLuaString(L, 1);
-		string[] versionStrings = FileUtils.GetVersionStrings(luaString);
+		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
+		string[] o = FileUtils.GetVersionStrings(arg0);
 		// Pushes the whole string array as a single return value, not as multiple results.
-		LuaScriptMgr.PushArray(L, versionStrings);
+		LuaScriptMgr.PushArray(L, o);
 		return 1;
 	}
 
@@ -228,22 +228,22 @@ public class FileUtilsWrap
 	{
 		// Picks the FileUtils.CreateFile overload by argument count. Two arguments (path, bytes)
 		// or three (string, string, bytes) are valid. Any other count raises a Lua error.
-		int num = LuaDLL.lua_gettop(L);
-		if (num == 2)
+		int count = LuaDLL.lua_gettop(L);
+		if (count == 2)
 		{
-			string luaString = LuaScriptMgr.GetLuaString(L, 1);
-			byte[] arrayNumber = LuaScriptMgr.GetArrayNumber<byte>(L, 2);
-			bool b = FileUtils.CreateFile(luaString, arrayNumber);
-			LuaScriptMgr.Push(L, b);
+			string arg0 = LuaScriptMgr.GetLuaString(L, 1);
+			byte[] arg1 = LuaScriptMgr.GetArrayNumber<byte>(L, 2);
+			bool o = FileUtils.CreateFile(arg0, arg1);
+			LuaScriptMgr.Push(L, o);
 			return 1;
 		}
-		if (num == 3)
+		if (count == 3)
 		{
-			string luaString2 = LuaScriptMgr.GetLuaString(L, 1);
-			string luaString3 = LuaScriptMgr.GetLuaString(L, 2);
-			byte[] arrayNumber2 = LuaScriptMgr.GetArrayNumber<byte>(L, 3);
-			bool b2 = FileUtils.CreateFile(luaString2, luaString3, arrayNumber2);
-			LuaScriptMgr.Push(L, b2);
+			string arg0 = LuaScriptMgr.GetLuaString(L, 1);
+			string arg1 = LuaScriptMgr.GetLuaString(L, 2);
+			byte[] arg2 = LuaScriptMgr.GetArrayNumber<byte>(L, 3);
+			bool o = FileUtils.CreateFile(arg0, arg1, arg2);
+			LuaScriptMgr.Push(L, o);
 			return 1;
 		}
 		LuaDLL.luaL_error(L, "invalid arguments to method: FileUtils.CreateFile");
@@ -254,10 +254,10 @@ public class FileUtilsWrap
 	private static int RenameFile(IntPtr L)
 	{
 		LuaScriptMgr.CheckArgsCount(L, 2);
-		string luaString = LuaScriptMgr.GetLuaString(L, 1);
-		string luaString2 = LuaScriptMgr.GetLuaString(L, 2);
+		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
+		string arg1 = LuaScriptMgr.GetLuaString(L, 2);
 		// Nothing is pushed, so Lua gets no result telling it whether the rename happened.
-		FileUtils.RenameFile(luaString, luaString2);
+		FileUtils.RenameFile(arg0, arg1);
 		return 0;
 	}
 }

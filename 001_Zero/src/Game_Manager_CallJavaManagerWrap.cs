@@ -99,14 +99,14 @@ public class Game_Manager_CallJavaManagerWrap
     {
         LuaScriptMgr.CheckArgsCount(L, 8);
         Game.Manager.CallJavaManager obj = GetSelf(L);
-        string label = LuaScriptMgr.GetLuaString(L, 2);
-        string subLabel = LuaScriptMgr.GetLuaString(L, 3);
-        string userId = LuaScriptMgr.GetLuaString(L, 4);
-        string account = LuaScriptMgr.GetLuaString(L, 5);
-        string serverId = LuaScriptMgr.GetLuaString(L, 6);
-        string roleId = LuaScriptMgr.GetLuaString(L, 7);
-        string level = LuaScriptMgr.GetLuaString(L, 8);
-        obj.SDKLog(label, subLabel, userId, account, serverId, roleId, level);
+        string type = LuaScriptMgr.GetLuaString(L, 2);
+        string suid = LuaScriptMgr.GetLuaString(L, 3);
+        string roleId = LuaScriptMgr.GetLuaString(L, 4);
+        string roleName = LuaScriptMgr.GetLuaString(L, 5);
+        string roleLevel = LuaScriptMgr.GetLuaString(L, 6);
+        string serverId = LuaScriptMgr.GetLuaString(L, 7);
+        string serverName = LuaScriptMgr.GetLuaString(L, 8);
+        obj.SDKLog(type, suid, roleId, roleName, roleLevel, serverId, serverName);
         return 0;
     }
 

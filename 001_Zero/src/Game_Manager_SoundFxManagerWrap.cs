@@ -205,9 +205,9 @@ public class Game_Manager_SoundFxManagerWrap
     {
         LuaScriptMgr.CheckArgsCount(L, 3);
         Game.Manager.SoundFxManager obj = GetSelf(L);
-        string clip = LuaScriptMgr.GetLuaString(L, 2);
-        float delay = (float)LuaScriptMgr.GetNumber(L, 3);
-        AudioSource result = obj.doPlayBG(clip, delay);
+        string bgName = LuaScriptMgr.GetLuaString(L, 2);
+        float startTime = (float)LuaScriptMgr.GetNumber(L, 3);
+        AudioSource result = obj.doPlayBG(bgName, startTime);
         LuaScriptMgr.Push(L, result);
         return 1;
     }
@@ -281,8 +281,8 @@ public class Game_Manager_SoundFxManagerWrap
         LuaScriptMgr.CheckArgsCount(L, 3);
         Game.Manager.SoundFxManager obj = GetSelf(L);
         int channel = (int)LuaScriptMgr.GetNumber(L, 2);
-        bool mute = LuaScriptMgr.GetBoolean(L, 3);
-        obj.OnSoundSettingChange(channel, mute);
+        bool justVol = LuaScriptMgr.GetBoolean(L, 3);
+        obj.OnSoundSettingChange(channel, justVol);
         return 0;
     }
 
@@ -291,14 +291,14 @@ public class Game_Manager_SoundFxManagerWrap
     {
         LuaScriptMgr.CheckArgsCount(L, 8);
         Game.Manager.SoundFxManager obj = GetSelf(L);
-        string clip = LuaScriptMgr.GetLuaString(L, 2);
-        string pitch = LuaScriptMgr.GetLuaString(L, 3);
-        string volume = LuaScriptMgr.GetLuaString(L, 4);
-        bool loop = LuaScriptMgr.GetBoolean(L, 5);
-        float delay = (float)LuaScriptMgr.GetNumber(L, 6);
-        int channel = (int)LuaScriptMgr.GetNumber(L, 7);
-        GameObject root = (GameObject)LuaScriptMgr.GetUnityObject(L, 8, typeof(GameObject));
-        AudioSource result = obj.doPlaySound(clip, pitch, volume, loop, delay, channel, root);
+        string des = LuaScriptMgr.GetLuaString(L, 2);
+        string path = LuaScriptMgr.GetLuaString(L, 3);
+        string clipName = LuaScriptMgr.GetLuaString(L, 4);
+        bool isLoop = LuaScriptMgr.GetBoolean(L, 5);
+        float startTime = (float)LuaScriptMgr.GetNumber(L, 6);
+        int channelType = (int)LuaScriptMgr.GetNumber(L, 7);
+        GameObject audioSourceObj = (GameObject)LuaScriptMgr.GetUnityObject(L, 8, typeof(GameObject));
+        AudioSource result = obj.doPlaySound(des, path, clipName, isLoop, startTime, channelType, audioSourceObj);
         LuaScriptMgr.Push(L, result);
         return 1;
     }

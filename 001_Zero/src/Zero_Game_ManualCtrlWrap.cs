@@ -52,12 +52,12 @@ public class Zero_Game_ManualCtrlWrap
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	static int get_easyTouch(IntPtr L)
 	{
-		object obj = LuaScriptMgr.GetLuaObject(L, 1);
-		Zero.Game.ManualCtrl o = (Zero.Game.ManualCtrl)obj;
+		object o = LuaScriptMgr.GetLuaObject(L, 1);
+		Zero.Game.ManualCtrl obj = (Zero.Game.ManualCtrl)o;
 		
 		// A null self means the script indexed something that is not a ManualCtrl; a table gets
 		// "unknown member", any other value gets the nil-index message.
-		if (o == null)
+		if (obj == null)
 		{
 			LuaTypes types = LuaDLL.lua_type(L, 1);
 			
@@ -71,18 +71,18 @@ public class Zero_Game_ManualCtrlWrap
 			}
 		}
 		
-		// luaL_error does not return normally, so o is non-null by this point.
-		LuaScriptMgr.Push(L, (UnityEngine.Object)o.easyTouch);
+		// luaL_error does not return normally, so obj is non-null by this point.
+		LuaScriptMgr.Push(L, obj.easyTouch);
 		return 1;
 	}
 	
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	static int get_JoyStick(IntPtr L)
 	{
-		object obj = LuaScriptMgr.GetLuaObject(L, 1);
-		Zero.Game.ManualCtrl o = (Zero.Game.ManualCtrl)obj;
+		object o = LuaScriptMgr.GetLuaObject(L, 1);
+		Zero.Game.ManualCtrl obj = (Zero.Game.ManualCtrl)o;
 		
-		if (o == null)
+		if (obj == null)
 		{
 			LuaTypes types = LuaDLL.lua_type(L, 1);
 			
@@ -96,17 +96,17 @@ public class Zero_Game_ManualCtrlWrap
 			}
 		}
 		
-		LuaScriptMgr.Push(L, (UnityEngine.Object)o.JoyStick);
+		LuaScriptMgr.Push(L, obj.JoyStick);
 		return 1;
 	}
 	
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	static int get_JoyStickGo(IntPtr L)
 	{
-		object obj = LuaScriptMgr.GetLuaObject(L, 1);
-		Zero.Game.ManualCtrl o = (Zero.Game.ManualCtrl)obj;
+		object o = LuaScriptMgr.GetLuaObject(L, 1);
+		Zero.Game.ManualCtrl obj = (Zero.Game.ManualCtrl)o;
 		
-		if (o == null)
+		if (obj == null)
 		{
 			LuaTypes types = LuaDLL.lua_type(L, 1);
 			
@@ -120,7 +120,7 @@ public class Zero_Game_ManualCtrlWrap
 			}
 		}
 		
-		LuaScriptMgr.Push(L, (UnityEngine.Object)o.JoyStickGo);
+		LuaScriptMgr.Push(L, obj.JoyStickGo);
 		return 1;
 	}
 	

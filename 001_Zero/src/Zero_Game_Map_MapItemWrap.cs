@@ -89,10 +89,10 @@ public class Zero_Game_Map_MapItemWrap
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	static int get_mapPath(IntPtr L)
 	{
-		object obj = LuaScriptMgr.GetLuaObject(L, 1);
-		Zero.Game.Map.MapItem o = (Zero.Game.Map.MapItem)obj;
+		object o = LuaScriptMgr.GetLuaObject(L, 1);
+		Zero.Game.Map.MapItem obj = (Zero.Game.Map.MapItem)o;
 		
-		if (o == null)
+		if (obj == null)
 		{
 			LuaTypes types = LuaDLL.lua_type(L, 1);
 			
@@ -106,17 +106,17 @@ public class Zero_Game_Map_MapItemWrap
 			}
 		}
 		
-		LuaScriptMgr.Push(L, o.mapPath);
+		LuaScriptMgr.Push(L, obj.mapPath);
 		return 1;
 	}
 	
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	static int get_callback(IntPtr L)
 	{
-		object obj = LuaScriptMgr.GetLuaObject(L, 1);
-		Zero.Game.Map.MapItem o = (Zero.Game.Map.MapItem)obj;
+		object o = LuaScriptMgr.GetLuaObject(L, 1);
+		Zero.Game.Map.MapItem obj = (Zero.Game.Map.MapItem)o;
 		
-		if (o == null)
+		if (obj == null)
 		{
 			LuaTypes types = LuaDLL.lua_type(L, 1);
 			
@@ -130,19 +130,17 @@ public class Zero_Game_Map_MapItemWrap
 			}
 		}
 		
-		// The cast to Delegate selects the delegate Push overload, so Lua receives the callback as
-		// a delegate object.
-		LuaScriptMgr.Push(L, (Delegate)o.callback);
+		LuaScriptMgr.Push(L, obj.callback);
 		return 1;
 	}
 	
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	static int get_gameObject(IntPtr L)
 	{
-		object obj = LuaScriptMgr.GetLuaObject(L, 1);
-		Zero.Game.Map.MapItem o = (Zero.Game.Map.MapItem)obj;
+		object o = LuaScriptMgr.GetLuaObject(L, 1);
+		Zero.Game.Map.MapItem obj = (Zero.Game.Map.MapItem)o;
 		
-		if (o == null)
+		if (obj == null)
 		{
 			LuaTypes types = LuaDLL.lua_type(L, 1);
 			
@@ -156,18 +154,17 @@ public class Zero_Game_Map_MapItemWrap
 			}
 		}
 		
-		// Pushed as a UnityEngine.Object so the Unity object overload handles it.
-		LuaScriptMgr.Push(L, (UnityEngine.Object)o.gameObject);
+		LuaScriptMgr.Push(L, obj.gameObject);
 		return 1;
 	}
 	
 	[MonoPInvokeCallbackAttribute(typeof(LuaCSFunction))]
 	static int get_Done(IntPtr L)
 	{
-		object obj = LuaScriptMgr.GetLuaObject(L, 1);
-		Zero.Game.Map.MapItem o = (Zero.Game.Map.MapItem)obj;
+		object o = LuaScriptMgr.GetLuaObject(L, 1);
+		Zero.Game.Map.MapItem obj = (Zero.Game.Map.MapItem)o;
 		
-		if (o == null)
+		if (obj == null)
 		{
 			LuaTypes types = LuaDLL.lua_type(L, 1);
 			
@@ -182,7 +179,7 @@ public class Zero_Game_Map_MapItemWrap
 		}
 		
 		// Done is pushed through the Push overload matching its type.
-		LuaScriptMgr.Push(L, o.Done);
+		LuaScriptMgr.Push(L, obj.Done);
 		return 1;
 	}
 	

@@ -62,11 +62,11 @@ public class Zero_UI_UTextureMgrWrap
 	static int get_mat(IntPtr L)
 	{
 		object o = LuaScriptMgr.GetLuaObject(L, 1);
-		UTextureMgr self = (UTextureMgr)o;
+		UTextureMgr obj = (UTextureMgr)o;
 
-		// A null self means the receiver was a plain table or nil; luaL_error does not return
-		// normally, so self.mat below is never reached with null.
-		if (self == null)
+		// A null obj means the receiver was a plain table or nil; luaL_error does not return
+		// normally, so obj.mat below is never reached with null.
+		if (obj == null)
 		{
 			LuaTypes types = LuaDLL.lua_type(L, 1);
 
@@ -80,7 +80,7 @@ public class Zero_UI_UTextureMgrWrap
 			}
 		}
 
-		LuaScriptMgr.Push(L, self.mat);
+		LuaScriptMgr.Push(L, obj.mat);
 		return 1;
 	}
 
@@ -95,9 +95,9 @@ public class Zero_UI_UTextureMgrWrap
 	static int set_mat(IntPtr L)
 	{
 		object o = LuaScriptMgr.GetLuaObject(L, 1);
-		UTextureMgr self = (UTextureMgr)o;
+		UTextureMgr obj = (UTextureMgr)o;
 
-		if (self == null)
+		if (obj == null)
 		{
 			LuaTypes types = LuaDLL.lua_type(L, 1);
 
@@ -113,7 +113,7 @@ public class Zero_UI_UTextureMgrWrap
 
 		// Setters read the value from stack index 3, since Lua passes (self, key, value) to a
 		// field setter.
-		self.mat = (UnityEngine.Material)LuaScriptMgr.GetUnityObject(L, 3, typeof(UnityEngine.Material));
+		obj.mat = (UnityEngine.Material)LuaScriptMgr.GetUnityObject(L, 3, typeof(UnityEngine.Material));
 		return 0;
 	}
 

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using LuaInterface;
 using UnityEngine;
 using Zero.TelnoLio.Lua;
@@ -65,9 +64,8 @@ public class Zero_TelnoLio_Lua_ToolForLuaWrap
 		// Each converter accepts exactly one argument of any Lua type. The conversion rules
 		// themselves live in ToolForLua.
 		object luaObj = LuaScriptMgr.GetVarObject(L, 1);
-		object o = ToolForLua.ToGameObject(luaObj);
-		// The helper's result must be a UnityEngine.Object or null, or this cast throws.
-		LuaScriptMgr.Push(L, (UnityEngine.Object)o);
+		GameObject o = ToolForLua.ToGameObject(luaObj);
+		LuaScriptMgr.Push(L, o);
 		return 1;
 	}
 

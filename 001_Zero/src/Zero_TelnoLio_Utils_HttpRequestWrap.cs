@@ -1,14 +1,13 @@
 using System;
-using System.Runtime.CompilerServices;
 using LuaInterface;
 using UnityEngine;
 using Zero.TelnoLio.Utils;
 
+/// <summary>
+/// Exposes the HttpRequest type, its shared Instance and RequestByUrl to Lua.
+/// </summary>
 public class Zero_TelnoLio_Utils_HttpRequestWrap
 {
-	/// <summary>
-	/// Exposes the HttpRequest type, its shared Instance and RequestByUrl to Lua.
-	/// </summary>
 	private static Type classType = typeof(HttpRequest);
 
 	public static void Register(IntPtr L)
@@ -71,24 +70,24 @@ public class Zero_TelnoLio_Utils_HttpRequestWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	static int RequestByUrl(IntPtr L)
 	{
-		// Arguments in order are self, the url, the success callback and the failure callback.
+		// Arguments in order are self, the arg0, the success callback and the failure callback.
 		LuaScriptMgr.CheckArgsCount(L, 4);
 		HttpRequest obj = (HttpRequest)LuaScriptMgr.GetNetObjectSelf(L, 1, "Zero.TelnoLio.Utils.HttpRequest");
-		string url = LuaScriptMgr.GetLuaString(L, 2);
-		Action<WWW> param2 = null;
+		string arg0 = LuaScriptMgr.GetLuaString(L, 2);
+		Action<WWW> arg1 = null;
 		LuaTypes funcType3 = LuaDLL.lua_type(L, 3);
 
 		// A non-function argument is read as an existing .NET delegate, so nil yields no callback.
 		if (funcType3 != LuaTypes.LUA_TFUNCTION)
 		{
-			param2 = (Action<WWW>)LuaScriptMgr.GetNetObject(L, 3, typeof(Action<WWW>));
+			arg1 = (Action<WWW>)LuaScriptMgr.GetNetObject(L, 3, typeof(Action<WWW>));
 		}
 		else
 		{
 			LuaFunction func = LuaScriptMgr.GetLuaFunction(L, 3);
 			// The closure keeps L and func alive and runs later, when the request calls back. It
 			// pushes the WWW as the single argument.
-			param2 = (param0) =>
+			arg1 = (param0) =>
 			{
 				// Every call is wrapped in BeginPCall/EndPCall so a Lua error inside the callback
 				// is caught and the stack is restored.
@@ -99,18 +98,18 @@ public class Zero_TelnoLio_Utils_HttpRequestWrap
 			};
 		}
 
-		Action<string, string> param3 = null;
+		Action<string, string> arg2 = null;
 		LuaTypes funcType4 = LuaDLL.lua_type(L, 4);
 
 		if (funcType4 != LuaTypes.LUA_TFUNCTION)
 		{
-			param3 = (Action<string, string>)LuaScriptMgr.GetNetObject(L, 4, typeof(Action<string, string>));
+			arg2 = (Action<string, string>)LuaScriptMgr.GetNetObject(L, 4, typeof(Action<string, string>));
 		}
 		else
 		{
 			LuaFunction func = LuaScriptMgr.GetLuaFunction(L, 4);
 			// The failure callback receives two strings, pushed in the same order as they arrive.
-			param3 = (param0,param1) =>
+			arg2 = (param0,param1) =>
 			{
 				int top = func.BeginPCall();
 				LuaScriptMgr.Push(L, param0);
@@ -120,7 +119,7 @@ public class Zero_TelnoLio_Utils_HttpRequestWrap
 			};
 		}
 
-		obj.RequestByUrl(url, param2, param3);
+		obj.RequestByUrl(arg0, arg1, arg2);
 		return 0;
 	}
 }
