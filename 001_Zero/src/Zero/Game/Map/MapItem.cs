@@ -16,7 +16,7 @@ namespace Zero.Game.Map
         }
 
         private GameObject _map;
-        private UnityEngine.Object _mapItem;
+        private UnityEngine.Object _mapAsset;
         private string _mapPath;
         private System.Action _callback;
         private bool _loading;
@@ -33,7 +33,7 @@ namespace Zero.Game.Map
             }
 
             _mapOK = true;
-            _mapItem = loader.MainAsset;
+            _mapAsset = loader.MainAsset;
             if (_map != null)
             {
                 GameObject.Destroy(_map);
@@ -58,7 +58,7 @@ namespace Zero.Game.Map
                 return;
             _loading = false;
             
-            _map = GameObject.Instantiate(_mapItem) as GameObject;
+            _map = GameObject.Instantiate(_mapAsset) as GameObject;
 
             _done = true;
 
@@ -115,9 +115,9 @@ namespace Zero.Game.Map
         {
             _mapPath = null;
             _callback = null;
-            if (_mapItem != null)
+            if (_mapAsset != null)
             {
-                _mapItem = null;
+                _mapAsset = null;
             }
             if (_map != null)
             {

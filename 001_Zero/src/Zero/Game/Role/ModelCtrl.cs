@@ -111,12 +111,12 @@ namespace Zero.Game.Role
         /// Any earlier load is cancelled and its instances are destroyed before the new load
         /// starts.
         /// </summary>
-        public void StartLoad(ModelData RD)
+        public void StartLoad(ModelData modelData)
         {
             Dispose();
-            _modelPath = RD.ModelPath;
-            _uiPath = RD.UIPath;
-            _modelCallBack =RD.ModelCallBack;
+            _modelPath = modelData.ModelPath;
+            _uiPath = modelData.UIPath;
+            _modelCallBack =modelData.ModelCallBack;
             // When the check fails, _br may be null, and LogicStay is then called on a null
             // reference.
             if (_br != null && _modelPath != null && _uiPath != null)

@@ -81,13 +81,13 @@ namespace Zero.Game.Role {
 		/// <summary>
 		/// 开始加载
 		/// </summary>
-		public void StartLoad(ModelData RD) {
+		public void StartLoad(ModelData modelData) {
 			// Cancels any pending load and destroys the current model, so callbacks for the
 			// earlier paths no longer reach TotalOK.
 			Dispose();
-			_modelPath = RD.ModelPath;
-			_uiPath = RD.UIPath;
-			_modelCallBack = RD.ModelCallBack;
+			_modelPath = modelData.ModelPath;
+			_uiPath = modelData.UIPath;
+			_modelCallBack = modelData.ModelCallBack;
 			// Both paths are required. Without them no load starts and the owner is told through
 			// LogicStay.
 			if (_br != null && _modelPath != null && _uiPath != null) {

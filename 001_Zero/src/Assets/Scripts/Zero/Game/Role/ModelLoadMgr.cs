@@ -389,25 +389,25 @@ namespace Assets.Scripts.Zero.Game.Role
         {
             // Only role and weapon types are built; any other type returns null and registers
             // nothing.
-            BaseModel add;
+            BaseModel model;
 
             switch (renderType)
             {
                 case RenderType.RoleRender:
-                    add = new RoleModel(uid);
+                    model = new RoleModel(uid);
                     break;
                 case RenderType.WeaponRender:
-                    add = new WeaponModel(uid);
+                    model = new WeaponModel(uid);
                     break;
                 default:
                     return null;
             }
-            add.ModelType = (int)renderType;
+            model.ModelType = (int)renderType;
             // The load starts before the model is registered; null model data is passed through to
             // StartLoad unchanged.
-            add.StartLoad(modelData, false);
-            _modelList.AddRender(add);
-            return add;
+            model.StartLoad(modelData, false);
+            _modelList.AddRender(model);
+            return model;
         }
 
         public BaseModel LoadRender(ulong uid, ModelData modelData)
